@@ -1,0 +1,10 @@
+using ZENNETO.StanderMobile.Utilites;
+using UnityEngine;
+
+public class VRKeyboardUtil : Singleton<VRKeyboardUtil>
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

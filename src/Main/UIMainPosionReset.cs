@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class UIMainPosionReset : MonoBehaviour
+{
+    private void OnEnable()
+    {
+        GameObject mainui = GameObject.Find("MainUI");
+        if (mainui)
+        {
+            mainui.GetComponent<UIMainManager>().ReSetMainUIPostion();
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIWisdfomTravel : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

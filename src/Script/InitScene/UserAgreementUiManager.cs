@@ -1,0 +1,23 @@
+using UnityEngine;
+using LitJson;
+
+public class UserAgreementUiManager : MonoBehaviour
+{
+
+
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+
+    }
+}
