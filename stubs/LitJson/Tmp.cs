@@ -1,0 +1,1 @@
+namespace LitJson { public class JsonData {} }

@@ -1,0 +1,50 @@
+// Stand-in for Unity's UnityEngine.Events: UnityAction and UnityEvent of the arities used.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+
+    public abstract class UnityEventBase
+    {
+        public abstract int GetPersistentEventCount();
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public override int GetPersistentEventCount() { return 0; }
+        public void Invoke() { foreach (UnityAction c in calls.ToArray()) Run(() => c()); }
+        internal static void Run(Action a) { try { a(); } catch (Exception e) { Debug.LogException(e); } }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public override int GetPersistentEventCount() { return 0; }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) UnityEvent.Run(() => c(arg0)); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        readonly List<UnityAction<T0, T1>> calls = new List<UnityAction<T0, T1>>();
+        public void AddListener(UnityAction<T0, T1> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0, T1> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public override int GetPersistentEventCount() { return 0; }
+        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> c in calls.ToArray()) UnityEvent.Run(() => c(arg0, arg1)); }
+    }
+}
