@@ -1,0 +1,2 @@
+// Stand-in for LitJson (JsonData, JsonMapper), handing on to Newtonsoft.Json.
+namespace LitJson { public class JsonData { } }
