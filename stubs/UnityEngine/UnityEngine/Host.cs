@@ -21,6 +21,8 @@ namespace UnityEngine
         public static Func<string, GameObject> PrefabBuilder;
         public static List<string> SceneNames = new List<string>();
         public static string DataFolder;
+        /// <summary>Files that stand for Resources paths (e.g. another build's BuildConfig).</summary>
+        public static readonly Dictionary<string, string> ResourceFiles = new Dictionary<string, string>();
         public static TextWriter Log = Console.Error;
         public static string AppVersion = "1.0.0";
         public static bool QuitRequested;

@@ -222,6 +222,8 @@ namespace UnityEngine
         }
         internal static string FindFile(string path)
         {
+            string given;
+            if (Host.ResourceFiles.TryGetValue(path, out given)) return given;
             foreach (string f in Folders())
             {
                 string dir = Path.GetDirectoryName(Path.Combine(f, path));
@@ -236,7 +238,6 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object))
             {
                 GameObject g = Host.BuildPrefab(path);
-                if (g != null || type == typeof(Object) && FindFile(path) != null) { } 
                 if (g == null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
                 {
                     g = Host.PlainAsset(Path.GetFileName(path));
@@ -249,6 +250,7 @@ namespace UnityEngine
                 string file = FindFile(path);
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
             }
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return (Object)Activator.CreateInstance(type, true);
             if (type == typeof(Sprite)) return Sprite.Create(Texture2D.Blank(Path.GetFileName(path)), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             if (typeof(Texture).IsAssignableFrom(type)) return Texture2D.Blank(Path.GetFileName(path));
             return null;
