@@ -380,6 +380,7 @@ namespace UnityEngine
             for (int pass = 0; pass < 3; pass++)
                 foreach (Component c in components.ToArray())
                     if (!c.started && c is Behaviour b && !c.destroyed && b.en && c.awoken && c.go.activeInHierarchy) { c.started = true; Call(c, "Start"); }
+            Each("FixedUpdate");
             Each("Update");
             foreach (InvokeEntry i in invokes.ToArray())
             {
