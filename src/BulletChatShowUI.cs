@@ -94,7 +94,7 @@ public class BulletChatShowUI : MonoBehaviour
     private void Start()
     {
         BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromVR += OnUpdateBulletMsgHandlerFromVR;
-        BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromLormeRo += OnUpdateBulletMsgHandlerFromLormeRo;
+        BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromMiGu += OnUpdateBulletMsgHandlerFromLormeRo;
         BulletChatSystem.Instance.OnReStartRequestBulletMsgHandler += OnReStartRequestBulletMsgHandler;
         BulletChatSystem.Instance.OnBulletMsgBySelfHandler += OnBulletMsgBySelfHandler;
         BulletChatSystem.Instance.OnBulletMsgToggleHandler += OnBulletMsgToggleHandler;
@@ -110,7 +110,7 @@ public class BulletChatShowUI : MonoBehaviour
     private void OnDestroy()
     {
         BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromVR -= OnUpdateBulletMsgHandlerFromVR;
-        BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromLormeRo -= OnUpdateBulletMsgHandlerFromLormeRo;
+        BulletChatSystem.Instance.OnUpdateBulletMsgHandlerFromMiGu -= OnUpdateBulletMsgHandlerFromLormeRo;
         BulletChatSystem.Instance.OnReStartRequestBulletMsgHandler -= OnReStartRequestBulletMsgHandler;
         BulletChatSystem.Instance.OnBulletMsgBySelfHandler -= OnBulletMsgBySelfHandler;
         BulletChatSystem.Instance.OnBulletMsgToggleHandler -= OnBulletMsgToggleHandler;

@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 #if UNITY_EDITOR
 #else
-using AOT;
 #endif
 
 public class ProductCenterManager : MonoBehaviour

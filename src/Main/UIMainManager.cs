@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZENNETO.StanderMobile.Utilites;
-using IVRCSDK;
-using IVRCSDK.Unity;
 using SydeviaSDK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -308,7 +306,7 @@ public class UIMainManager : MonoBehaviour
         {
             checkNetworkTime = 0f;
             var currNetworkType = Singleton<Global>.Instance.NetWorkType;
-            if (currNetworkType == NetConnectivity.None)
+            if (currNetworkType == NetWorkSingleType.NWST_None)
             {
                 tipnetwork.SetActive(true);
             }

@@ -1,5 +1,3 @@
-using IVRCSDK;
-using IVRCSDK.Unity;
 using IVRCommon.Keyboard.Action;
 using UnityEngine;
 using UnityEngine.UI;

@@ -149,7 +149,7 @@ public class UIVedioDetail : MonoBehaviour
     {
         if (detail != null)
         {
-            VRVodInfo vodInfo = detail.vodInfo;
+            VodInfo vodInfo = detail.vodInfo;
         }
     }
 

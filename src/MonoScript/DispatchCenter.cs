@@ -65,7 +65,7 @@ public class DispatchCenter : MonoBehaviour
         return false;
     }
 
-    public void Dispatch(DispatchType type, object[] data = null)
+    public void Dispatch(DispatchType type, params object[] data)
     {
         if (cbDic.ContainsKey(type))
         {

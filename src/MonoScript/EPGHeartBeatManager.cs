@@ -85,7 +85,7 @@ public class EPGHeartBeatManager
     /// </summary>
     private void SendHearBit()
     {
-       Global.Instance.apiMgr.ReportHeartbeat((bool success, string message, object data, SydeviaSDK.Network.HttpHelperRequest request, SydeviaSDK.Network.HttpHelperResponse response) =>
+       APIHelper.Instance.HeartBit((bool success, string message, object data, SydeviaSDK.Network.HttpHelperRequest request, SydeviaSDK.Network.HttpHelperResponse response) =>
        {
            if (response.text.Contains("errorCode"))
            {

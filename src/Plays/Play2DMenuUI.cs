@@ -1,8 +1,5 @@
 using ZENNETO.StanderMobile;
 using ZENNETO.StanderMobile.AndroidInterface;
-using ZENNETO.StanderMobile.Data;
-using ZENNETO.StanderMobile.Manager;
-using ZENNETO.StanderMobile.Ssp;
 using ZENNETO.StanderMobile.Utilites;
 using RenderHeads.Media.AVProVideo;
 using System;
@@ -12,6 +9,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+
+public delegate void OnPlayerTimeBarPressEvent(float value);
 
 public class Play2DMenuUI : MonoBehaviour
 {

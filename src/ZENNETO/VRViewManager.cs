@@ -9,6 +9,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.XR;
 
+public delegate void OnTouchMoveEPGPageHandler(bool isRight);
+
 public class VRViewManager : MonoBehaviour
 {
     public static VRViewManager Instance;

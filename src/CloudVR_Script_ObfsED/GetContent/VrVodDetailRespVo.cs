@@ -138,6 +138,7 @@ namespace WelvaVan
         public string elapsetime;
         public string displayType;
         public string vodDate;
+        public string desc;
         public int markIndex;
         public string Year;
         public string Month;

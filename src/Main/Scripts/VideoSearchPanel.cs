@@ -1,5 +1,6 @@
 using UnityEngine;
 using WelvaVan;
+using ZENNETO.StanderMobile.Utilites;
 
 public class VideoSearchPanel : MonoBehaviour
 {

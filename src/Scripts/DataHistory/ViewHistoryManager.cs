@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZENNETO.StanderMobile.Utilites;
-using ZENNETO.StanderMobile.UI;
-using SydeviaSDK.Core;
 using SydeviaSDK.Network;
 using LitJson;
 using MintAnimation;

@@ -1,6 +1,5 @@
 using ZENNETO.StanderMobile.AndroidInterface;
 using ZENNETO.StanderMobile.Utilites;
-using HVR.Utilities.Differentiate;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;

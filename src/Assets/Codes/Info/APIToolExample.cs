@@ -1,6 +1,4 @@
-using ZENNETO.StanderMobile.Engine.Framework;
 using ZENNETO.StanderMobile.Utilites;
-using Google.ProtocolBuffers.Descriptors;
 using Newtonsoft.Json;
 using UnityEngine;
 using SydeviaSDK.Network;

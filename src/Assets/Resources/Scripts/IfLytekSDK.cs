@@ -5,6 +5,8 @@ using UnityEngine.Events;
 using ZENNETO.StanderMobile.Utilites;
 using System.Collections;
 
+public delegate void OnListeningResultHandler(string result);
+
 public class IfLytekSDK : MonoBehaviour
 {
     public OnListeningResultHandler onListeningResultHandler;

@@ -143,7 +143,7 @@ public class InitUIPanelManager : MonoBehaviour
   public void InitUIPanel()
   {
     Debug.LogError("KJ ——————> InitUIPanelManager 开机自动登录: " + Singleton<EPGLoginManager>.Instance.loginModel);
-    if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginNone)
+    if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginGuest)
     {
       Debug.LogError("KJ ——————>  " + Singleton<EPGLoginManager>.Instance.loginModel + "模式   游客 or 自动登录失败");
       loginPanel.SetActive(true);

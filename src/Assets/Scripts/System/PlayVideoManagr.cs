@@ -233,7 +233,7 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
             Global.Instance.webName = arrayUrl[arrayUrl.Length - 1] + ".jsp";
             Debug.Log("H5 真实 页面名称：" + Global.Instance.webName);
 
-            APIHelper.Instance.AppOwnH5("4", Global.Instance.webName, Global.Instance.CurrentItemVod.ivopSrcCode, Global.Instance.CurrentItemVod.ivopPsrcCode);
+            APIHelper.Instance.AppOwnH5("4", Global.Instance.webName, Global.Instance.CurrentItemVod.ivopSrcCode, Global.Instance.CurrentItemVod.ivopPsrcCode, "0");
             SceneManager.LoadScene("ShowWebView");
             UIMainManager mUIMainMgr = FindObjectOfType<UIMainManager>();
             if (mUIMainMgr)

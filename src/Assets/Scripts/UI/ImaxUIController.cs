@@ -1,5 +1,4 @@
 using ZENNETO.StanderMobile.Utilites;
-using DragonU3DSDK;
 using UnityEngine;
 
 public class ImaxUIController : MonoBehaviour

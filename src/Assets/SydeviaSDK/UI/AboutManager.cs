@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using HVR.Basic;
 using SydeviaSDK.Network;
 using ZENNETO.StanderMobile.AndroidInterface;
 using ZENNETO.StanderMobile.Utilites;

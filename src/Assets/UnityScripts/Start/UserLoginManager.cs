@@ -1,4 +1,3 @@
-using ArCamera.socket;
 using ZENNETO.StanderMobile.Utilites;
 using IVRCommon.Keyboard;
 using IVRCommon.Keyboard.Action;
@@ -209,7 +208,7 @@ public class UserLoginManager : MonoBehaviour
         string acc = Global.Instance.isVR ? userNameInputField_VR.text : userNameInputField_Nor.GetInputFieldStr();
         if (string.IsNullOrEmpty(CheckPhoneIsAble(acc)))
         {
-            APIHelper.Instance.SendSMS(acc, APIHelper.SMSTypes.土司, (success, data, message) =>
+            APIHelper.Instance.SendSMS(acc, 7, (success, data, message) =>
             {
                 if (success)
                 {

@@ -968,4 +968,9 @@ public enum PlayerPrefsKeys
     ZJUserInfo, //浙江的账户相关信息
     ZJVideoOrientation, //浙江视频方向
     Quality, //视频清晰度
+    ZJIsAgreement, //是否同意用户协议
+    ZJIgnoreVersion, //忽略升级的版本
+    ZJModelType, //2D/VR 模式
+    ZJEquipmentType, //GVR 头盔型号
+    ZJIsHintAnimation, //是否已播放提示动画
 }

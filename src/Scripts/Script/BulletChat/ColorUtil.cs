@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class ColorUtil 
+public static class ColorUtil 
 {
     public static string ColorToHex(Color32 color)
     {
@@ -9,7 +9,7 @@ public class ColorUtil
         return hex;
     }
 
-    public static Color HexToColor(string hex)
+    public static Color HexToColor(this string hex)
     {
         hex = hex.Replace("0x", "");
         hex = hex.Replace("#", "");

@@ -1,6 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void SwitchEmojCallBack(EmojiData emojiData);
+public delegate void OnInputEmojiFinishCallBack(string emojiSpriteName);
+
 public class EmojChoicePopUI : MonoBehaviour
 {
     public GameObject EmojiBtnPrefab;

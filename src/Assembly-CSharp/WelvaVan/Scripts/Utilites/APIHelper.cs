@@ -1574,7 +1574,7 @@ namespace WelvaVan
             {
                 Debug.Log("未播放");
                 //可能未登录
-                if (Singleton<EPGLoginManager>.Instance.loginModel == EPGLoginManager.LoginModel.NULL)
+                if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginGuest)
                 {
                     Debug.Log("您还没有登录，请重启APP用星河通信手机号码登录后继续订购");
                     return;
@@ -2725,7 +2725,7 @@ namespace WelvaVan
             string result = url;
             if (Singleton<SDKGlobalManager>.Instance.sdkDefaultModel == EquipmentModel.Pico || Singleton<SDKGlobalManager>.Instance.sdkDefaultModel == EquipmentModel.PicoLauncher)
             {
-                if (Singleton<EPGLoginManager>.Instance.loginModel == EPGLoginManager.LoginModel.NULL)
+                if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginGuest)
                 {
                     result = url + "&user=guest";
                 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+public delegate void OnVodHisSearchItemCallBack(string keyWord);
+
 /// <summary>
 /// 获取历史搜索数据
 /// </summary>

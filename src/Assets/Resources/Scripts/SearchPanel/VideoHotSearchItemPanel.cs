@@ -4,6 +4,9 @@ using UnityEngine.UI;
 using WelvaVan;
 using ZENNETO.StanderMobile.Utilites;
 
+public delegate void OnVodHotSearchItemCallBack(string hotWord);
+public delegate void OnVodHotSearchInitCallBack(string firstHotWord);
+
 /// <summary>
 /// 获取热搜数据
 /// 逻辑：通过搜索关键字词接口获取。

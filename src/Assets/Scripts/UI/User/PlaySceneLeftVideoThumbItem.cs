@@ -451,7 +451,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
     void SetUI()
     {
         Debug.Log("YC ===================> UI 初始化  vodType：" + data.vodtype);
-        if (Singleton<EPGLoginManager>.Instance.loginModel == EPGLoginModel.Visitor || data.vodtype == "1")
+        if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginGuest || data.vodtype == "1")
             btnCollect.gameObject.SetActive(false);
         else
             btnCollect.gameObject.SetActive(true);

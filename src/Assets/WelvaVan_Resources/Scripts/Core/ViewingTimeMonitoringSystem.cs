@@ -6,6 +6,8 @@ using WelvaVan;
 using Newtonsoft.Json;
 using LitJson;
 
+public delegate void OnGenerateCurViewTimeRequestDataCallBack();
+
 /// <summary>
 /// 观看时间监控系统
 /// </summary>

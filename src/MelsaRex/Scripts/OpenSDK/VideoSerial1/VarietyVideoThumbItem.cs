@@ -1,8 +1,5 @@
 using DG.Tweening;
-using HVRTools.Core;
 using Mirevik;
-using Mirevik.Analysis;
-using Mirevik.Business;
 using LitJson;
 using TMPro;
 using UnityEngine;
@@ -44,7 +41,7 @@ namespace Mirevik
             clickCnt = 0;
             img1.gameObject.SetActive(false);
             img2.gameObject.SetActive(false);
-            ThumbImages.GetImg(data.thumbImages?.url, (tex, url) =>
+            ThumbImages.GetImg(data.picUrl, (tex, url) =>
             {
                 if (this == null || gameObject == null) return;
                 clickCnt++;

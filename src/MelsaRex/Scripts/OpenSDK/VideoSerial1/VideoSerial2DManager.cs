@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ZENNETO.StanderMobile.Utilites;
 using DG.Tweening;
 using Grit.Core;
-using HVR.VideoPlayer;
 using Mirevik;
 using Newtonsoft.Json;
 using TMPro;

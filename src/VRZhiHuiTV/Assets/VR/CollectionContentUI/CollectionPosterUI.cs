@@ -1,5 +1,4 @@
 using ZENNETO.StanderMobile.Utilites;
-using ZENNETO.StanderMobile.VR;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -5,7 +5,6 @@ using ZENNETO.StanderMobile.Utilites;
 using WelvaVan;
 using System.Linq;
 using ZENNETO.StanderMobile;
-using ZENNETO.StanderMobile.VR;
 
 public class ContentTemplateManager : Singleton<ContentTemplateManager> {
     public ContentTemplate template;

@@ -8,6 +8,13 @@ using WelvaVan;
 using static WelvaVan.APIHelper;
 
 
+public delegate void OnUpdateBulletMsgHandlerFromVR(BulletListData bulletListData);
+public delegate void OnUpdateBulletMsgHandlerFromMiGu(BulletListData bulletListData);
+public delegate void OnReStartRequestBulletMsgHandler(int type);
+public delegate void OnBulletMsgBySelfHandler(BulletContentData bulletContentData);
+public delegate void OnBulletMsgToggleHandler(bool isAllowed);
+public delegate void OnBulletMsgReqReturnCodeHandler(long code);
+
 public class BulletChatSystem : MonoBehaviour
 {
     public static BulletChatSystem Instance;
@@ -317,7 +324,7 @@ public class BulletChatSystem : MonoBehaviour
         ColorSelectInfo info = new ColorSelectInfo();
         info.allowColorId =  "4";
         info.promptCon = "";
-        if (EPGLoginManager.Instance.loginModel != LoginModel.TEST)
+        if (EPGLoginManager.Instance.loginModel != LoginModel.LoginGuest)
         {
             int colorId = int.Parse(colorData.ID);
             if (colorId <= 3)//超级VIP颜色

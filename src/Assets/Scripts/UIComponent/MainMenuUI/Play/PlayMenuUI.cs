@@ -8,6 +8,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+public delegate void OnSliderComDownEvent();
+public delegate void OnSliderComExitEvent();
+public delegate void OnPlayerTimeBarPressUpEvent(float value);
+public delegate void OnNextBtnClickEvent();
+
 /// <summary>
 /// 2D播放界面菜单
 /// </summary>
@@ -383,7 +388,7 @@ public class PlayMenuUI : MonoBehaviour
         Debug.Log("DevA SetSceneLightState===" + lighting);
         if (SceneModel == null)
         {
-            SceneModel = GameObject.Find("ImaxCimema");
+            SceneModel = GameObject.Find("IMAXCinema");
         }
         if (SceneModel == null)
         {

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using WelvaVan;
-using ZENNETO.Log;
 using SydeviaSDK.Network;
 using LitJson;
 using DG.Tweening;
@@ -210,7 +209,7 @@ public class VideoRecommdItem : MonoBehaviour
                     break;
                 case EquipmentModel.GVR:
                 case EquipmentModel.GVRSDK:
-                    MessageBox.Instance.ShowOneBtnBox("请登录后进行收藏!");
+                    MessageBox.Instance.ShowOneBtnBox("请登录后进行收藏!", Color.white);
                     break;
                 case EquipmentModel.PicoLauncher:
                     break;
@@ -397,7 +396,7 @@ public class VideoRecommdItem : MonoBehaviour
     /// </summary>
     private void InitUI()
     {
-        if (EPGLoginManager.Instance.loginModel == EPGLoginManager.LoginModel.Guest)
+        if (EPGLoginManager.Instance.loginModel == LoginModel.LoginGuest)
         {
             CollectBtn.gameObject.SetActive(false);
         }

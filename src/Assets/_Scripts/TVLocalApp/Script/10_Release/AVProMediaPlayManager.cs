@@ -13,7 +13,7 @@ public class AVProMediaPlayManager : Singleton<AVProMediaPlayManager>
     public MediaPlayer m_player;
 
     [SerializeField]
-    private VideoFormatEnum _currentVideoFormat;
+    private VideoFormat _currentVideoFormat;
 
 
     // Use this for initialization

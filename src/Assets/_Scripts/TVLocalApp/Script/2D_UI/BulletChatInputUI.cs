@@ -1,6 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using ZENNETO.StanderMobile.Utilites;
+
+public delegate void OnBulletInputPanelShowCallBack(bool isShow);
 
 public class BulletChatInputUI : MonoBehaviour
 {

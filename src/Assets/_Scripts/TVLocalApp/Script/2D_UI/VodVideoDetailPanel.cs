@@ -70,7 +70,7 @@ public class VodVideoDetailPanel : MonoBehaviour
         if (detail != null && detail.vodInfo != null)
             UpdateCollection();
         if (EPGLoginManager.Instance != null)
-            btnCollection.gameObject.SetActive(EPGLoginManager.Instance.loginModel == EPGLogInModel.CAlogIn ? true : false);
+            btnCollection.gameObject.SetActive(EPGLoginManager.Instance.loginModel != LoginModel.LoginGuest ? true : false);
         if (SDKGlobalManager.Instance.sdkDefaultModel == EquipmentModel.HVR)
         {
             Transform trans = transform.Find("Scroll View");

@@ -9,7 +9,6 @@ using System;
 using UnityEngine.SceneManagement;
 using ZENNETO.StanderMobile.Utilites;
 using DG.Tweening;
-using LanmeTix.Models;
 using LanmeTix.Network;
 using LitJson;
 
@@ -550,7 +549,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     //在界面显示时才初始化，处理Log界面用户登陆逻辑
     private void InitUI()
     {
-        if (Singleton<EPGLoginManager>.Instance.loginModel == EPGLoginModel.Express || data.vodType == "1" ||
+        if (Singleton<EPGLoginManager>.Instance.loginModel == LoginModel.LoginGuest || data.vodType == "1" ||
             (data.vodId != "0" && data.zjContentOfClick.detailType == "16") || //直播隐藏收藏列表
             (data.vodId != "0" && data.zjContentOfClick.detailType == "20") || //APP端隐藏收藏列表
             (data.vodId != "0" && data.zjContentOfClick.detailType == "0010") //专题隐藏收藏

@@ -9,8 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using AOT;
-using Rensalia.JSBridge.Webview;
 using ZENNETO.StanderMobile.Utilites;
 using WelvaVan;
 using SydeviaSDK.Network;

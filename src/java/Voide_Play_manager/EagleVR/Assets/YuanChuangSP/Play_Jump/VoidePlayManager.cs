@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using RenderHeads.Media.AVProVideo;
 
-using ZENNETO.StanderMobile.VideoUI;
 using UnityEngine.SceneManagement;
 using WelvaVan;
 using ZENNETO.StanderMobile.Utilites;
@@ -523,7 +522,7 @@ public class VoidePlayManager : MonoBehaviour
     #endregion
 
     void JudgeContinuePlay() {
-        if(Singleton<EPGLoginManager>.Instance.loginModel != WelvaVan.Global.LoginModel.Account && isfrist) {
+        if(Singleton<EPGLoginManager>.Instance.loginModel != LoginModel.LoginGuest && isfrist) {
             isfrist = false;
             ContinuePlay();
         }
@@ -668,7 +667,7 @@ public class VoidePlayManager : MonoBehaviour
         if (currentDetail == null)
             return;
 
-        if (Singleton<EPGLoginManager>.Instance.loginModel != WelvaVan.Global.LoginModel.Account && currentDetail.vodInfo.vodtype != "1")
+        if (Singleton<EPGLoginManager>.Instance.loginModel != LoginModel.LoginGuest && currentDetail.vodInfo.vodtype != "1")
         {
             double curTime = mediaPlayer.CurrentTimeMs / 1000;
             UnityEngine.Debug.Log("KM ===================> 结束时的时间节点：" + curTime);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using WelvaVan;
+using ZENNETO.StanderMobile.Utilites;
 
 public class PopupProductListView : MonoBehaviour
 {
@@ -95,7 +96,7 @@ public class PopupProductListView : MonoBehaviour
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         for (int i = 0; i < productItemLists.Length; i++)
         {

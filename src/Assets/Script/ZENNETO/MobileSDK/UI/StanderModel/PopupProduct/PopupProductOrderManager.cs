@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using WelvaVan;
+using ZENNETO.StanderMobile.Utilites;
 
 public class PopupProductOrderManager : MonoBehaviour
 {

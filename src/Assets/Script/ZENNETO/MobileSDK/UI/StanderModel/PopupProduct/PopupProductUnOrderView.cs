@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using WelvaVan;
+using ZENNETO.StanderMobile.Utilites;
 
 public class PopupProductUnorderView : MonoBehaviour
 {

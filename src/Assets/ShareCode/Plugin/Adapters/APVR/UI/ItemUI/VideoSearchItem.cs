@@ -392,7 +392,7 @@ public class VideoSearchItem : MonoBehaviour
 
     void InitUI()
     {
-        if (EPGLoginManager.Instance.loginModel == LoginModel.Tourist)
+        if (EPGLoginManager.Instance.loginModel == LoginModel.LoginGuest)
         {
             CollectBtn.gameObject.SetActive(false);
         }

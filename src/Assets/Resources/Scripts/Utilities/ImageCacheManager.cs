@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UniGif;
+using UnityEngine;
+
+/// <summary>
+/// 已下载图片的内存缓存，按 url 取
+/// </summary>
+public static class ImageCacheManager
+{
+    private static Dictionary<string, Texture2D> images = new Dictionary<string, Texture2D>();
+
+    public static Texture2D GetCacheImage(string url)
+    {
+        Texture2D tex;
+        return url != null && images.TryGetValue(url, out tex) && tex != null ? tex : null;
+    }
+
+    public static void SaveCacheImage(string url, Texture2D tex)
+    {
+        if (url != null && tex != null)
+            images[url] = tex;
+    }
+
+    /// <summary>
+    /// 动图不缓存，总是重新下载
+    /// </summary>
+    public static List<GifTexture> GetCacheUniGif(string url)
+    {
+        return null;
+    }
+}
