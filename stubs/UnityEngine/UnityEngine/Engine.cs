@@ -32,6 +32,7 @@ namespace UnityEngine
         public Vector3 rotationRate { get { return Vector3.zero; } }
         public Vector3 rotationRateUnbiased { get { return Vector3.zero; } }
         public Vector3 gravity { get { return new Vector3(0, -1, 0); } }
+        public Vector3 userAcceleration { get { return Vector3.zero; } }
         public float updateInterval { get; set; }
     }
 
@@ -145,6 +146,26 @@ namespace UnityEngine
         public void SetPixels32(Color32[] colors) { }
         public void LoadRawTextureData(byte[] d) { data = d; }
         public void ReadPixels(Rect source, int x, int y) { }
+    }
+
+    public static class ImageConversion
+    {
+        public static bool LoadImage(Texture2D tex, byte[] data) { return tex.LoadImage(data); }
+        public static byte[] EncodeToPNG(Texture2D tex) { return tex.EncodeToPNG(); }
+    }
+    public static class ColorUtility
+    {
+        public static bool TryParseHtmlString(string html, out Color color)
+        {
+            color = Color.white;
+            if (string.IsNullOrEmpty(html) || html[0] != '#' || (html.Length != 7 && html.Length != 9)) return false;
+            uint v;
+            if (!uint.TryParse(html.Substring(1), System.Globalization.NumberStyles.HexNumber, null, out v)) return false;
+            if (html.Length == 7) v = v << 8 | 0xFF;
+            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+            return true;
+        }
+        public static string ToHtmlStringRGB(Color c) { Color32 k = c; return k.r.ToString("X2") + k.g.ToString("X2") + k.b.ToString("X2"); }
     }
 
     public class RenderTexture : Texture
@@ -334,7 +355,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { GUILayout.labels.Add(text); }
     }
 
-    public enum TouchScreenKeyboardType { Default }
+    public enum TouchScreenKeyboardType { Default, Search = 10 }
     public class TouchScreenKeyboard
     {
         public enum Status { Visible, Done, Canceled, LostFocus }

@@ -35,6 +35,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Host.DontDestroy(target); }
@@ -132,6 +133,7 @@ namespace UnityEngine
             list.AddRange(g.GetComponents<T>());
             foreach (Transform c in g.tr.children.ToArray()) Collect(c.go, inactive, list);
         }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = tr; t != null; t = t.parentT)
@@ -188,6 +190,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { return go.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
