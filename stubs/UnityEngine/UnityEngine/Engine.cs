@@ -146,6 +146,7 @@ namespace UnityEngine
         public void LoadRawTextureData(byte[] d) { data = d; }
         public void ReadPixels(Rect source, int x, int y) { }
     }
+    public static class ImageConversion { public static bool LoadImage(Texture2D tex, byte[] data) { return tex.LoadImage(data); } }
 
     public class RenderTexture : Texture
     {

@@ -3,6 +3,7 @@
 // the data folder and the keys pressed. Not part of Unity's API: stubs/Player and the tests drive it.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -35,6 +36,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static readonly List<Task> pending = new List<Task>();
         internal static int inFlight;
+        internal static ConcurrentQueue<Action> arrived = new ConcurrentQueue<Action>();   // web results, applied at the next frame's start
         static List<Component> deferred;
         internal static Scene active;
         static int nextScene = 1;
@@ -48,7 +50,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder)
         {
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
-            pending.Clear(); inFlight = 0; deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
+            pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
             Time.Reset();
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "unity-player-" + Guid.NewGuid().ToString("N"));
@@ -370,6 +372,7 @@ namespace UnityEngine
             Task[] wait;
             lock (pending) { wait = pending.ToArray(); pending.Clear(); }
             try { Task.WaitAll(wait, 30000); } catch (Exception) { }
+            while (arrived.TryDequeue(out Action done)) done();
             keysUp.Clear(); keysUp.UnionWith(keysDown);
             keysDown.Clear(); keysDown.UnionWith(keysNext);
             keysHeld.Clear(); keysHeld.UnionWith(keysNext);

@@ -9,8 +9,8 @@ using System;
 using UnityEngine.SceneManagement;
 using ZENNETO.StanderMobile.Utilites;
 using DG.Tweening;
-using LanmeTix.Models;
-using LanmeTix.Network;
+using WelvaVan;
+using SydeviaSDK.Network;
 using LitJson;
 
 public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler

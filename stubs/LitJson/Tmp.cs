@@ -1,1 +1,0 @@
-namespace LitJson { public class JsonData {} }
