@@ -3,6 +3,7 @@
 // the data folder and the keys pressed. Not part of Unity's API: stubs/Player and the tests drive it.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -37,6 +38,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static readonly List<Task> pending = new List<Task>();
         internal static int inFlight;
+        internal static ConcurrentQueue<Action> arrived = new ConcurrentQueue<Action>();   // web results, applied at the next frame's start
         static List<Component> deferred;
         internal static Scene active;
         static int nextScene = 1;
@@ -50,7 +52,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder)
         {
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
-            pending.Clear(); inFlight = 0; deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
+            pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
             Time.Reset();
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "unity-player-" + Guid.NewGuid().ToString("N"));
@@ -324,7 +326,7 @@ namespace UnityEngine
             if (!more || co.done) { co.done = true; coroutines.Remove(co); return; }
             object w = co.routine.Current;
             co.frame = Time.frameCount;
-            if (w is IEnumerator nested) w = StartCoroutine(co.owner, nested, null);
+            if (w is IEnumerator nested && !(w is CustomYieldInstruction)) w = StartCoroutine(co.owner, nested, null);
             if (w is WaitForSeconds s) co.until = Time.time + s.seconds - 0.0001f;
             else if (w is WaitForSecondsRealtime r) co.until = Time.unscaledTime + r.waitTime - 0.0001f;
             co.wait = w;
@@ -372,6 +374,7 @@ namespace UnityEngine
             Task[] wait;
             lock (pending) { wait = pending.ToArray(); pending.Clear(); }
             try { Task.WaitAll(wait, 30000); } catch (Exception) { }
+            while (arrived.TryDequeue(out Action done)) done();
             keysUp.Clear(); keysUp.UnionWith(keysDown);
             keysDown.Clear(); keysDown.UnionWith(keysNext);
             keysHeld.Clear(); keysHeld.UnionWith(keysNext);

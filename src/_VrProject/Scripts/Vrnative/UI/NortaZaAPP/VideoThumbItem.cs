@@ -9,7 +9,7 @@ using System;
 using UnityEngine.SceneManagement;
 using ZENNETO.StanderMobile.Utilites;
 using DG.Tweening;
-using LanmeTix.Network;
+using SydeviaSDK.Network;
 using LitJson;
 
 public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler

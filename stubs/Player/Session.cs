@@ -1,0 +1,169 @@
+// Stand-in for the Unity Android player: one run of the app and the commands a person gives it.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public class Session
+    {
+        public bool Ended { get { return Host.QuitRequested; } }
+
+        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR.</summary>
+        public static Session Start(params string[] args)
+        {
+            string data = null, config = null;
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--build-config") config = args[++i];
+            }
+            Host.Reset(data);
+            Host.ResourceFiles.Clear();
+            if (config != null) Host.ResourceFiles["BuildConfig"] = System.IO.Path.GetFullPath(config);
+            Scenes.Install();
+            Host.LoadSceneNow(Scenes.First);
+            return new Session();
+        }
+
+        public string Run(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return "";
+            int sp = line.IndexOf(' ');
+            string cmd = sp < 0 ? line : line.Substring(0, sp), rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+            switch (cmd)
+            {
+                case "wait":
+                    Host.Run(rest.Length == 0 ? 1f : float.Parse(rest, CultureInfo.InvariantCulture));
+                    return "";
+                case "scene": return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "\n";
+                case "show": return Show(rest);
+                case "click": return Click(rest);
+                case "type":
+                    {
+                        int s = rest.IndexOf(' ');
+                        return Type(s < 0 ? rest : rest.Substring(0, s), s < 0 ? "" : rest.Substring(s + 1));
+                    }
+                case "key": Host.Press(rest); Host.Step(); Host.Step(); return "";
+                case "say": Devices.Say(rest); Host.Step(); return "";
+                case "quit": Host.Quit(); return "";
+                default: return "unknown command: " + cmd + "\n";
+            }
+        }
+
+        // ------------------------------------------------------------ finding objects
+        static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+        static IEnumerable<GameObject> Active()
+        {
+            var list = new List<GameObject>();
+            foreach (GameObject r in Host.Roots.ToArray()) Walk(r, list);
+            return list;
+        }
+        static void Walk(GameObject g, List<GameObject> list)
+        {
+            if (!g.activeInHierarchy) return;
+            list.Add(g);
+            foreach (Transform c in g.transform) Walk(c.gameObject, list);
+        }
+        /// <summary>The first active object, in hierarchy order, whose path from its root ends with PATH.</summary>
+        public static GameObject Find(string path)
+        {
+            return Active().FirstOrDefault(g => { string p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); });
+        }
+
+        // ------------------------------------------------------------ show
+        string Show(string path)
+        {
+            var sb = new StringBuilder();
+            if (path.Length == 0) foreach (GameObject r in Host.Roots.ToArray()) Print(r, 0, sb);
+            else
+            {
+                GameObject g = Find(path);
+                if (g == null) return "no active object " + path + "\n";
+                Print(g, 0, sb);
+            }
+            return sb.ToString();
+        }
+        static void Print(GameObject g, int depth, StringBuilder sb)
+        {
+            if (!g.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(g.name);
+            foreach (Component c in g.GetComponents<Component>())
+            {
+                string seen = Seen(c);
+                if (seen != null) sb.Append(" | ").Append(seen);
+            }
+            sb.Append('\n');
+            foreach (Transform c in g.transform) Print(c.gameObject, depth + 1, sb);
+        }
+        static string Seen(Component c)
+        {
+            if (c is Behaviour b && !b.enabled && (c is Graphic || c is Selectable)) return null;
+            switch (c)
+            {
+                case Text t: return "\"" + t.text + "\"";
+                case TMP_Text t: return "\"" + t.text + "\"";
+                case Toggle t: return t.isOn ? "on" : "off";
+                case Slider s: return "slider " + s.value.ToString("0.##", CultureInfo.InvariantCulture);
+                case InputField i: return "input \"" + i.text + "\"";
+                case TMP_InputField i: return "input \"" + i.text + "\"";
+                case Button btn: return btn.interactable ? null : "not interactable";
+                case Image i: return i.sprite != null && i.sprite.name.Length > 0 ? "image " + i.sprite.name : null;
+                default: return null;
+            }
+        }
+
+        // ------------------------------------------------------------ click and type
+        string Click(string path)
+        {
+            GameObject g = Find(path);
+            if (g == null)
+            {
+                if (Host.ClickGUI(path)) return "";
+                return "no active object " + path + "\n";
+            }
+            var button = g.GetComponents<Button>().FirstOrDefault();
+            var toggle = g.GetComponents<Toggle>().FirstOrDefault();
+            if (button != null)
+            {
+                if (!button.interactable) return path + " is not interactable\n";
+                button.onClick.Invoke();
+            }
+            else if (toggle != null)
+            {
+                if (!toggle.interactable) return path + " is not interactable\n";
+                toggle.isOn = !toggle.isOn;
+            }
+            else
+            {
+                var e = new PointerEventData(EventSystem.current) { pointerEnter = g, pointerPress = g };
+                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerClickHandler);
+                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerExitHandler);
+            }
+            Host.Step();
+            return "";
+        }
+        string Type(string path, string text)
+        {
+            GameObject g = Find(path);
+            if (g == null) return "no active object " + path + "\n";
+            var input = g.GetComponents<InputField>().FirstOrDefault();
+            var tmp = g.GetComponents<TMP_InputField>().FirstOrDefault();
+            if (input != null) { input.text = text; input.onEndEdit.Invoke(text); }
+            else if (tmp != null) { tmp.text = text; tmp.onEndEdit.Invoke(text); }
+            else return path + " has no input field\n";
+            Host.Step();
+            return "";
+        }
+    }
+}
