@@ -92,8 +92,16 @@ namespace UnityEngine
             {
                 buildingScene = was;
                 var d = deferred; deferred = list;
+                foreach (Component c in d) if (!c.destroyed && !c.cloned) Serializer.Fill(c);
                 foreach (Component c in d) if (!c.destroyed) Refresh(c);
             }
+        }
+        /// <summary>Sets a serialized field as a scene's link does; the scene-object rule leaves it as set, even null.</summary>
+        public static void Link(Component c, string field, object value)
+        {
+            var f = Serializer.Fields(c.GetType()).First(x => x.Name == field);
+            f.SetValue(c, value);
+            Serializer.linked.Add((c, field));
         }
         /// <summary>Runs a scene declaration's code: objects it makes are scene objects, woken when it ends.</summary>
         public static void Declare(Action build) { BuildScene(build); }
@@ -165,8 +173,7 @@ namespace UnityEngine
             c.go = g;
             g.comps.Add(c);
             if (!g.isAsset) components.Add(c);
-            Serializer.Fill(c);
-            if (deferred != null && buildingScene) deferred.Add(c); else Refresh(c);
+            if (deferred != null && buildingScene) deferred.Add(c); else { Serializer.Fill(c); Refresh(c); }
             return c;
         }
 
@@ -287,6 +294,7 @@ namespace UnityEngine
                 n.go = g; g.comps.Add(n); components.Add(n);
                 if (c is Behaviour b) ((Behaviour)n).en = b.en;
                 map[c] = n;
+                n.cloned = true;
                 deferred.Add(n);
             }
             foreach (Transform child in src.tr.children.ToArray())
@@ -445,8 +453,10 @@ namespace UnityEngine
         internal static GameObject BuildPrefab(string path)
         {
             if (PrefabBuilder == null) return null;
+            GameObject g = null;
             bool was = buildingAsset; buildingAsset = true;
-            try { return PrefabBuilder(path); } finally { buildingAsset = was; }
+            try { BuildScene(() => g = PrefabBuilder(path)); } finally { buildingAsset = was; }
+            return g;
         }
         internal static GameObject PlainAsset(string name)
         {

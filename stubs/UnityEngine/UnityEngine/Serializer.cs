@@ -13,6 +13,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
         static readonly Assembly engine = typeof(Object).Assembly;
+        internal static readonly HashSet<(Component, string)> linked = new HashSet<(Component, string)>();
 
         internal static FieldInfo[] Fields(Type type)
         {
@@ -40,7 +41,7 @@ namespace UnityEngine
             {
                 Type t = f.FieldType;
                 object v = f.GetValue(c);
-                if (v != null) continue;
+                if (v != null || linked.Contains((c, f.Name))) continue;
                 if (t == typeof(string)) f.SetValue(c, "");
                 else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
