@@ -52,7 +52,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder)
         {
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
-            pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
+            pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
             Time.Reset();
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "unity-player-" + Guid.NewGuid().ToString("N"));
