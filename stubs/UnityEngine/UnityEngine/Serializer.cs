@@ -1,6 +1,6 @@
 // Stand-in for what Unity's serializer gives a script: defaults for serialized fields ("" strings, empty
-// lists, new [Serializable] instances), scene objects for object fields a scene would have filled, and the
-// field copy of Instantiate with references inside the copy pointed at the copy.
+// lists, new [Serializable] instances), scene objects for object fields a scene would have filled (a declared
+// child of the field's name, else a new one), and the field copy of Instantiate with references inside the copy pointed at the copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +48,8 @@ namespace UnityEngine
                 else if (IsSerializableClass(t)) f.SetValue(c, Activator.CreateInstance(t, true));
                 else if (g.isScene && IsObjectField(t) && !t.IsAbstract && Depth(g) < 8 && !HeldAbove(g, t))
                 {
-                    GameObject child = Host.SceneChild(g, f.Name);
+                    Transform named = g.transform.children.FirstOrDefault(k => !k.destroyed && k.name == f.Name);
+                    GameObject child = named != null ? named.gameObject : Host.SceneChild(g, f.Name);
                     f.SetValue(c, t == typeof(GameObject) ? (object)child : child.GetComponent(t));
                 }
             }
