@@ -54,6 +54,7 @@ namespace UnityEngine
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "unity-player-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataFolder);
             PlayerPrefs.Load();
+            AndroidDevice.Reset();
             active = new Scene(0, "");
         }
 

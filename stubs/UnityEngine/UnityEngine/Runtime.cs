@@ -162,8 +162,8 @@ namespace UnityEngine
         public static string deviceName { get { return "Pico"; } }
         public static DeviceType deviceType { get { return DeviceType.Handheld; } }
         public static string operatingSystem { get { return "Android OS 8.1.0 / API-27"; } }
-        public static float batteryLevel { get { return 0.8f; } }
-        public static BatteryStatus batteryStatus { get { return BatteryStatus.Discharging; } }
+        public static float batteryLevel { get { return AndroidDevice.Battery / 100f; } }
+        public static BatteryStatus batteryStatus { get { return AndroidDevice.Charging ? BatteryStatus.Charging : BatteryStatus.Discharging; } }
         public static int systemMemorySize { get { return 4096; } }
         public static string graphicsDeviceName { get { return "Adreno"; } }
     }
