@@ -52,7 +52,7 @@ namespace Player
                         return Type(s < 0 ? rest : rest.Substring(0, s), s < 0 ? "" : rest.Substring(s + 1));
                     }
                 case "key": Host.Press(rest); Host.Step(); Host.Step(); return "";
-                case "say": Devices.Say(rest); Host.Step(); return "";
+                case "say": if (!AndroidDevice.Say(rest)) return "nobody is listening\n"; Host.Step(); return "";
                 case "quit": Host.Quit(); return "";
                 default: return "unknown command: " + cmd + "\n";
             }
@@ -82,7 +82,7 @@ namespace Player
         string Show(string path)
         {
             var sb = new StringBuilder();
-            if (path.Length == 0) foreach (GameObject r in Host.Roots.ToArray()) Print(r, 0, sb);
+            if (path.Length == 0) foreach (GameObject r in Host.Roots.ToArray()) { if (r.hideFlags != HideFlags.HideInHierarchy) Print(r, 0, sb); }
             else
             {
                 GameObject g = Find(path);
@@ -129,27 +129,13 @@ namespace Player
                 if (Host.ClickGUI(path)) return "";
                 return "no active object " + path + "\n";
             }
-            var button = g.GetComponents<Button>().FirstOrDefault();
-            var toggle = g.GetComponents<Toggle>().FirstOrDefault();
-            if (button != null)
-            {
-                if (!button.interactable) return path + " is not interactable\n";
-                button.onClick.Invoke();
-            }
-            else if (toggle != null)
-            {
-                if (!toggle.interactable) return path + " is not interactable\n";
-                toggle.isOn = !toggle.isOn;
-            }
-            else
-            {
-                var e = new PointerEventData(EventSystem.current) { pointerEnter = g, pointerPress = g };
-                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerEnterHandler);
-                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerUpHandler);
-                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerClickHandler);
-                ExecuteEvents.Execute(g, e, ExecuteEvents.pointerExitHandler);
-            }
+            var selectable = g.GetComponents<Selectable>().FirstOrDefault(x => x is Button || x is Toggle);
+            if (selectable != null && !selectable.IsInteractable()) return path + " is not interactable\n";
+            var e = new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { gameObject = g } };
+            var handlers = selectable != null ? new Component[] { selectable } : g.GetComponents<Component>();
+            foreach (var h in handlers.OfType<IPointerEnterHandler>()) h.OnPointerEnter(e);
+            foreach (var h in handlers.OfType<IPointerClickHandler>()) h.OnPointerClick(e);
+            foreach (var h in handlers.OfType<IPointerExitHandler>()) h.OnPointerExit(e);
             Host.Step();
             return "";
         }

@@ -134,6 +134,7 @@ namespace UnityEngine
             foreach (Transform c in g.tr.children.ToArray()) Collect(c.go, inactive, list);
         }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren<Component>(includeInactive).Where(type.IsInstanceOfType).ToArray(); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = tr; t != null; t = t.parentT)
@@ -191,6 +192,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { go.GetComponentsInChildren(includeInactive, result); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { return go.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
