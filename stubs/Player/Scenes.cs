@@ -7,16 +7,18 @@ using UnityEngine;
 
 namespace Player
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string First = "InitScene";
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
         {
-            { "InitScene", InitScene },
+            { "InitScene", InitScene }, { "UpdateScene", UpdateScene }, { "MainScene", MainScene },
+            { "PlaySceneIMAX", PlaySceneIMAX }, { "PlayScene180", PlayScene180 }, { "PlayScene360", PlayScene360 },
+            { "ShowWebView", ShowWebView }, { "TestWebViewLoadMenu", TestWebViewLoadMenu }, { "APIToolScene", APIToolScene },
+            { "TestGlob", TestGlob },
         };
-        static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>
-        {
-        };
+        static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+        static Scenes() { MenuPrefabs(prefabs); PlayPrefabs(prefabs); }
 
         public static void Install()
         {
@@ -38,10 +40,5 @@ namespace Player
         static GameObject Obj(string name, Transform parent, params Type[] components) { return Obj(name, parent, true, components); }
         static GameObject Root(string name, params Type[] components) { return Obj(name, null, true, components); }
         static void Link<T>(GameObject g, string field, object value) where T : Component { Host.Link(g.GetComponent<T>(), field, value); }
-
-        // ------------------------------------------------------------ scenes
-        static void InitScene()
-        {
-        }
     }
 }
