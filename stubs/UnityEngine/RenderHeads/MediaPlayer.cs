@@ -1,7 +1,7 @@
 // Stand-in for RenderHeads AVPro Video (1.x) MediaPlayer: it decodes nothing. Opening raises MetaDataReady and ReadyToPlay
 // in the next Update; playing raises Started, buffers one frame (StartedBuffering, FinishedBuffering, FirstFrameReady the
-// first time), then the time advances with game time and the playback rate over a nominal length (NominalLength) until
-// FinishedPlaying. A seek raises FinishedSeeking and buffers again.
+// first time), then the time advances with game time and the playback rate over a nominal length (NominalLength, or
+// ClipLength for the app's own StreamingAssets clips) until FinishedPlaying. A seek raises FinishedSeeking and buffers again.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -41,6 +41,8 @@ namespace RenderHeads.Media.AVProVideo
         public enum FileLocation { AbsolutePathOrURL, RelativeToStreamingAssetsFolder }
         /// <summary>How long every video lasts, in seconds.</summary>
         public static float NominalLength = 600f;
+        /// <summary>How long the app's own clips (opened from StreamingAssets, e.g. the boot animations) last, in seconds.</summary>
+        public static float ClipLength = 5f;
         /// <summary>The full path or URL last opened by any player.</summary>
         public static string LastPath;
 
@@ -48,7 +50,7 @@ namespace RenderHeads.Media.AVProVideo
         readonly MediaPlayerEvent events = new MediaPlayerEvent();
         bool opened, metaSent, playing, startPending, seeking, firstFrame, finished;
         int buffering;
-        float timeMs, volume = 1f, rate = 1f;
+        float length = NominalLength, timeMs, volume = 1f, rate = 1f;
 
         public MediaPlayerEvent Events { get { return events; } }
         public IMediaControl Control { get { return this; } }
@@ -60,6 +62,7 @@ namespace RenderHeads.Media.AVProVideo
             m_VideoPath = path;
             LastPath = location == FileLocation.RelativeToStreamingAssetsFolder ? Application.streamingAssetsPath + "/" + path : path;
             opened = true;
+            length = location == FileLocation.RelativeToStreamingAssetsFolder ? ClipLength : NominalLength;
             metaSent = playing = startPending = seeking = firstFrame = finished = false;
             buffering = 0;
             timeMs = 0;
@@ -78,11 +81,11 @@ namespace RenderHeads.Media.AVProVideo
 
         public bool IsPlaying() { return playing; }
         public float GetCurrentTimeMs() { return timeMs; }
-        public float GetDurationMs() { return metaSent ? NominalLength * 1000f : 0f; }
+        public float GetDurationMs() { return metaSent ? length * 1000f : 0f; }
         public void Seek(float ms)
         {
             if (!opened) return;
-            timeMs = Mathf.Clamp(ms, 0f, NominalLength * 1000f);
+            timeMs = Mathf.Clamp(ms, 0f, length * 1000f);
             finished = false;
             seeking = true;
             buffering = 2;
@@ -106,8 +109,8 @@ namespace RenderHeads.Media.AVProVideo
             }
             if (!playing || buffering > 0) return;
             timeMs += Time.deltaTime * rate * 1000f;
-            if (timeMs < NominalLength * 1000f) return;
-            timeMs = NominalLength * 1000f;
+            if (timeMs < length * 1000f) return;
+            timeMs = length * 1000f;
             playing = false;
             finished = true;
             Raise(MediaPlayerEvent.EventType.FinishedPlaying);

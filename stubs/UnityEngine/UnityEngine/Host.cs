@@ -20,6 +20,8 @@ namespace UnityEngine
         public static Func<string, bool> SceneBuilder;
         /// <summary>Builds the declared prefab at a Resources path, or null when none is declared.</summary>
         public static Func<string, GameObject> PrefabBuilder;
+        /// <summary>Builds the declared data asset (a ScriptableObject) at a Resources path, or null when none is declared.</summary>
+        public static Func<string, Object> AssetBuilder;
         public static List<string> SceneNames = new List<string>();
         public static string DataFolder;
         /// <summary>Files that stand for Resources paths (e.g. another build's BuildConfig).</summary>
@@ -94,7 +96,7 @@ namespace UnityEngine
                 buildingScene = was;
                 var d = deferred; deferred = list;
                 foreach (Component c in d) if (!c.destroyed && !c.cloned) Serializer.Fill(c);
-                foreach (Component c in d) if (!c.destroyed) Refresh(c);
+                foreach (Component c in d.OrderBy(Order)) if (!c.destroyed) Refresh(c);
             }
         }
         /// <summary>Sets a serialized field as a scene's link does; the scene-object rule leaves it as set, even null.</summary>
@@ -167,6 +169,9 @@ namespace UnityEngine
         }
 
         // ---------------------------------------------------------------- components and lifecycle
+        /// <summary>The project's Script Execution Order: a type with a lower number wakes first when a scene or hierarchy wakes.</summary>
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+        static int Order(Component c) { int o; return ExecutionOrder.TryGetValue(c.GetType(), out o) ? o : 0; }
         internal static Component AddComponent(GameObject g, Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return g.tr;
@@ -181,6 +186,7 @@ namespace UnityEngine
         /// <summary>Sends Awake/OnEnable/OnDisable to match the object's active state, down its children.</summary>
         internal static void Refresh(GameObject g)
         {
+            if (ExecutionOrder.Count > 0) foreach (Component c in g.GetComponentsInChildren<Component>(true).Where(c => Order(c) < 0).OrderBy(Order)) Refresh(c);
             foreach (Component c in g.comps.ToArray()) Refresh(c);
             foreach (Transform t in g.tr.children.ToArray()) Refresh(t.go);
         }
@@ -190,7 +196,7 @@ namespace UnityEngine
             if (deferred != null && deferred.Contains(c)) return;
             bool on = c.go.activeInHierarchy;
             if (on && !c.awoken) { c.awoken = true; Call(c, "Awake"); }
-            bool enable = on && b.en && !c.destroyed;
+            bool enable = c.go.activeInHierarchy && b.en && !c.destroyed;
             if (enable && !c.enabledCalled) { c.enabledCalled = true; Call(c, "OnEnable"); }
             else if (!enable && c.enabledCalled)
             {

@@ -250,7 +250,7 @@ namespace UnityEngine
                 string file = FindFile(path);
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
             }
-            if (typeof(ScriptableObject).IsAssignableFrom(type)) return (Object)Activator.CreateInstance(type, true);
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return Host.AssetBuilder?.Invoke(path) ?? (Object)Activator.CreateInstance(type, true);
             if (type == typeof(Sprite)) return Sprite.Create(Texture2D.Blank(Path.GetFileName(path)), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             if (typeof(Texture).IsAssignableFrom(type)) return Texture2D.Blank(Path.GetFileName(path));
             return null;
