@@ -2642,7 +2642,7 @@ namespace WelvaVan
         private long curTimeStamp;
         private string uuid;
 
-        private string aesPwd = "AES_KEY_PLACEHOLDER";
+        private string aesPwd = "AES_KEY_PLACEHOL";
         private string userDataStrByAES = "";
 
         //取得AES加密的数据
