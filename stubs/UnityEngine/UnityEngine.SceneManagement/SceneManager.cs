@@ -54,9 +54,11 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
         internal static void Raise(Scene old, Scene now)
         {
-            if (old.IsValid()) sceneUnloaded?.Invoke(old);
-            sceneLoaded?.Invoke(now, LoadSceneMode.Single);
-            activeSceneChanged?.Invoke(old, now);
+            if (old.IsValid()) Logged(() => sceneUnloaded?.Invoke(old));
+            Logged(() => sceneLoaded?.Invoke(now, LoadSceneMode.Single));
+            Logged(() => activeSceneChanged?.Invoke(old, now));
         }
+        // as in Unity, a handler's exception is logged and ends that event's call, not the frame
+        static void Logged(Action raise) { try { raise(); } catch (Exception e) { Debug.LogException(e); } }
     }
 }

@@ -190,7 +190,7 @@ namespace UnityEngine
             if (deferred != null && deferred.Contains(c)) return;
             bool on = c.go.activeInHierarchy;
             if (on && !c.awoken) { c.awoken = true; Call(c, "Awake"); }
-            bool enable = on && b.en && !c.destroyed;
+            bool enable = c.go.activeInHierarchy && b.en && !c.destroyed;   // not when its Awake deactivated it
             if (enable && !c.enabledCalled) { c.enabledCalled = true; Call(c, "OnEnable"); }
             else if (!enable && c.enabledCalled)
             {
