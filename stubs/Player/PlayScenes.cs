@@ -153,20 +153,9 @@ namespace Player
             Link<VoidePlayManager>(g, "mediaPlayer", g.GetComponent<AVProMediaPlayManager>());
             return g.GetComponent<VoidePlayManager>();
         }
-        /// <summary>The bullet chat and what a play scene's colour and emoji assets hold.</summary>
+        /// <summary>The bullet chat: requests, colours and emoji, and the messages shown.</summary>
         static void Bullets(Transform parent)
         {
-            var colors = Resources.Load<ColorAsset>("Color/ColorAsset");
-            string[] c = { "炫彩#FF5F6D#FFC371", "海蓝#36D1DC#5B86E5", "金辉#F7971E#FFD200", "白色#FFFFFF#FFFFFF", "红色#FF4D4F#FF4D4F", "橙色#FFA940#FFA940", "绿色#73D13D#73D13D", "蓝色#40A9FF#40A9FF" };
-            if (colors.colorDatas.Count == 0)
-                for (int i = 0; i < c.Length; i++)
-                {
-                    string[] v = c[i].Split('#');
-                    colors.AddColor((i + 1).ToString(), v[0], null, "#" + v[1], "#" + v[1], "#" + v[2], "#" + v[2]);
-                }
-            var emoji = Resources.Load<EmojiAsset>("Emoji/EmojiAsset");
-            string[] ids = { "[微笑]", "[大笑]", "[点赞]", "[鼓掌]" };
-            if (emoji.EmojiDataList.Count == 0) for (int i = 0; i < ids.Length; i++) emoji.AddEmoji(ids[i], "e0" + (i + 1));
             Obj("BulletChat", parent, typeof(BulletChatSystem));
             var s = With("BulletShow", parent, typeof(BulletChatShowUI), "BulletMsgPrefab", Prefab("BulletMsg"));
             Link<BulletChatShowUI>(s, "BulletMsgMoveTime", 200f);
