@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using WelvaVan;
 
@@ -36,6 +37,7 @@ namespace Player
             Link<MenuUI_NextBtn>(nx, "button", nx.GetComponent<Button>());
             Link<Play2DMenuUI>(g, "nextBtn", nx.GetComponent<MenuUI_NextBtn>());
             Rates(Obj("speedTransform", t).transform);
+            Slide("videoTimeSlider", t, m.OnPlayProgressPointerDown, null, null, m.OnPlayProgressPointerExit);
             Obj("Video2DBriefPlane", n, typeof(VodVideoDetailPanel));
             var s = With("Serial2D", n, typeof(VideoSerial2DManager), "voidePlayManager", vp);
             Link<VideoSerial2DManager>(s, "varietyPrefab", Prefab("VarietyItem"));
@@ -129,6 +131,14 @@ namespace Player
             }
             return a;
         }
+        /// <summary>A slider with the EventTrigger entries the inspector would have put on it: what a pointer's down, up, click and exit call.</summary>
+        static Slider Slide(string name, Transform parent, UnityAction down, UnityAction up, UnityAction click, UnityAction exit)
+        {
+            var g = Obj(name, parent, typeof(Slider), typeof(PointerTrigger));
+            var p = g.GetComponent<PointerTrigger>();
+            p.down = down; p.up = up; p.click = click; p.exit = exit;
+            return g.GetComponent<Slider>();
+        }
         static void Rates(Transform t) { foreach (string r in new[] { "0.75", "1.0", "1.25", "1.5", "2.0" }) Obj("Rate_" + r, t, typeof(Button)); }
         static GameObject ColorBtn(Type item)
         {
@@ -149,8 +159,9 @@ namespace Player
         }
         static VoidePlayManager Video()
         {
-            var g = Root("VideoPlayer", typeof(AVProMediaPlayManager), typeof(VoidePlayManager));
-            Link<VoidePlayManager>(g, "mediaPlayer", g.GetComponent<AVProMediaPlayManager>());
+            // its own root, before the player's: on leaving, its OnDestroy saves the bookmark at the player's time
+            var g = Root("PlayManager", typeof(VoidePlayManager));
+            Link<VoidePlayManager>(g, "mediaPlayer", Root("VideoPlayer", typeof(AVProMediaPlayManager)).GetComponent<AVProMediaPlayManager>());
             return g.GetComponent<VoidePlayManager>();
         }
         /// <summary>The bullet chat: requests, colours and emoji, and the messages shown.</summary>
@@ -168,13 +179,21 @@ namespace Player
             reset.GetComponent<Button>().onClick.AddListener(reset.GetComponent<FollowCamera>().OnResetBtnClicked);
             var bar = Obj("UIControlBar", p, typeof(CanvasGroup), typeof(UIControlBarFollowCamera), typeof(PlayerControlUI), typeof(PlayMenuUIPositionTool)).transform;
             var menu = Obj("PlayMenu", bar, typeof(PlayMenuUI)).transform;
-            Btn("BulletTogBtn", menu, menu.GetComponent<PlayMenuUI>().OnBulletTogBtnClick);
+            var m = menu.GetComponent<PlayMenuUI>();
+            Btn("BulletTogBtn", menu, m.OnBulletTogBtnClick);
+            Slide("TimeSlider", menu, m.OnSliderDragingDownForPlayerSlider, m.OnPlayProgressByPico, m.OnPlayProgressClick2, m.OnSliderDragingExitForPlayerSlider);
+            Slide("VolumeSlider", menu, m.OnSliderDragingDown, null, null, m.OnSliderDragingExit).onValueChanged.AddListener(v => m.OnVolume_ValueChange());
+            Slide("ScreenSlider", menu, null, null, null, null).onValueChanged.AddListener(v => m.OnScreen_ValueChange());
             Rates(Obj("LevelGroup", Obj("Settings_Rate", menu).transform).transform);
             Items<PlaySceneLeftVideoThumbItem>(Obj("LeftFavouritePanel", bar, typeof(PlaySceneLeftVideoList)).transform, 4, "Item");
             var d = Obj("RightDetailPanel", bar, typeof(PlaySceneVideoDetail));
-            var tabs = Obj("Tabs", d.transform).transform;
-            Link<PlaySceneVideoDetail>(d, "serialToggel", Obj("serialToggel", tabs, typeof(Toggle)).GetComponent<Toggle>());
-            Link<PlaySceneVideoDetail>(d, "detailToggel", Obj("detailToggel", tabs, typeof(Toggle)).GetComponent<Toggle>());
+            var tabs = Obj("Tabs", d.transform, typeof(ToggleGroup)).transform;
+            foreach (string k in new[] { "serialToggel", "detailToggel" })
+            {
+                var tab = Obj(k, tabs, typeof(Toggle)).GetComponent<Toggle>();
+                tab.group = tabs.GetComponent<ToggleGroup>();
+                Link<PlaySceneVideoDetail>(d, k, tab);
+            }
             Obj("detailPanel", d.transform, typeof(VodVideoDetailPanel));
             var sp = Obj("serialPanel", d.transform).transform;
             var vy = Obj("varietyPanel", d.transform).transform;
@@ -197,5 +216,15 @@ namespace Player
             Host.Link(cm, "uiControllerBar", bar.gameObject);
             Host.Link(cm, "group", bar.GetComponent<CanvasGroup>());
         }
+    }
+
+    /// <summary>Stand-in for the inspector's EventTrigger: listeners of a pointer's down, up, click and exit on an object.</summary>
+    public class PointerTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IPointerExitHandler
+    {
+        public UnityAction down, up, click, exit;
+        public void OnPointerDown(PointerEventData e) { down?.Invoke(); }
+        public void OnPointerUp(PointerEventData e) { up?.Invoke(); }
+        public void OnPointerClick(PointerEventData e) { click?.Invoke(); }
+        public void OnPointerExit(PointerEventData e) { exit?.Invoke(); }
     }
 }

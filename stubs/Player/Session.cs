@@ -108,6 +108,7 @@ namespace Player
             if (c is Behaviour b && !b.enabled && (c is Graphic || c is Selectable)) return null;
             switch (c)
             {
+                case Transform t: return t.localScale == Vector3.zero ? "scale 0" : null;   // shrunk to nothing: nobody sees it
                 case Text t: return "\"" + t.text + "\"";
                 case TMP_Text t: return "\"" + t.text + "\"";
                 case Toggle t: return t.isOn ? "on" : "off";
@@ -134,6 +135,8 @@ namespace Player
             var e = new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { gameObject = g } };
             var handlers = selectable != null ? new Component[] { selectable } : g.GetComponents<Component>();
             foreach (var h in handlers.OfType<IPointerEnterHandler>()) h.OnPointerEnter(e);
+            foreach (var h in handlers.OfType<IPointerDownHandler>()) h.OnPointerDown(e);
+            foreach (var h in handlers.OfType<IPointerUpHandler>()) h.OnPointerUp(e);
             foreach (var h in handlers.OfType<IPointerClickHandler>()) h.OnPointerClick(e);
             foreach (var h in handlers.OfType<IPointerExitHandler>()) h.OnPointerExit(e);
             Host.Step();

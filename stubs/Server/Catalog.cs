@@ -30,6 +30,7 @@ namespace Stubs
         public string url, channel, category, parent, date;
         public List<string> products = new List<string>(), dates = new List<string>();
         public int duration = 3600, head, tail, episodes, num;
+        public bool byDate;  // a variety listed by its dates, not in the all-dates (year/month) view
         internal List<Vod> eps = new List<Vod>();
     }
 
@@ -111,11 +112,11 @@ namespace Stubs
                         customFields = new[] { new { key = "playFromTerminal", value = m.terminal } } },
                     picUrl = Pic(v.id), superScript = Script(v), zjVrPlayType = v.play, isFavorite = u.Favs.Contains(v.id) ? "1" : "0", rangeTime = m?.range ?? "",
                     zjChannelInfo = Live(v), headDuration = v.head.ToString(), tailDuration = v.tail.ToString(), elapsetime = v.duration.ToString(),
-                    displayType = DisplayType(v), includeDate = top.kind == "variety" ? "0" : "1" },
+                    displayType = DisplayType(v), includeDate = top.kind == "variety" && !top.byDate ? "0" : "1" },
                 guessVods = Recommend(v, 0, 4).Select(g => new { id = g.id, name = g.name, mediaFiles = Media(g), vodtype = "0", url = DetailUrl(g), picUrl = Pic(g.id), zjVrPlayType = g.play }).ToList(),
                 fathervodlist = v.parent == null ? null : new[] { new { vodid = top.id, fatherVodCode = top.id, fatherVisitTimes = "0", sitcomnum = Count(v), vodtype = "0", name = top.name,
-                    includeDate = top.kind == "variety" ? "0" : "1" } },
-                sitcoms = v.eps.Count == 0 ? null : new { sitcomSize = v.eps.Count.ToString(), list = eps.Select((e, i) => new { index = e.num.ToString(), sitcomnum = e.num.ToString(),
+                    includeDate = top.kind == "variety" && !top.byDate ? "0" : "1" } },
+                sitcoms = v.eps.Count == 0 ? null : new { sitcomSize = v.eps.Count.ToString(), list = eps.Select((e, i) => new { index = (i + 1).ToString(), sitcomnum = e.num.ToString(),
                     vodId = e.id, vodShareId = e.id, cpId = "cp01", vodName = e.name, producedate = e.date ?? "2023", url = DetailUrl(e), picUrl = Pic(e.id), custContentType = "1",
                     mediafiles = Media(e), headDuration = e.head.ToString(), tailDuration = e.tail.ToString(), elapsetime = e.duration.ToString(), displayType = DisplayType(e),
                     vodDate = e.date ?? "", markIndex = i }).ToList() }

@@ -203,8 +203,10 @@ namespace Stubs
         {
             var v = Catalog.Find(r.Q("channelID"));
             if (v == null || v.kind != "live") return new { result = new { retCode = "144020001", retMsg = "频道不存在" }, authorizeResult = NoAuth };
-            return new { result = new { retCode = "0", retMsg = "success" }, authorizeResult = NoAuth, attachedPlayURL = "",
-                playURL = Catalog.Aikan + "/live/" + v.id + ".m3u8?businessType=" + r.Q("businessType") + "&playbillID=" + r.Q("playbillID") };
+            string url = Catalog.Aikan + "/live/" + v.id + ".m3u8?businessType=";
+            // attachedPlayURL: the timeshift stream, to which the app appends its playseek
+            return new { result = new { retCode = "0", retMsg = "success" }, authorizeResult = NoAuth, attachedPlayURL = url + "PLTV",
+                playURL = url + r.Q("businessType") + "&playbillID=" + r.Q("playbillID") };
         }
 
         // ---- gateway (gw.aikan, https) ----

@@ -1,7 +1,7 @@
 // Stand-in for RenderHeads AVPro Video (1.x) MediaPlayer: it decodes nothing. Opening raises MetaDataReady and ReadyToPlay
 // in the next Update; playing raises Started, buffers one frame (StartedBuffering, FinishedBuffering, FirstFrameReady the
 // first time), then the time advances with game time and the playback rate over a nominal length (NominalLength, or
-// ClipLength for the app's own StreamingAssets clips) until FinishedPlaying. A seek raises FinishedSeeking and buffers again.
+// ClipLength for the app's own StreamingAssets clips) until FinishedPlaying. A seek elsewhere raises FinishedSeeking and buffers again.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -84,8 +84,9 @@ namespace RenderHeads.Media.AVProVideo
         public float GetDurationMs() { return metaSent ? length * 1000f : 0f; }
         public void Seek(float ms)
         {
-            if (!opened) return;
-            timeMs = Mathf.Clamp(ms, 0f, length * 1000f);
+            ms = Mathf.Clamp(ms, 0f, length * 1000f);
+            if (!opened || ms == timeMs) return;
+            timeMs = ms;
             finished = false;
             seeking = true;
             buffering = 2;

@@ -79,11 +79,13 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour { }
 
-    public class Slider : Selectable
+    /// <summary>A pointer pressed on it moves it to the pointed place: the player points at an object's middle.</summary>
+    public class Slider : Selectable, IPointerDownHandler
     {
         float v;
         public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
         public float value { get { return v; } set { value = Mathf.Clamp01(value); if (v == value) return; v = value; onValueChanged.Invoke(v); } }
+        public void OnPointerDown(PointerEventData eventData) { if (isActiveAndEnabled && IsInteractable()) value = 0.5f; }
     }
 
     public class Scrollbar : Selectable
