@@ -160,9 +160,9 @@ public class ProductCenterManager : MonoBehaviour
             return;
         }
 
-        mPopView.InitData(vo);
-
         mPopView.gameObject.SetActive(true);
+
+        mPopView.InitData(vo);
     }
     void OnProductSelectHandler(ProductCenterItem item, ProductListItemVo obj)
     {

@@ -137,7 +137,8 @@ namespace Player
             Nulls(Obj("mTempleteManager", ch, typeof(ContentTemplateManager)).GetComponent<ContentTemplateManager>(), "template", "currentTemplate");
             Link<VideoContentJumpManager>(main, "mgr", ch.GetComponent<ChannelMasterManager>());
             Obj("EPG_ShopTran", menu).tag = "EPG_ShopTran";
-            Obj("UserBtn", menu, typeof(Button), typeof(CheckUserInfo));
+            GameObject user = Obj("UserBtn", menu, typeof(Button), typeof(CheckUserInfo));
+            foreach (string f in new[] { "userIcon", "guestIcon" }) Link<CheckUserInfo>(user, f, Pic(f));
             Transform top = Obj("TopBar", menu, typeof(TopBarManager)).transform;
             Obj("Battery", top, typeof(TopBarBattery)); Obj("Wifi", top, typeof(Button), typeof(TopBarWifi)); Obj("Settings", top, typeof(Button), typeof(TopBarSettingsBtn));
             Link<TopBarManager>(top.gameObject, "btnAppStore", Obj("AppStore", top, typeof(Button), typeof(TopBarAppStoreBtn))); Obj("FileManager", top, typeof(Button), typeof(TopBarFileManagerBtn)); Obj("AppManager", top, typeof(Button), typeof(TopBarAppManagerBtn));
@@ -186,10 +187,12 @@ namespace Player
             var agr = Obj("Agreement", body, typeof(UIUserAgreementMgr), typeof(CanvasGroup)).GetComponent<UIUserAgreementMgr>();
             Link<UIUserAgreementMgr>(agr.gameObject, "userAgreementButton", Kids<Button>(agr.transform, "UserAgreementBtn"));
             Link<UIUserAgreementMgr>(agr.gameObject, "privacyPolicyButton", Kids<Button>(agr.transform, "PrivacyPolicyBtn"));
-            Hold(agr, agr.transform, "userAgreementPanel", "privacyPolicyPanel");
+            Hold(agr, body, "userAgreementPanel", "privacyPolicyPanel");   // outside the login group that the viewer locks, with their close buttons
+            Hold(agr, agr.userAgreementPanel.transform, "userAgreementCloseBtn"); Hold(agr, agr.privacyPolicyPanel.transform, "privacyPolicyClseBtn");
             agr.userAgreementPanel.SetActive(false); agr.privacyPolicyPanel.SetActive(false);
             GameObject notice = Obj("NoticeDetail", m, false, typeof(UINoticeDetail));
             Obj("Btn_Close", notice.transform, typeof(Button));
+            Obj("noticeBtn", menu, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => notice.SetActive(true));
             Link<UINoticeDetail>(notice, "homeUI", menu.gameObject);
 
             GameObject search = Obj("SearchUI", m, false, typeof(VideoSearchPanel));

@@ -571,7 +571,8 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
             loginModel = LoginModel.LoginWiFi;
 
             Debug.LogError("KW ——————> UpdateUserLoginInfo  WIFI");
-            UpdateUserLoginInfo(phonenumber, password);
+            UserInfoData last = Global.Instance.UserInfoData != null && Global.Instance.UserInfoData.userAccount == phonenumber ? Global.Instance.UserInfoData : new UserInfoData();
+            UpdateUserLoginInfo(phonenumber, password, last.Nickname, last.vivid, last.sex);
 
             InitSceneLoadSucess();
         }
