@@ -11,7 +11,7 @@ if [ ! -f "$DIR/gw-cert.pem" ] || [ ! -f "$DIR/gw-key.pem" ]; then
     -subj "/CN=gw.aikan.miguvideo.com" -addext "subjectAltName=DNS:gw.aikan.miguvideo.com" \
     -addext "basicConstraints=critical,CA:TRUE" >/dev/null 2>&1
 fi
-CA=/usr/local/share/ca-certificates/stub-gw-aikan.crt
+CA=/usr/local/share/ca-certificates/stub-gw-aikan-$(openssl x509 -noout -fingerprint -sha1 -in "$DIR/gw-cert.pem" | tr -dc "A-F0-9" | cut -c1-12).crt
 if ! cmp -s "$DIR/gw-cert.pem" "$CA"; then
   mkdir -p /usr/local/share/ca-certificates
   cp "$DIR/gw-cert.pem" "$CA"
