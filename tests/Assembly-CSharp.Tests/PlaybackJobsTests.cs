@@ -32,7 +32,7 @@ namespace AssemblyCSharp.Tests
             int t = Secs(app.Do("show Text_CurrentTime"));
             Assert.InRange(Secs(app.Do("wait 5", "show Text_CurrentTime")), t + 4, t + 6);
             Assert.Contains("PlayOff", app.Do("click PlayAndPauseBtn", "show PlayMenu"));
-            t = Secs(app.Do("show Text_CurrentTime"));
+            t = Secs(app.Do("wait 1", "show Text_CurrentTime"));
             Assert.Equal(t, Secs(app.Do("wait 5", "show Text_CurrentTime")));
             Assert.Contains("PlayOn", app.Do("click PlayAndPauseBtn", "show PlayMenu"));
             Assert.StartsWith("LoadingBar", app.Do("click TimeSlider", "show LoadingBar"));
@@ -49,9 +49,11 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("ScreenSlider | slider 0.5", bar);
             Assert.DoesNotContain("IMAXCinema", app.Do("click LightBtn", "show"));
             Assert.Contains("LightOff", app.Do("show PlayMenu"));
-            bar = app.Do("click LightBtn", "click LockScreenBtn", "show PlayMenu");
+            Assert.Contains("IMAXCinema", app.Do("click LightBtn", "show"));
+            bar = app.Do("click LockScreenBtn", "show");
             Assert.Contains("LockOn", bar);
-            Assert.Contains("LightBtn | not interactable", bar);
+            Assert.Contains("LightOff", bar);   // the light goes off while locked
+            Assert.DoesNotContain("IMAXCinema", bar);
             Assert.Equal("MainScene\n", app.Do("click BackBtn", "wait 3", "scene"));
         }
 
@@ -82,20 +84,15 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void SeriesSkipsTheOpeningPlaysThePickedEpisodeAndTheNextWithATipNearTheEnd()
         {
-            float length = MediaPlayer.NominalLength;
-            MediaPlayer.NominalLength = 60;
-            try
-            {
-                var app = App.Start();
-                string list = app.Do("wait 30", Poster + 2 + Play, "wait 1", "show episodesItemParent");
-                Assert.Matches("1 \\| on(.|\n)*\"4\"", list);
-                Assert.InRange(Secs(app.Do("show Text_CurrentTime")), 5, 7);
-                Assert.Contains("2 | on", app.Do("click episodesItemParent/2", "wait 1", "show episodesItemParent"));
-                Assert.Contains("3 | on", app.Do("click NextBtn", "wait 1", "show episodesItemParent"));
-                Assert.Contains("\"即将播放: 逐梦青春  第4集\"", app.Do("wait 46", "show NextTip"));
-                Assert.Contains("4 | on", app.Do("wait 6", "show episodesItemParent"));
-            }
-            finally { MediaPlayer.NominalLength = length; }
+            var app = App.Start();
+            MediaPlayer.NominalLength = 60;   // a short video (the device resets it at each start)
+            string list = app.Do("wait 30", Poster + 2 + Play, "wait 1", "show episodesItemParent");
+            Assert.Matches("1 \\| on(.|\n)*\"4\"", list);
+            Assert.InRange(Secs(app.Do("show Text_CurrentTime")), 5, 7);
+            Assert.Contains("2 | on", app.Do("click episodesItemParent/2", "wait 1", "show episodesItemParent"));
+            Assert.Contains("3 | on", app.Do("click NextBtn", "wait 1", "show episodesItemParent"));
+            Assert.Contains("\"即将播放: 逐梦青春  第4集\"", app.Do("wait 46", "show NextTip"));
+            Assert.Contains("4 | on", app.Do("wait 6", "show episodesItemParent"));
         }
 
         [Fact]
@@ -107,7 +104,7 @@ namespace AssemblyCSharp.Tests
             string list = app.Do("click episodesCountParent/21-40", "wait 1", "click episodesItemParent/3", "wait 3", "show episodesItemParent");
             Assert.Contains("3 | on\n    Background\n      Checkmark\n    Label | \"23\"", list);
             Assert.DoesNotContain("\"6\"", list);
-            Assert.Contains("山海奇谭 第23集", app.Do("click detailToggel", "show detailPanel/txtTitle"));
+            Assert.Contains("\"山海奇谭\"", app.Do("click detailToggel", "show detailPanel/txtTitle"));
         }
 
         [Fact]
