@@ -15,20 +15,22 @@ namespace Player
     {
         public bool Ended { get { return Host.QuitRequested; } }
 
-        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR.</summary>
+        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR, and --scene NAME
+        /// to start at another declared scene (as the editor plays an open scene: the scripts' own test scenes).</summary>
         public static Session Start(params string[] args)
         {
-            string data = null, config = null;
+            string data = null, config = null, first = Scenes.First;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--data") data = args[++i];
                 else if (args[i] == "--build-config") config = args[++i];
+                else if (args[i] == "--scene") first = args[++i];
             }
             Host.Reset(data);
             Host.ResourceFiles.Clear();
             if (config != null) Host.ResourceFiles["BuildConfig"] = System.IO.Path.GetFullPath(config);
             Scenes.Install();
-            Host.LoadSceneNow(Scenes.First);
+            Host.LoadSceneNow(first);
             return new Session();
         }
 
@@ -89,6 +91,7 @@ namespace Player
                 if (g == null) return "no active object " + path + "\n";
                 Print(g, 0, sb);
             }
+            if (path.Length == 0) foreach (string l in Host.GUILabels) sb.Append("[").Append(l).Append("]\n");   // the OnGUI buttons
             return sb.ToString();
         }
         static void Print(GameObject g, int depth, StringBuilder sb)
@@ -116,6 +119,7 @@ namespace Player
                 case TMP_InputField i: return "input \"" + i.text + "\"";
                 case Button btn: return btn.interactable ? null : "not interactable";
                 case Image i: return i.sprite != null && i.sprite.name.Length > 0 ? "image " + i.sprite.name : null;
+                case RawImage r: return r.texture == null ? null : "picture " + (r.texture.name.Length > 0 ? r.texture.name : r.texture.width + "x" + r.texture.height);
                 default: return null;
             }
         }

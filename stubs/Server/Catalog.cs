@@ -27,7 +27,7 @@ namespace Stubs
     internal class Vod
     {
         public string id, name, kind = "vod", play = "1", intro = "", director = "", performer = "", genres = "";
-        public string url, channel, category, parent, date;
+        public string url, channel, category, parent, date, pic;
         public List<string> products = new List<string>(), dates = new List<string>();
         public int duration = 3600, head, tail, episodes, num;
         internal List<Vod> eps = new List<Vod>();
@@ -65,7 +65,7 @@ namespace Stubs
         public static Vod Find(string id) => id != null && Vods.TryGetValue(id, out var v) ? v : null;
         public static Vod Top(Vod v) => v.parent != null ? Vods[v.parent] : v;
         public static bool Playable(Vod v) => v.kind == "vod" || v.kind == "series" || v.kind == "variety";
-        public static string Pic(string id) => Aikan + "/pic/" + id + ".png";
+        public static string Pic(string id) => Aikan + "/pic/" + id + (Find(id)?.pic == "gif" ? ".gif" : ".png");
         static string DetailUrl(Vod v) => Aikan + "/video/p/Vr_vodDetails.jsp?vt=9&vodId=" + v.id;
         public static string VodType(Vod v) => v.kind == "live" ? "1" : v.kind == "h5" ? "2" : v.kind == "jump" ? "3" : "0";
         static string DetailType(Vod v) => v.kind == "live" ? "16" : v.kind == "h5" ? "0010" : v.kind == "jump" ? "200" : "0";

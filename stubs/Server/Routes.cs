@@ -11,7 +11,7 @@ namespace Stubs
     internal static class Routes
     {
         const string P = "/video/p/Vr_", G = "/vrygw/api/dispatch/";
-        static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAABAAAAAJCAIAAAC0SDtlAAAAEUlEQVR42mNoIBEwjGoYFBoAGJ/YAYWbcUoAAAAASUVORK5CYII=");
+        static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAABAAAAAJCAIAAAC0SDtlAAAAEUlEQVR42mNoIBEwjGoYFBoAGJ/YAYWbcUoAAAAASUVORK5CYII="), Gif = Convert.FromBase64String("R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7");
         const string Gone = "会话已失效";
         /// <summary>An unknown session or token: every caller's error test sees it (errorCode, retcode, retCode, result.retCode, success).</summary>
         static readonly Dictionary<string, object> Denied = new Dictionary<string, object> { ["errorCode"] = "-2", ["desc"] = Gone, ["retcode"] = "-2", ["retmsg"] = Gone,
@@ -67,10 +67,10 @@ namespace Stubs
             [G + "mgsuggest/query/view/time"] = ViewQuery,
         };
 
-        /// <summary>Served by prefix: placeholder images, play lists, H5 pages, the upgrade config.</summary>
+        /// <summary>Served by prefix: placeholder images (none for a VOD whose pic is "none"), play lists, H5 pages, the upgrade config.</summary>
         static readonly (string prefix, Func<Req, object> f)[] Files =
         {
-            ("/pic/", r => Png), ("/media/", r => "#EXTM3U\n#EXT-X-ENDLIST\n"), ("/live/", r => "#EXTM3U\n"),
+            ("/pic/", r => { string f = r.Ctx.Request.Path.Value; return Catalog.Find(System.IO.Path.GetFileNameWithoutExtension(f))?.pic == "none" ? null : f.EndsWith(".gif") ? Gif : Png; }), ("/media/", r => "#EXTM3U\n#EXT-X-ENDLIST\n"), ("/live/", r => "#EXTM3U\n"),
             ("/video/p/h5/", r => "<html><head><meta charset=\"utf-8\"><title>活动</title></head><body>活动页面</body></html>"), ("/EDS/upg/", UpgConfig),
         };
 

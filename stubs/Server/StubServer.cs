@@ -65,6 +65,9 @@ namespace Stubs
         /// <summary>The only way to mark a product paid for a user (phone number, or "guest-" + MAC for a guest).</summary>
         public static void MarkPaid(string userId, string productId) { lock (Store.Gate) Store.User(userId).Paid.Add(productId); }
 
+        /// <summary>The query strings of the requests the server has had for a path since it started (what the app asked).</summary>
+        public static List<string> Requests(string path) { lock (Store.Gate) return Store.Asked.TryGetValue(path, out var l) ? new List<string>(l) : new List<string>(); }
+
         /// <summary>Issues a session for a user, as a host app would hand one in (GVRSDK launch).</summary>
         public static string SignIn(string userId) { lock (Store.Gate) return Store.SignIn(userId).sid; }
 
@@ -102,6 +105,8 @@ namespace Stubs
             {
                 lock (Store.Gate)
                 {
+                    if (!Store.Asked.TryGetValue(ctx.Request.Path.Value, out var asked)) Store.Asked[ctx.Request.Path.Value] = asked = new List<string>();
+                    asked.Add(ctx.Request.QueryString.Value);
                     reply = Routes.Dispatch(r);
                     if (reply != null && !(reply is string) && !(reply is byte[])) reply = JsonSerializer.Serialize(reply, Out);
                 }
@@ -164,12 +169,13 @@ namespace Stubs
         public static Dictionary<string, string> Sessions, MTokens;
         public static HashSet<string> Tokens;
         public static Dictionary<string, User> Users;
+        public static Dictionary<string, List<string>> Asked;
         public static List<Bullet> Bullets;
         public static long Seq;
         public static void Reset()
         {
             Sessions = new Dictionary<string, string>(); MTokens = new Dictionary<string, string>();
-            Tokens = new HashSet<string>(); Users = new Dictionary<string, User>(); Bullets = new List<Bullet>();
+            Tokens = new HashSet<string>(); Users = new Dictionary<string, User>(); Asked = new Dictionary<string, List<string>>(); Bullets = new List<Bullet>();
         }
         public static User User(string id)
         {

@@ -53,6 +53,16 @@ namespace UnityEngine
         /// <summary>Clears every object and setting: a new start of the player.</summary>
         public static void Reset(string dataFolder)
         {
+            if (roots.Count > 0)
+            {
+                // a start after another run (tests) is a new process: the last run's objects are gone (Unity's null), and so
+                // are the scripts' static listeners
+                foreach (Object o in roots.Cast<Object>().Concat(assets.Values)) Gone(o as GameObject ?? (o as Component)?.go);
+                SceneManager.Clear();
+                foreach (FieldInfo f in AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "Assembly-CSharp").SelectMany(x => x.GetTypes())
+                    .Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    .Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)) f.SetValue(null, null);
+            }
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
@@ -109,6 +119,13 @@ namespace UnityEngine
         /// <summary>Runs a scene declaration's code: objects it makes are scene objects, woken when it ends.</summary>
         public static void Declare(Action build) { BuildScene(build); }
 
+        static void Gone(GameObject g)
+        {
+            if (ReferenceEquals(g, null)) return;
+            g.destroyed = true;
+            foreach (Component c in g.comps) c.destroyed = true;
+            foreach (Transform t in g.tr.children) Gone(t.go);
+        }
         internal static void AddRoot(GameObject g)
         {
             if (g.isAsset) return;
