@@ -104,6 +104,7 @@ namespace Player
             Nulls(nake, "group");
             Hold(nake, nake.transform, "content");
             Hold(nake, nake.content.transform, "ExitBtn", "ResetBtn", "GvroscopeOpenBtn", "ModeBtn");
+            nake.gvroscope_open = Pic("gvroscope_open"); nake.gvroscope_off = Pic("gvroscope_off");
             Obj("Keyboard", Root("VRKeyboardUtil", typeof(VRKeyboardUtil)).transform, typeof(ComplexBoardAction));
             Root("CopyRightPanel", typeof(CopyRightPanel));
             Root("FilmCopyRightPrompt", typeof(FilmCopyRightPrompt));

@@ -51,7 +51,7 @@ namespace Player
                         int s = rest.IndexOf(' ');
                         return Type(s < 0 ? rest : rest.Substring(0, s), s < 0 ? "" : rest.Substring(s + 1));
                     }
-                case "key": Host.Press(rest); Host.Step(); Host.Step(); return "";
+                case "key": if (!AndroidDevice.Tap(rest)) Host.Press(rest); Host.Step(); Host.Step(); return "";
                 case "say": if (!AndroidDevice.Say(rest)) return "nobody is listening\n"; Host.Step(); return "";
                 case "quit": Host.Quit(); return "";
                 default: return "unknown command: " + cmd + "\n";
@@ -93,7 +93,7 @@ namespace Player
         }
         static void Print(GameObject g, int depth, StringBuilder sb)
         {
-            if (!g.activeInHierarchy) return;
+            if (!g.activeInHierarchy || g.GetComponents<CanvasGroup>().Any(c => c.alpha == 0)) return;   // a faded-out group shows nothing
             sb.Append(' ', depth * 2).Append(g.name);
             foreach (Component c in g.GetComponents<Component>())
             {
@@ -115,7 +115,8 @@ namespace Player
                 case InputField i: return "input \"" + i.text + "\"";
                 case TMP_InputField i: return "input \"" + i.text + "\"";
                 case Button btn: return btn.interactable ? null : "not interactable";
-                case Image i: return i.sprite != null && i.sprite.name.Length > 0 ? "image " + i.sprite.name : null;
+                case Image i: return i.sprite != null && i.sprite.name.Length > 0 ? "image " + i.sprite.name
+                    : i.fillAmount < 1 ? "fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : null;
                 default: return null;
             }
         }

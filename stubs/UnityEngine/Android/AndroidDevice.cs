@@ -47,7 +47,7 @@ namespace UnityEngine
         public static string HostInfo;
         /// <summary>What the app asked of Android that has no other effect here: "name argument" lines (install, intents, prompts...).</summary>
         public static readonly List<string> Asked = new List<string>();
-        internal static bool listening;
+        internal static bool listening, overlay;
 
         static AndroidDevice() { Reset(); }
 
@@ -56,7 +56,7 @@ namespace UnityEngine
         {
             Network = "wifi"; WifiLevel = 3; BatteryCallbacks.Clear(); Battery = 80; Charging = false; Volume = 50; Brightness = 128;
             AutoBrightness = false; Brand = "Pico"; Model = "Pico Neo"; Mac = "02:1a:2b:3c:4d:5e"; InstallPermission = true; HostInfo = "";
-            Asked.Clear(); listening = false; prefs = null; apps = null;
+            Asked.Clear(); listening = overlay = false; prefs = null; apps = null;
             RenderHeads.Media.AVProVideo.MediaPlayer.LastPath = null;
             RenderHeads.Media.AVProVideo.MediaPlayer.NominalLength = 600f;
             XR.XRSettings.loadedDeviceName = "None";
@@ -70,6 +70,15 @@ namespace UnityEngine
             listening = false;
             Send("IfLytekSDK", "OnResult", text);
             Send("IfLytekSDK", "OnEndOfSpeech", "");
+            return true;
+        }
+
+        /// <summary>A tap on a button the Android side draws over the app, once the app registered it: "nakedeye", the
+        /// cardboard overlay's switch to naked-eye (2D) mode.</summary>
+        public static bool Tap(string button)
+        {
+            if (button != "nakedeye" || !overlay) return false;
+            Send("Player_GVR(Clone)", "OnNakedEyeCallBack", "");
             return true;
         }
 

@@ -230,7 +230,7 @@ namespace Java.com.fenvilin.sdk
 
 namespace Java.com.google.vr.cardboard
 {
-    class IWatchUiLayer { public void initButtonCallback() { } }
+    class IWatchUiLayer { public void initButtonCallback() { AndroidDevice.overlay = true; } }
 }
 
 namespace Java.com.ifxf.voicesdk

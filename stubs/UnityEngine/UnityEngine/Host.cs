@@ -50,9 +50,19 @@ namespace UnityEngine
         static readonly HashSet<string> keysHeld = new HashSet<string>(), keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
         static HashSet<string> keysNext = new HashSet<string>();
 
+        static Dictionary<FieldInfo, object> statics;
         /// <summary>Clears every object and setting: a new start of the player.</summary>
         public static void Reset(string dataFolder)
         {
+            foreach (Component c in components) c.destroyed = c.go.destroyed = c.go.tr.destroyed = true;   // the last run's objects are gone
+            SceneManager.Clear();
+            // a new start is a new process: the app's static fields as they start (an object made at start made anew)
+            if (statics == null)
+                statics = Assembly.Load("Assembly-CSharp").GetTypes().Where(t => !t.ContainsGenericParameters)
+                    .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+            foreach (var f in statics)
+                f.Key.SetValue(null, f.Value == null || f.Value is string || f.Value.GetType().GetConstructor(Type.EmptyTypes) == null ? f.Value : Activator.CreateInstance(f.Value.GetType()));
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
