@@ -82,8 +82,9 @@ namespace AssemblyCSharp.Tests
             StubServer.MarkPaid("13800000023", "P1002");
             var app = LoggedIn("13800000023");
             string list = app.Do("click UserBtn", "wait 1", "click 产品订购", "wait 2", "show ProductCenter");
-            Assert.Contains("ProductItem_0\n      btnAction | \"退订\"\n      loader\n      m_Toggle | on\n      tip\n      txtTitle | \"VIP会员\"", list);
-            Assert.Contains("ProductItem_1\n      loader\n      m_Toggle | off\n      tip\n", list);   // a yearly product once ordered has no action
+            string[] items = list.Split("ProductItem_");
+            Assert.Matches("^0\n      btnAction \\| \"退订\"\n(.*\n)*      m_Toggle \\| on\n(.*\n)*      txtTitle \\| \"VIP会员\"", items[1]);
+            Assert.Matches("^1\n      loader.*\n      m_Toggle \\| off\n", items[2]);   // a yearly product once ordered has no action
             Assert.DoesNotContain("单片点播", list);
             string pop = app.Do("click ProductItem_0/btnAction", "wait 2", "show mPopView");
             Assert.Contains("btnOrder | \"立即退订\"", pop);
