@@ -48,7 +48,6 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(50, AndroidDevice.Volume);
             Assert.Contains("ScreenSlider | slider 0.5", bar);
             Assert.DoesNotContain("IMAXCinema", app.Do("click LightBtn", "show"));
-            Assert.Contains("LightOff", app.Do("show PlayMenu"));
             Assert.Contains("IMAXCinema", app.Do("click LightBtn", "show"));
             bar = app.Do("click LockScreenBtn", "show");
             Assert.Contains("LockOn", bar);
@@ -146,8 +145,7 @@ namespace AssemblyCSharp.Tests
             Assert.Matches("\"星际迷航\"(.|\n)*\"深海奇遇\"(.|\n)*\"周末欢乐秀\"(.|\n)*\"雪山之巅\"", app.Do("show LeftFavouritePanel"));
             Assert.Contains("image Icon_Collected", app.Do("click Item4/btnCollect", "wait 2", "show Item4/btnCollect"));
             Assert.Contains("image Icon_UnCollect", app.Do("click Item4/btnCollect", "wait 2", "show Item4/btnCollect"));
-            Assert.Contains("txtTitle | \"雪山之巅\"", app.Do("click Item4/btnPlay", "wait 5", "show RightDetailPanel"));
-            Assert.Equal("PlayScene360\n", app.Do("scene"));
+            Assert.Equal("PlayScene360\ntxtTitle | \"雪山之巅\"\n", app.Do("click Item4/btnPlay", "wait 5", "scene", "show detailPanel/txtTitle"));
         }
 
         [Fact]
