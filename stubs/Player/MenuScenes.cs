@@ -147,6 +147,7 @@ namespace Player
 
             GameObject detail = Obj("VideoDetail", m, false, typeof(UIVedioDetail));
             Transform hist = Obj("HistoryUI", m, false, typeof(UIUserCenteUIManager)).transform;
+            Link<UIVedioDetail>(detail, "showGameobj", new[] { hist.gameObject });   // closing the detail goes back to the list it was opened from
             Tabs(hist.GetComponent<UIUserCenteUIManager>(), Obj("Tabs", hist).transform, "userinfoToggle", "historyToggle", "favoriteToggle");
             var info = Obj("userinfoPanel", hist, typeof(UserInfoSetManager)).GetComponent<UserInfoSetManager>();
             Kids<Toggle>(Obj("headportraitToggleParent", info.transform).transform, Names("Head", 6));

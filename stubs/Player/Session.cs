@@ -116,6 +116,7 @@ namespace Player
                 case TMP_InputField i: return "input \"" + i.text + "\"";
                 case Button btn: return btn.interactable ? null : "not interactable";
                 case Image i: return i.sprite != null && i.sprite.name.Length > 0 ? "image " + i.sprite.name : null;
+                case RawImage r: return r.texture == null ? null : "picture " + (r.texture.name.Length > 0 ? r.texture.name : r.texture.width + "x" + r.texture.height);
                 default: return null;
             }
         }

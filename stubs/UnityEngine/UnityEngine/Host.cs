@@ -53,6 +53,8 @@ namespace UnityEngine
         /// <summary>Clears every object and setting: a new start of the player.</summary>
         public static void Reset(string dataFolder)
         {
+            foreach (Component c in components) c.destroyed = c.go.destroyed = c.go.tr.destroyed = true;   // the last run's objects are gone
+            UnityEngine.SceneManagement.SceneManager.Clear();
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
@@ -249,8 +251,8 @@ namespace UnityEngine
             if (ReferenceEquals(o, null) || o.destroyed) return;
             if (o is GameObject g)
             {
+                foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) DestroyNow(c);   // as in Unity, before the children: its OnDestroy still finds them
                 foreach (Transform c in g.tr.children.ToArray()) DestroyNow(c.go);
-                foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 if (g.tr.parentT != null) g.tr.parentT.children.Remove(g.tr); else roots.Remove(g);
                 g.tr.destroyed = true;
                 g.destroyed = true;

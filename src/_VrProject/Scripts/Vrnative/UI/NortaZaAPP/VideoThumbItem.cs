@@ -117,8 +117,6 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 default: break;
             }
         }
-        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
-
         this.gameObject.GetComponent<Button>().onClick.AddListener(delegate() { Debug.Log("Lin----videothumbitem click"); });
     }
 
@@ -233,6 +231,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         }
 
         ZENNETO.StanderMobile.Utilites.Singleton<PlayFavoriteManager>.Instance.UpdatePlayFavoriteData += RefreshDetailData;
+        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
         isClicked = true;
 
         if (!Global.Instance.isVR)
@@ -249,6 +248,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     void OnDisable()
     {
         ZENNETO.StanderMobile.Utilites.Singleton<PlayFavoriteManager>.Instance.UpdatePlayFavoriteData -= RefreshDetailData;
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
 
         if (VRViewManager.Instance != null)
         {
