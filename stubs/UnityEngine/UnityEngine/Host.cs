@@ -259,8 +259,8 @@ namespace UnityEngine
             if (ReferenceEquals(o, null) || o.destroyed) return;
             if (o is GameObject g)
             {
+                foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) DestroyNow(c);   // as in Unity, before the children: its OnDestroy still finds them
                 foreach (Transform c in g.tr.children.ToArray()) DestroyNow(c.go);
-                foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 if (g.tr.parentT != null) g.tr.parentT.children.Remove(g.tr); else roots.Remove(g);
                 g.tr.destroyed = true;
                 g.destroyed = true;
