@@ -159,9 +159,8 @@ namespace Player
         }
         static VoidePlayManager Video()
         {
-            // its own root, before the player's: on leaving, its OnDestroy saves the bookmark at the player's time
-            var g = Root("PlayManager", typeof(VoidePlayManager));
-            Link<VoidePlayManager>(g, "mediaPlayer", Root("VideoPlayer", typeof(AVProMediaPlayManager)).GetComponent<AVProMediaPlayManager>());
+            var g = Root("VideoPlayer", typeof(AVProMediaPlayManager), typeof(VoidePlayManager));
+            Link<VoidePlayManager>(g, "mediaPlayer", g.GetComponent<AVProMediaPlayManager>());
             return g.GetComponent<VoidePlayManager>();
         }
         /// <summary>The bullet chat: requests, colours and emoji, and the messages shown.</summary>
