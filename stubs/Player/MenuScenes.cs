@@ -65,6 +65,14 @@ namespace Player
         static GameObject Btn(string name, Transform p) { return Obj(name, p, typeof(Button), typeof(TextMeshProUGUI)); }
         static Sprite Pic(string name) { Sprite s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.one * 0.5f); s.name = name; return s; }
         static GameObject Cam(string name, Transform p) { GameObject g = Obj(name, p, typeof(Camera)); g.tag = "MainCamera"; return g; }
+        /// <summary>An update panel's two parts (InitUpdatePanelManager, UpdatePanelManager): the version found, with its buttons, and the download.</summary>
+        static GameObject[] UpdateParts(Component c)
+        {
+            GameObject found = Obj("versionFoundedUI", c.transform), down = Obj("updateUI", c.transform);
+            Hold(c, found.transform, "textInfo", "updateBtn", "IgnoreUpdataBtn", "cancelUpdataBtn");
+            Hold(c, down.transform, "textShowMsg", "downloadProgress", "textProgress");
+            return new[] { found, down };
+        }
 
         // ------------------------------------------------------------ InitScene
         static void InitScene()
@@ -92,10 +100,14 @@ namespace Player
             GameObject model = Obj("modelPanel", ui, typeof(InitModelManager));
             Link<InitModelManager>(model, "models", Kids<Transform>(Obj("models", model.transform).transform, "2D", "VR", "Glass"));
             Link<InitModelManager>(model, "modelShowObjs", Kids<GameObject>(model.transform, "VRShow", "GlassShow"));
-            Hold(model.GetComponent<InitModelManager>(), Obj("gotoAppMarketPanel", model.transform, false).transform, "gotoBtn", "closeGotoBtn");
+            var mm = model.GetComponent<InitModelManager>();
+            Hold(mm, Obj("gotoAppMarketPanel", model.transform, false).transform, "gotoBtn", "closeGotoBtn");
+            Hold(mm, model.transform, "modelName", "modelIntroduce");
+            mm.modelName.text = "VR眼镜"; mm.modelIntroduce.text = "横置手机进入沉浸新视界"; // the centre mode's texts, as the panel holds them
             GameObject equip = Obj("equipmentPanel", ui, typeof(InitEquipmentManager), typeof(CanvasGroup));
-            Kids<Toggle>(Obj("togglelist", equip.transform).transform, "PicoC", "NoloN1", "DefaultHead");
-            Obj("updatePanel", ui, typeof(InitUpdatePanelManager));
+            Transform heads = Obj("togglelist", equip.transform, typeof(ToggleGroup)).transform;
+            foreach (Toggle t in Kids<Toggle>(heads, "PicoC", "NoloN1", "DefaultHead")) t.group = heads.GetComponent<ToggleGroup>();
+            UpdateParts(Obj("updatePanel", ui, typeof(InitUpdatePanelManager)).GetComponent<InitUpdatePanelManager>());
             Obj("tipPanel", ui, false, typeof(InitTipPanelManager));
 
             Root("SceneBGManager", typeof(SceneBGManager));
@@ -168,7 +180,15 @@ namespace Player
             Link<ViewHistoryManager>(vh, "PosterPrefab", Resources.Load<GameObject>("HistoryPoster").GetComponent<HistoryPosterUI>());
             Link<CollectionContentManager>(cc, "PosterPrefab", Resources.Load<GameObject>("CollectionPoster"));
             foreach (GameObject g in new[] { vh, cc }) Hold(g.GetComponents<MonoBehaviour>()[0], Obj("Pages", g.transform).transform, "PreBtn", "NextBtn", "PageText");
-            Obj("About", ucr, typeof(AboutManager), typeof(CanvasGroup));
+            GameObject about = Obj("About", ucr, typeof(AboutManager), typeof(CanvasGroup));
+            var upm = Obj("updatePanelManager", about.transform, typeof(UpdatePanelManager)).GetComponent<UpdatePanelManager>();
+            GameObject[] parts = UpdateParts(upm);
+            Hold(upm, parts[1].transform, "updateXinXi");
+            Link<AboutManager>(about, "VersionFoundedUI", parts[0]); Link<AboutManager>(about, "UpdateUI", parts[1]);
+            GameObject tips = Obj("Tips", about.transform);
+            Hold(upm, tips.transform, "tipsBtn");
+            Link<AboutManager>(about, "Tips", tips);
+            foreach (GameObject g in new[] { parts[0], parts[1], tips }) g.SetActive(false);
             GameObject pc = Obj("ProductCenter", ucr, typeof(ProductCenterManager));
             var pcm = pc.GetComponent<ProductCenterManager>();
             Transform pr = Obj("root", pc.transform).transform;

@@ -15,16 +15,21 @@ namespace Player
     {
         public bool Ended { get { return Host.QuitRequested; } }
 
-        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR.</summary>
+        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR, --network wifi|mobile|5g|none (the device's),
+        /// --host-info JSON (what a host app hands over, GVRSDK build).</summary>
         public static Session Start(params string[] args)
         {
-            string data = null, config = null;
+            string data = null, config = null, network = null, host = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--data") data = args[++i];
                 else if (args[i] == "--build-config") config = args[++i];
+                else if (args[i] == "--network") network = args[++i];
+                else if (args[i] == "--host-info") host = args[++i];
             }
             Host.Reset(data);
+            if (network != null) AndroidDevice.Network = network;
+            if (host != null) AndroidDevice.HostInfo = host;
             Host.ResourceFiles.Clear();
             if (config != null) Host.ResourceFiles["BuildConfig"] = System.IO.Path.GetFullPath(config);
             Scenes.Install();

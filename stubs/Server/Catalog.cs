@@ -11,6 +11,9 @@ namespace Stubs
     internal class Data
     {
         public string phone4G = "13800000004";
+        /// <summary>How many devices an account may have, and the devices already bound (IDs, oldest first).</summary>
+        public int deviceLimit = 2;
+        public Dictionary<string, List<string>> devices = new Dictionary<string, List<string>>();
         public List<Channel> channels = new List<Channel>();
         public List<Vod> vods = new List<Vod>();
         public List<Product> products = new List<Product>();

@@ -31,8 +31,14 @@ namespace Stubs
             ["/EPG/JSON/HeartBit"] = r => new { channelversion = "1", uservalid = "true", userid = r.User, reminderversion = "1", lockversion = "1", favoversion = "1", opt = "0",
                 areaid = "1", ppvversion = "1", usergroup = "-1", templateTimeStamp = "0", nextcallinterval = "900", profileversion = "1" },
             ["/VSP/V3/QueryDeviceList"] = r => new { result = new { retCode = "000000000", retMsg = "success" },
-                devices = new[] { new { ID = "dev-" + r.Q("subscriberID"), deviceName = "VR", deviceType = r.Q("deviceType") ?? "88", lastLoginTime = Now.ToString() } } },
-            ["/VSP/V3/ReplaceDevice"] = r => new { result = new { retCode = "000000000", retMsg = "success" } },
+                devices = Store.Devs(r.Q("subscriberID")).Select(d => new { ID = d.id, deviceName = "VR", deviceType = r.Q("deviceType") ?? "88", lastLoginTime = d.at.ToString() }).ToList() },
+            ["/VSP/V3/ReplaceDevice"] = r =>
+            {
+                string u = r.Q("subscriberID") ?? "";
+                Store.Devs(u).RemoveAll(d => d.id == r.Q("orgDeviceID"));
+                if (Store.Waiting.Remove(u, out var dev)) Store.Devs(u).Add((dev, Now));
+                return new { result = new { retCode = "000000000", retMsg = "success" } };
+            },
             ["/EDS/jsp/upgrade.jsp"] = r => "http://" + r.Ctx.Request.Host + "/EDS/upg/" + (r.Q("VER") ?? "") + "?TYPE=" + r.Q("TYPE"),
             ["/VSP/V3/PlayVOD"] = PlayVod, ["/VSP/V3/PlayChannel"] = PlayChannel,
 
@@ -67,11 +73,12 @@ namespace Stubs
             [G + "mgsuggest/query/view/time"] = ViewQuery,
         };
 
-        /// <summary>Served by prefix: placeholder images, play lists, H5 pages, the upgrade config.</summary>
+        /// <summary>Served by prefix: placeholder images, play lists, H5 pages, the upgrade config and its package (1 MB).</summary>
         static readonly (string prefix, Func<Req, object> f)[] Files =
         {
             ("/pic/", r => Png), ("/media/", r => "#EXTM3U\n#EXT-X-ENDLIST\n"), ("/live/", r => "#EXTM3U\n"),
             ("/video/p/h5/", r => "<html><head><meta charset=\"utf-8\"><title>活动</title></head><body>活动页面</body></html>"), ("/EDS/upg/", UpgConfig),
+            ("/EDS/apk/", r => new byte[1 << 20]),
         };
 
         public static object Dispatch(Req r)
@@ -103,13 +110,22 @@ namespace Stubs
                 subnetID = "8601", templateName = "default", timeZone = "GMT+08:00", loginOccasion = "0", userGroup = -1, SQMURL = "", antiTamperURI = new object[0] };
         }
 
-        /// <summary>authType 0 is the carrier (4G/5G) login of data.json's phone4G; 1 is phone and SMS code (any code).</summary>
+        /// <summary>authType 0 is the carrier (4G/5G) login of data.json's phone4G; 1 is phone and SMS code (any code).
+        /// A device (dev- + mac) new to an account at data.json's deviceLimit is refused with "maximum".</summary>
         static object Dalno(Req r)
         {
             string user = r.Q("authType") == "0" ? Catalog.D.phone4G : r.Q("userId");
             if (string.IsNullOrEmpty(user)) return new { retcode = "157021001", retmsg = "手机号或验证码错误" };
+            string dev = "dev-" + r.Q("mac");
+            var ds = Store.Devs(user);
+            if (ds.RemoveAll(d => d.id == dev) == 0 && ds.Count >= Catalog.D.deviceLimit)
+            {
+                Store.Waiting[user] = dev; // bound by ReplaceDevice in place of one of the others
+                return new { retcode = "157022007", retmsg = "绑定设备已达上限", maximum = Catalog.D.deviceLimit, userID = user };
+            }
+            ds.Add((dev, Now));
             var (sid, tok) = Store.SignIn(user);
-            return new { retcode = "0", retmsg = "success", sessionid = sid, userToken = tok, userID = user, loginName = user, profileId = user, deviceId = "dev-" + r.Q("mac"),
+            return new { retcode = "0", retmsg = "success", sessionid = sid, userToken = tok, userID = user, loginName = user, profileId = user, deviceId = dev,
                 areaid = "1", usergroup = "-1", timezone = "GMT+08:00", subnetId = "8601", isFirstLogin = "0", currenttime = DateTime.Now.ToString("yyyyMMddHHmmss") };
         }
 

@@ -108,7 +108,7 @@ namespace Stubs
             }
             catch (Exception e) { Console.Error.WriteLine("stub server: " + ctx.Request.Path + ": " + e); ctx.Response.StatusCode = 500; return; }
             if (reply == null) { ctx.Response.StatusCode = 404; return; }
-            if (reply is byte[] png) { ctx.Response.ContentType = "image/png"; await ctx.Response.Body.WriteAsync(png); return; }
+            if (reply is byte[] png) { ctx.Response.ContentType = "image/png"; ctx.Response.ContentLength = png.Length; await ctx.Response.Body.WriteAsync(png); return; }
             var s = (string)reply;
             ctx.Response.ContentType = (s.StartsWith("{") ? "application/json" : s.StartsWith("<") ? "text/html" : "text/plain") + "; charset=utf-8";
             await ctx.Response.WriteAsync(s);
@@ -166,10 +166,20 @@ namespace Stubs
         public static Dictionary<string, User> Users;
         public static List<Bullet> Bullets;
         public static long Seq;
+        /// <summary>Each user's bound devices (ID, last login time), and the device a login refused at the limit waits to bind.</summary>
+        public static Dictionary<string, List<(string id, long at)>> Devices;
+        public static Dictionary<string, string> Waiting;
         public static void Reset()
         {
             Sessions = new Dictionary<string, string>(); MTokens = new Dictionary<string, string>();
             Tokens = new HashSet<string>(); Users = new Dictionary<string, User>(); Bullets = new List<Bullet>();
+            Devices = new Dictionary<string, List<(string id, long at)>>(); Waiting = new Dictionary<string, string>();
+            foreach (var d in Catalog.D.devices) for (int i = 0; i < d.Value.Count; i++) Devs(d.Key).Add((d.Value[i], 1600000000000 + i * 86400000L));
+        }
+        public static List<(string id, long at)> Devs(string user)
+        {
+            if (!Devices.TryGetValue(user ?? "", out var d)) Devices[user ?? ""] = d = new List<(string id, long at)>();
+            return d;
         }
         public static User User(string id)
         {

@@ -45,6 +45,9 @@ namespace UnityEngine
         public static bool InstallPermission;
         /// <summary>What the host app hands over at start (FenviLinVRActivity.getAndroidMessage), JSON or "".</summary>
         public static string HostInfo;
+        internal static AndroidJavaProxy HostCallback;
+        /// <summary>The host app broadcasts a new user or session (JSON) to the callback the app registered.</summary>
+        public static void PushUserInfo(string json) { HostCallback?.Invoke("updateUserInfo", new object[] { json }); }
         /// <summary>What the app asked of Android that has no other effect here: "name argument" lines (install, intents, prompts...).</summary>
         public static readonly List<string> Asked = new List<string>();
         internal static bool listening;
@@ -55,7 +58,7 @@ namespace UnityEngine
         public static void Reset()
         {
             Network = "wifi"; WifiLevel = 3; BatteryCallbacks.Clear(); Battery = 80; Charging = false; Volume = 50; Brightness = 128;
-            AutoBrightness = false; Brand = "Pico"; Model = "Pico Neo"; Mac = "02:1a:2b:3c:4d:5e"; InstallPermission = true; HostInfo = "";
+            AutoBrightness = false; Brand = "Pico"; Model = "Pico Neo"; Mac = "02:1a:2b:3c:4d:5e"; InstallPermission = true; HostInfo = ""; HostCallback = null;
             Asked.Clear(); listening = false; prefs = null; apps = null;
             RenderHeads.Media.AVProVideo.MediaPlayer.LastPath = null;
             RenderHeads.Media.AVProVideo.MediaPlayer.NominalLength = 600f;

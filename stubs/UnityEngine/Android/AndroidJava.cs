@@ -28,7 +28,7 @@ namespace UnityEngine
         }
         object Invoke(string name, object[] args)
         {
-            const BindingFlags all = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+            const BindingFlags all = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy; // Java finds inherited statics too
             Type type = obj as Type ?? obj.GetType();
             MethodInfo m = type.GetMethods(all).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length)
                 ?? throw new Exception("java.lang.NoSuchMethodError: " + type.Name + "." + name);

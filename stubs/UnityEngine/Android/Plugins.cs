@@ -224,7 +224,7 @@ namespace Java.com.fenvilin.sdk
     class FenviLinVRActivity : iwatch.sdk.IWatchVRActivity
     {
         public string getAndroidMessage(string what) { return AndroidDevice.HostInfo; }
-        public void initUpdateBroadcast(AndroidJavaProxy callback) { AndroidDevice.Ask("initUpdateBroadcast", callback.javaInterface); }
+        public void initUpdateBroadcast(AndroidJavaProxy callback) { AndroidDevice.Ask("initUpdateBroadcast", callback.javaInterface); AndroidDevice.HostCallback = callback; }
     }
 }
 
