@@ -58,6 +58,8 @@ namespace UnityEngine.SceneManagement
             Logged(() => sceneLoaded?.Invoke(now, LoadSceneMode.Single));
             Logged(() => activeSceneChanged?.Invoke(old, now));
         }
+        /// <summary>A new start of the player: no handlers yet.</summary>
+        internal static void Reset() { sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
         // as in Unity, a handler's exception is logged and ends that event's call, not the frame
         static void Logged(Action raise) { try { raise(); } catch (Exception e) { Debug.LogException(e); } }
     }
