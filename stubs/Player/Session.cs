@@ -15,18 +15,23 @@ namespace Player
     {
         public bool Ended { get { return Host.QuitRequested; } }
 
-        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR, and --scene NAME
-        /// to start at another declared scene (as the editor plays an open scene: the scripts' own test scenes).</summary>
+        /// <summary>Starts the app as the Android player does: options --build-config FILE, --data DIR, --scene NAME to start at
+        /// another declared scene (as the editor plays an open scene: the scripts' own test scenes), --network wifi|mobile|5g|none
+        /// (the device's), --host-info JSON (what a host app hands over, GVRSDK build).</summary>
         public static Session Start(params string[] args)
         {
-            string data = null, config = null, first = Scenes.First;
+            string data = null, config = null, first = Scenes.First, network = null, host = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--data") data = args[++i];
                 else if (args[i] == "--build-config") config = args[++i];
                 else if (args[i] == "--scene") first = args[++i];
+                else if (args[i] == "--network") network = args[++i];
+                else if (args[i] == "--host-info") host = args[++i];
             }
             Host.Reset(data);
+            if (network != null) AndroidDevice.Network = network;
+            if (host != null) AndroidDevice.HostInfo = host;
             Host.ResourceFiles.Clear();
             if (config != null) Host.ResourceFiles["BuildConfig"] = System.IO.Path.GetFullPath(config);
             Scenes.Install();
