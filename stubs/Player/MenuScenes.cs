@@ -203,7 +203,11 @@ namespace Player
             Transform rec = Obj("VideoHotRecommdPanel", sm, typeof(VideoHotRecommdPanel)).transform;
             Link<VideoHotRecommdPanel>(rec.gameObject, "VideoRecommdItems", Names("Recommend", 4).Select(n => PosterItem<VideoRecommdItem>(n, rec)).ToList());
             Transform res = Obj("VideoSearchResultPopPanel", search.transform, false, typeof(VideoSearchResultPopPanel)).transform;
-            Link<VideoSearchResultPopPanel>(res.gameObject, "VideoSearchItems", Names("Result", 6).Select(n => PosterItem<VideoSearchItem>(n, res)).ToList());
+            Transform cv = Obj("ContentView", res).transform;   // the results and their page controls, hidden when nothing is found
+            Link<VideoSearchResultPopPanel>(res.gameObject, "ContentView", cv.gameObject);
+            Link<VideoSearchResultPopPanel>(res.gameObject, "VideoSearchItems", Names("Result", 6).Select(n => PosterItem<VideoSearchItem>(n, cv)).ToList());
+            foreach (string f in new[] { "NextBtn", "PreBtn" }) Link<VideoSearchResultPopPanel>(res.gameObject, f, Obj(f, cv, typeof(Button)).GetComponent<Button>());
+            Link<VideoSearchResultPopPanel>(res.gameObject, "PageText", Obj("PageText", cv, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
 
             GameObject apps = Obj("AllAppsUI", m, typeof(AllAppsPanel));
             Link<AllAppsPanel>(apps, "AppItems", Kids<AppItem>(Obj("Apps", apps.transform).transform, Names("App", 12)).ToList());
@@ -273,7 +277,13 @@ namespace Player
                 return r;
             };
             p["CollectionPoster"] = () => { GameObject r = Root("CollectionPoster", typeof(Animator), typeof(CollectionPosterUI)); Loader("TextureLoader", r.transform); return r; };
-            p["HisSearchItem"] = () => { GameObject r = Root("HisSearchItem", typeof(Button), typeof(VideoHistorySearchItem)); Obj("Text", r.transform, typeof(TextMeshProUGUI)); return r; };
+            p["HisSearchItem"] = () =>
+            {
+                GameObject r = Root("HisSearchItem", typeof(Button), typeof(VideoHistorySearchItem));
+                Link<VideoHistorySearchItem>(r, "HisSearchBtn", r.GetComponent<Button>());
+                Link<VideoHistorySearchItem>(r, "KeyWordTextObj", Obj("Text", r.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+                return r;
+            };
             p["HotSearchItem"] = () =>
             {
                 GameObject r = Root("HotSearchItem", typeof(Button), typeof(VideoHotSearchItem));

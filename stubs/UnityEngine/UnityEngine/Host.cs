@@ -53,7 +53,8 @@ namespace UnityEngine
         /// <summary>Clears every object and setting: a new start of the player.</summary>
         public static void Reset(string dataFolder)
         {
-            foreach (GameObject r in roots.ToArray()) DestroyNow(r);   // the last run's objects end, as at quit: no Singleton keeps one
+            for (int i = 0; i < 5 && roots.Count > 0; i++)   // the last run's objects end, as at quit: no Singleton keeps one,
+                foreach (GameObject r in roots.ToArray()) DestroyNow(r);   // nor one that a Singleton made while they ended
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
