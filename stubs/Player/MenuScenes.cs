@@ -321,9 +321,11 @@ namespace Player
                 }
                 if (path != "Emoji/EmojiAsset") return null;
                 var e = ScriptableObject.CreateInstance<EmojiAsset>();
-                for (int i = 1; i <= 8; i++) e.AddEmoji(i.ToString(), "e0" + i);
+                for (int i = 1; i <= 8; i++) e.AddEmoji(char.ConvertFromUtf32(0x1F600 + i), "e0" + i); // the text sent holds the emoji character
                 return e;
             };
+            // the emoji sheet: the atlas, then its sprites
+            Host.AssetsBuilder = path => path != "Emoji/TMP_Emoji" ? null : new UnityEngine.Object[] { new Texture2D(4, 4) }.Concat(Enumerable.Range(1, 8).Select(i => Pic("e0" + i))).ToArray();
             p["Prefabs/Player_Skyworth"] = () => Cam("Player_Skyworth", null);
             foreach (string n in new[] { "Default", "GVRSDK", "GVR", "Pico", "HVR", "Skyworth" }) p["Prefabs/BG/" + n] = () => Root(n, typeof(MeshRenderer));
         }

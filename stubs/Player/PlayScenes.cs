@@ -81,7 +81,12 @@ namespace Player
         static void TestGlob() { Root("TestGlob", typeof(TestGlob)); }
         static void PlayPrefabs(Dictionary<string, Func<GameObject>> p)
         {
-            p["Prefabs/Play/BulletMsg"] = () => Root("BulletMsg", typeof(BulletMsgUI));
+            p["Prefabs/Play/BulletMsg"] = () =>
+            {
+                var g = Root("BulletMsg", typeof(BulletMsgUI));
+                Obj("botImg", g.transform, typeof(Image)).GetComponent<Image>().sprite = Pic("selfFrame"); // the frame of one's own message
+                return g;
+            };
             p["Prefabs/Play/ColorBtn"] = () => ColorBtn(typeof(ColorItem));
             p["Prefabs/Play/NakeColorBtn"] = () => ColorBtn(typeof(NakeColorItem));
             p["Prefabs/Play/EmojiBtn"] = () => Root("EmojiBtn", typeof(Button), typeof(EmojItem));

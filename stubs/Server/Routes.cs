@@ -56,8 +56,7 @@ namespace Stubs
             [P + "subProduct.jsp"] = r => new { productId = r.Q("productId") ?? "", resCode = "1", description = "订购失败：未完成支付" },
             [P + "unSubProduct.jsp"] = r => r.U.Paid.Remove(r.Q("productId") ?? "") ? new { productId = r.Q("productId"), resCode = "0", description = "退订成功" }
                 : new { productId = r.Q("productId") ?? "", resCode = "1", description = "未订购该产品" },
-            [P + "playTrace.jsp"] = r => new { resultInfo = Catalog.Ok },
-            ["/video/p/useraction.jsp"] = r => new { resultInfo = Catalog.Ok },
+            [P + "playTrace.jsp"] = Report, ["/video/p/useraction.jsp"] = Report,
 
             [G + "muic/login"] = Muic,
             [G + "barrage/submit"] = Submit,
@@ -177,6 +176,9 @@ namespace Stubs
                 time = r.Q("updateTime") ?? DateTime.Now.ToString("yyyyMMddHHmmss"), terminal = term ?? "2" };
             return new { resultInfo = new { retCode = 0, retMsg = "AddBookmark Succeed" } };
         }
+
+        /// <summary>A play trace or user action: kept per user as its path and query.</summary>
+        static object Report(Req r) { r.U.Reports.Add(r.Ctx.Request.Path + r.Ctx.Request.QueryString.Value); return new { resultInfo = Catalog.Ok }; }
 
         static object QueryProduct(Req r)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the app's servers (EDS/EPG login, the aikanvod catalogue, the aikan gateway): the host and the
 // static API. Listens on 127.0.0.1 ports 8082 (EDS/EPG), 80 (aikanvod) and 443 (gw.aikan, with the certificate
-// that setup.sh makes). State (sessions, favourites, bookmarks, bullets, viewing time, paid products) is kept in
+// that setup.sh makes). State (sessions, favourites, bookmarks, bullets, viewing time, play reports, paid products) is kept in
 // memory and starts empty at each Start.
 using System;
 using System.Collections.Generic;
@@ -64,6 +64,12 @@ namespace Stubs
 
         /// <summary>The only way to mark a product paid for a user (phone number, or "guest-" + MAC for a guest).</summary>
         public static void MarkPaid(string userId, string productId) { lock (Store.Gate) Store.User(userId).Paid.Add(productId); }
+
+        /// <summary>The gateway forgets its login tokens, as when they expire: gateway calls with one fail until the app logs in again.</summary>
+        public static void ExpireGatewayTokens() { lock (Store.Gate) Store.MTokens.Clear(); }
+
+        /// <summary>The play traces and user actions a user's app has sent, each as its path and query.</summary>
+        public static string[] Reports(string userId) { lock (Store.Gate) return Store.User(userId).Reports.ToArray(); }
 
         /// <summary>Issues a session for a user, as a host app would hand one in (GVRSDK launch).</summary>
         public static string SignIn(string userId) { lock (Store.Gate) return Store.SignIn(userId).sid; }
@@ -156,6 +162,7 @@ namespace Stubs
         public Dictionary<string, Mark> Marks = new Dictionary<string, Mark>();
         public HashSet<string> Paid = new HashSet<string>();
         public List<(long at, int secs)> Views = new List<(long, int)>();
+        public List<string> Reports = new List<string>();
     }
 
     internal static class Store

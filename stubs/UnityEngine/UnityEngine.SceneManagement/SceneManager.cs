@@ -52,6 +52,7 @@ namespace UnityEngine.SceneManagement
             return op;
         }
         public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
+        internal static void Reset() { sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
         internal static void Raise(Scene old, Scene now)
         {
             if (old.IsValid()) Logged(() => sceneUnloaded?.Invoke(old));

@@ -22,6 +22,8 @@ namespace UnityEngine
         public static Func<string, GameObject> PrefabBuilder;
         /// <summary>Builds the declared data asset (a ScriptableObject) at a Resources path, or null when none is declared.</summary>
         public static Func<string, Object> AssetBuilder;
+        /// <summary>The assets of one declared file (the main asset, then its sub-assets such as a sheet's sprites), or null.</summary>
+        public static Func<string, Object[]> AssetsBuilder;
         public static List<string> SceneNames = new List<string>();
         public static string DataFolder;
         /// <summary>Files that stand for Resources paths (e.g. another build's BuildConfig).</summary>
@@ -53,6 +55,8 @@ namespace UnityEngine
         /// <summary>Clears every object and setting: a new start of the player.</summary>
         public static void Reset(string dataFolder)
         {
+            foreach (GameObject g in AllObjects(true)) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; } // what a script still holds of the last start is gone
+            SceneManager.Reset();
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
@@ -447,6 +451,7 @@ namespace UnityEngine
         public static void Quit()
         {
             foreach (Component c in components.ToArray()) if (!c.destroyed && c is MonoBehaviour) Call(c, "OnApplicationQuit");
+            foreach (GameObject r in roots.ToArray().Reverse()) DestroyNow(r); // then the player's end destroys every object (OnDisable, OnDestroy), the kept ones last
             PlayerPrefs.Save();
             QuitRequested = true;
         }

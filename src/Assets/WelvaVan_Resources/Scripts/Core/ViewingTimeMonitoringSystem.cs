@@ -185,7 +185,7 @@ public class ViewingTimeMonitoringSystem : Singleton<ViewingTimeMonitoringSystem
     bool IsValidateDate(long uploadtime)
     {
         bool isVaidate = false;
-        System.DateTime dateTimeUploadTime = Singleton<APIHelper>.Instance.GetTime(uploadtime, false);
+        System.DateTime dateTimeUploadTime = Singleton<APIHelper>.Instance.GetTime(uploadtime, true);
 
         //当天的数据
         if (dateTimeUploadTime.Subtract(System.DateTime.Now).Days == 0)
