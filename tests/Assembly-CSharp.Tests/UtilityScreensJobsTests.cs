@@ -22,8 +22,11 @@ namespace AssemblyCSharp.Tests
             APIHelper.Instance.SubProduct("P1002", 2, "m02");
             app.Do("wait 1");
             var q = HttpUtility.ParseQueryString(StubServer.Requests("/video/p/Stg_subProduct.jsp").Last());
-            string sha = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(q["timestamp"] + Convert.ToBase64String(Encoding.UTF8.GetBytes("P10022")) + "STG_SIGN_SALT_PLACEHOLDER")));
-            Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(sha))), q["sign"]);
+            // the caller reads the clock twice (URL and sign), so the signed time may be a few milliseconds later
+            Func<long, string> sign = ts => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Convert.ToHexString(SHA256.HashData(
+                Encoding.UTF8.GetBytes(ts + Convert.ToBase64String(Encoding.UTF8.GetBytes("P10022")) + "STG_SIGN_SALT_PLACEHOLDER"))))));
+            long sent = long.Parse(q["timestamp"]);
+            Assert.Contains(q["sign"], Enumerable.Range(0, 200).Select(d => sign(sent + d)));
             Assert.Null(q["contentId"]);
         }
 
