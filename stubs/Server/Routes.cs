@@ -109,12 +109,13 @@ namespace Stubs
                 subnetID = "8601", templateName = "default", timeZone = "GMT+08:00", loginOccasion = "0", userGroup = -1, SQMURL = "", antiTamperURI = new object[0] };
         }
 
-        /// <summary>authType 0 is the carrier (4G/5G) login of data.json's phone4G; 1 is phone and SMS code (any code).
+        /// <summary>authType 0 is the carrier (4G/5G) login of data.json's phone4G; 1 is phone and SMS code (any code); no number is
+        /// refused with the ERR mark the app looks for (a Pico start then goes on as a guest).
         /// A device (dev- + mac) new to an account at data.json's deviceLimit is refused with "maximum".</summary>
         static object Dalno(Req r)
         {
             string user = r.Q("authType") == "0" ? Catalog.D.phone4G : r.Q("userId");
-            if (string.IsNullOrEmpty(user)) return new { retcode = "157021001", retmsg = "手机号或验证码错误" };
+            if (string.IsNullOrEmpty(user)) return new { retcode = "157021001", retmsg = "ERR 手机号或验证码错误" };
             string dev = "dev-" + r.Q("mac");
             var ds = Store.Devs(user);
             if (ds.RemoveAll(d => d.id == dev) == 0 && ds.Count >= Catalog.D.deviceLimit)

@@ -141,6 +141,7 @@ namespace AssemblyCSharp.Tests
             main = app.Do("click CloseBtn", "click collectionBtn", "wait 1", "click btnLogout", "wait 1", "show MainUI");
             Assert.Contains("UserLoginUI", main);
             Assert.Contains("username | \"\"", main);
+            Assert.Contains("username | \"游客\"", app.Restart().Do("wait 30", "show UserBtn"));   // the next start is a guest's
         }
 
         [Fact] // J7
