@@ -23,7 +23,8 @@ namespace Player
         public static void Install()
         {
             Host.SceneNames = new List<string>(scenes.Keys);
-            Host.SceneBuilder = name => { Action build; if (!scenes.TryGetValue(name, out build)) return false; build(); return true; };
+            // each scene has its EventSystem, as Unity's UI scenes do
+            Host.SceneBuilder = name => { Action build; if (!scenes.TryGetValue(name, out build)) return false; build(); new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)); return true; };
             Host.PrefabBuilder = path => { Func<GameObject> build; return prefabs.TryGetValue(path, out build) ? build() : null; };
         }
 

@@ -142,6 +142,9 @@ namespace Player
             }
             var selectable = g.GetComponents<Selectable>().FirstOrDefault(x => x is Button || x is Toggle);
             if (selectable != null && !selectable.IsInteractable()) return path + " is not interactable\n";
+            Host.Tapped = g; Host.TapPhase = TouchPhase.Began;   // a finger on the screen (phones read the touch)
+            Host.Step();
+            Host.TapPhase = TouchPhase.Ended;
             var e = new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { gameObject = g } };
             var handlers = selectable != null ? new Component[] { selectable } : g.GetComponents<Component>();
             foreach (var h in handlers.OfType<IPointerEnterHandler>()) h.OnPointerEnter(e);
@@ -150,6 +153,7 @@ namespace Player
             foreach (var h in handlers.OfType<IPointerClickHandler>()) h.OnPointerClick(e);
             foreach (var h in handlers.OfType<IPointerExitHandler>()) h.OnPointerExit(e);
             Host.Step();
+            Host.Tapped = null;
             return "";
         }
         string Type(string path, string text)

@@ -121,13 +121,13 @@ namespace AssemblyCSharp.Tests
             Has(app.Do("key nakedeye", "wait 1", "show Global", "show NakeEyeModeUIPanel"), "uiCamera", "ModeBtn");
         }
 
-        [Fact] // J19: an IMAX film from naked-eye mode asks to go to VR first, and naked-eye mode is refused in the IMAX scene
+        [Fact] // J19: an IMAX film tapped in naked-eye mode asks to go to VR first, and naked-eye mode is refused in the IMAX scene
         public void ImaxFromNakedEyeAsksForVrAndTheImaxSceneRefusesNakedEye()
         {
             var app = GvrMain(out _);
-            Assert.Contains("OkBtn", app.Do("click MainMenuCanvas/searchBtn", "wait 2", "click Recommend0", "wait 3", "show CopyRightPanel"));
+            Assert.Contains("OkBtn", app.Do("click ContentThumbItem_901/Poster0", "wait 3", "show CopyRightPanel"));
             Assert.Equal(None + "CopyRightPanel\nMainScene\n", app.Do("click CopyRightPanel/CancelBtn", "show CopyRightPanel", "scene"));
-            Assert.Equal("PlaySceneIMAX\nSceneBGManager\n", app.Do("click Recommend0", "wait 3", "click CopyRightPanel/OkBtn", "wait 10", "scene", "show SceneBGManager"));
+            Assert.Equal("PlaySceneIMAX\nSceneBGManager\n", app.Do("click ContentThumbItem_901/Poster0", "wait 3", "click CopyRightPanel/OkBtn", "wait 10", "scene", "show SceneBGManager"));
             Assert.StartsWith("FilmCopyRightPrompt", app.Do("key nakedeye", "show FilmCopyRightPrompt"));
             Assert.Contains("vrCamera", app.Do("show Global"));
             Assert.Equal(None + "FilmCopyRightPrompt\n", app.Do("wait 4", "show FilmCopyRightPrompt"));

@@ -98,7 +98,7 @@ namespace AssemblyCSharp.Tests
             app.Do("click Step1 登录EDS", "click 订购产品", "click 添加书签-不可用", "wait 1");
             Assert.Equal(eds + 1, StubServer.Requests("/EDS/JSON/Login").Count);
             Assert.Contains("productId=12312323", StubServer.Requests("/video/p/Stg_subProduct.jsp").Skip(sub).Single());
-            Assert.Equal("TestWebViewLoadMenu\nTestGlob\n", App.Start("--scene", "TestGlob").Do("wait 1", "scene", "show"));
+            Assert.Equal("TestWebViewLoadMenu\nTestGlob\nEventSystem\n", App.Start("--scene", "TestGlob").Do("wait 1", "scene", "show"));
         }
     }
 }

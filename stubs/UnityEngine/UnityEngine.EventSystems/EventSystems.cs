@@ -7,8 +7,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
-        /// <summary>No pointer hovers in the stand-in: the player's clicks come one at a time.</summary>
-        public bool IsPointerOverGameObject(int pointerId) { return false; }
+        /// <summary>Only the player's tap points: it is over a UI object when it taps one.</summary>
+        public bool IsPointerOverGameObject(int pointerId) { return Host.Tapped != null && Host.Tapped.GetComponentInParent<UIBehaviour>() != null; }
     }
 
     public class PointerEventData

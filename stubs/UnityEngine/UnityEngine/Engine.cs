@@ -43,9 +43,9 @@ namespace UnityEngine
         public static bool backButtonLeavesApp { get; set; }
         public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2, Screen.height / 2, 0); } }
         public static Vector3 acceleration { get { return new Vector3(0, -1, 0); } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { return new Touch(); }
+        public static int touchCount { get { return Host.Tapped != null ? 1 : 0; } }
+        public static Touch[] touches { get { return Host.Tapped != null ? new[] { GetTouch(0) } : new Touch[0]; } }
+        public static Touch GetTouch(int index) { return new Touch { phase = Host.TapPhase, position = new Vector2(Screen.width / 2, Screen.height / 2), tapCount = 1 }; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
         public static bool GetKey(KeyCode key) { return Host.KeyHeld(key.ToString()); }
@@ -268,14 +268,17 @@ namespace UnityEngine
         public float distance { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
-    /// <summary>Nothing is hit: there is no geometry in the stand-in engine.</summary>
+    /// <summary>There is no geometry in the stand-in engine: a ray hits only the collider of what the player taps (on it, above or below it).</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = -1)
+        {
+            GameObject g = Host.Tapped;
+            Collider c = g == null ? null : g.GetComponentInParent<Collider>() ?? g.GetComponentInChildren<Collider>();
+            hit = c != null && c.enabled ? new RaycastHit { collider = c, point = c.transform.position, distance = Vector3.Distance(ray.origin, c.transform.position) } : new RaycastHit();
+            return hit.collider != null;
+        }
     }
     public static class LayerMask
     {

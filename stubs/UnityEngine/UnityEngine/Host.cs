@@ -65,7 +65,7 @@ namespace UnityEngine
                     .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
             foreach (var f in statics)
                 f.Key.SetValue(null, f.Value == null || f.Value is string || f.Value.GetType().GetConstructor(Type.EmptyTypes) == null ? f.Value : Activator.CreateInstance(f.Value.GetType()));
-            roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
+            Tapped = null; roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); assets.Clear();
             pending.Clear(); arrived = new ConcurrentQueue<Action>(); inFlight = 0; Serializer.linked.Clear(); deferred = null; sceneLoad = null; sceneToLoad = null; QuitRequested = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); keysNext.Clear();
             Time.Reset();
@@ -390,6 +390,9 @@ namespace UnityEngine
         public static void Track(Task t) { lock (pending) pending.Add(t); }
         public static bool Busy { get { return inFlight > 0; } }
         public static void InFlight(int delta) { inFlight += delta; }
+        /// <summary>The object under the person's finger while the player taps it (one touch: Began, then Ended).</summary>
+        public static GameObject Tapped;
+        public static TouchPhase TapPhase;
         public static void Press(string key) { keysNext.Add(key.ToLowerInvariant()); }
         internal static bool KeyHeld(string k) { return keysHeld.Contains(k.ToLowerInvariant()); }
         internal static bool KeyDown(string k) { return keysDown.Contains(k.ToLowerInvariant()); }
