@@ -2,6 +2,7 @@
 // scripts' own test scenes, and the prefabs they load.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -119,9 +120,7 @@ namespace Player
         }
         static T[] Items<T>(Transform parent, int n, string prefix) where T : Component
         {
-            var a = new T[n];
-            for (int i = 0; i < n; i++) a[i] = Obj(prefix + (i + 1), parent, typeof(T)).GetComponent<T>();
-            return a;
+            return Kids<T>(parent, Enumerable.Range(1, n).Select(i => prefix + i).ToArray());
         }
         /// <summary>Grouped toggles, each with a background (holding the marks the episode list shows) and a label.</summary>
         static Toggle[] Toggles(Transform parent, int n)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity Android player: one run of the app and the commands a person gives it.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -67,22 +66,10 @@ namespace Player
 
         // ------------------------------------------------------------ finding objects
         static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
-        static IEnumerable<GameObject> Active()
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject r in Host.Roots.ToArray()) Walk(r, list);
-            return list;
-        }
-        static void Walk(GameObject g, List<GameObject> list)
-        {
-            if (!g.activeInHierarchy) return;
-            list.Add(g);
-            foreach (Transform c in g.transform) Walk(c.gameObject, list);
-        }
         /// <summary>The first active object, in hierarchy order, whose path from its root ends with PATH.</summary>
         public static GameObject Find(string path)
         {
-            return Active().FirstOrDefault(g => { string p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); });
+            return Host.AllObjects(false).FirstOrDefault(g => { string p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); });
         }
 
         // ------------------------------------------------------------ show

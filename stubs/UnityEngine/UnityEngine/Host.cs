@@ -118,8 +118,6 @@ namespace UnityEngine
             f.SetValue(c, value);
             Serializer.linked.Add((c, field));
         }
-        /// <summary>Runs a scene declaration's code: objects it makes are scene objects, woken when it ends.</summary>
-        public static void Declare(Action build) { BuildScene(build); }
 
         internal static void AddRoot(GameObject g)
         {
@@ -135,7 +133,8 @@ namespace UnityEngine
             if (g != null) g.tr.root.go.sceneHandle = DontDestroyHandle;
         }
         public static IEnumerable<GameObject> Roots { get { return roots.Where(r => !r.destroyed); } }
-        internal static IEnumerable<GameObject> AllObjects(bool inactive)
+        /// <summary>Every object of the loaded scenes in hierarchy order (only the active ones unless INACTIVE).</summary>
+        public static IEnumerable<GameObject> AllObjects(bool inactive)
         {
             var list = new List<GameObject>();
             foreach (GameObject r in roots.ToArray()) Walk(r, inactive, list);
@@ -195,12 +194,16 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Sends Awake/OnEnable/OnDisable to match the object's active state, down its children.</summary>
+        /// <summary>Sends Awake/OnEnable/OnDisable to match the object's active state, down its children (those ordered first, first).</summary>
         internal static void Refresh(GameObject g)
         {
             if (ExecutionOrder.Count > 0) foreach (Component c in g.GetComponentsInChildren<Component>(true).Where(c => Order(c) < 0).OrderBy(Order)) Refresh(c);
+            RefreshTree(g);
+        }
+        static void RefreshTree(GameObject g)
+        {
             foreach (Component c in g.comps.ToArray()) Refresh(c);
-            foreach (Transform t in g.tr.children.ToArray()) Refresh(t.go);
+            foreach (Transform t in g.tr.children.ToArray()) RefreshTree(t.go);
         }
         internal static void Refresh(Component c)
         {
