@@ -35,6 +35,13 @@ namespace AssemblyCSharp.Tests
         public static App Start(params string[] args) { return new App(Directory.CreateTempSubdirectory("app").FullName, args); }
         /// <summary>A second start on the same stored settings.</summary>
         public App Restart(params string[] args) { Do("quit"); return new App(Data, args); }
+        /// <summary>A new start, then a phone login from the main UI's user button (any code is accepted).</summary>
+        public static App LoggedIn(string phone) { var app = Start(); app.Do("wait 30"); return app.LogIn(phone); }
+        public App LogIn(string phone)
+        {
+            Do("click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "type verifyCodeInputField_VR 123456", "click isAgree", "click loginButton", "wait 5");
+            return this;
+        }
         public string Do(params string[] commands)
         {
             var sb = new StringBuilder();

@@ -11,12 +11,6 @@ namespace AssemblyCSharp.Tests
     public class BulletReportJobsTests
     {
         const string Play = "click ContentThumbItem_901/Poster0/buttons/Btn_play";
-        static App LoggedIn(string phone)
-        {
-            var app = App.Start();
-            app.Do("wait 30", "click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "type verifyCodeInputField_VR 123456", "click isAgree", "click loginButton", "wait 5");
-            return app;
-        }
 
         /// <summary>Today's viewing seconds that the server has for the app's user, asked through the app's own call.</summary>
         static int Viewed()
@@ -46,7 +40,7 @@ namespace AssemblyCSharp.Tests
         public void EmptyMessageStaysVoiceTypesColoursNeedTheirProductAndBulletsTurnOff()
         {
             const string phone = "13800000242";
-            var app = LoggedIn(phone);
+            var app = App.LoggedIn(phone);
             Assert.Contains("SendBtn", app.Do(Play, "wait 3", "click VodMenuBtn", "click SendBtn", "show BulletInput"));
             Assert.Contains("input \"语音弹幕\"", app.Do("click RecordBtn", "say 语音弹幕", "show BulletInput/InputField"));
             Assert.Contains("您不是超级VIP", app.Do("click ColorBtn", "click vipColorsTran/ColorBtn(Clone)", "show PromptObj"));
@@ -63,7 +57,7 @@ namespace AssemblyCSharp.Tests
         public void PlayingReportsTheActionAndTraceAndUploadsViewingTimeKeepingAFailedUploadForLater()
         {
             const string phone = "13800000251";
-            var app = LoggedIn(phone);
+            var app = App.LoggedIn(phone);
             app.Do(Play, "wait 65");
             Assert.Contains(StubServer.Reports(phone), x => x.Contains("useraction.jsp?actiontype=10&Contentid=m01"));
             Assert.Contains(StubServer.Reports(phone), x => x.Contains("recordtype=4&channel=m01"));

@@ -14,8 +14,7 @@ namespace AssemblyCSharp.Tests
         {
             var app = App.Start();
             app.Do("wait 30");
-            if (phone != null)
-                app.Do("click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "type verifyCodeInputField_VR 123456", "click isAgree", "click loginButton", "wait 5");
+            if (phone != null) app.LogIn(phone);
             return app;
         }
         static string Play(App app, string poster, float seconds = 5) { return app.Do("click " + poster + "/buttons/Btn_play", "wait " + seconds, "scene"); }

@@ -12,11 +12,6 @@ namespace AssemblyCSharp.Tests
     {
         const string Poster = "click template_901_0/ContentThumbItem_901/Poster";  // 0 星际迷航, 2 逐梦青春 (4 episodes), 3 周末欢乐秀, 4 雪山之巅, 5 沙漠之旅
         const string Play = "/buttons/Btn_play";
-        static string[] Login(string phone)
-        {
-            return new[] { "click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "click sendButton", "wait 2",
-                "type verifyCodeInputField_VR 123456", "click isAgree", "click loginButton", "wait 5" };
-        }
         /// <summary>The seconds of the first hh:mm:ss shown, within a day.</summary>
         static int Secs(string shown) { return (int)TimeSpan.Parse(Regex.Match(shown, @"\d\d:\d\d:\d\d").Value).TotalSeconds; }
 
@@ -123,9 +118,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void PlayResumesTheBookmarkedEpisodeWhereTheUserLeftIt()
         {
-            var app = App.Start();
-            app.Do("wait 30");
-            app.Do(Login("13914140021"));
+            var app = App.LoggedIn("13914140021");
             int left = Secs(app.Do(Poster + 2 + Play, "wait 5", "click episodesItemParent/2", "wait 60", "show Text_CurrentTime"));
             string back = app.Do("click BackBtn", "wait 3", Poster + 2 + Play, "wait 3", "show Text_CurrentTime", "show episodesItemParent");
             Assert.InRange(Secs(back), left - 1, left + 3);
@@ -135,9 +128,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void PlaySceneShowsDetailAndEpisodeTabsAndGuessYouLikeWithFavourites()
         {
-            var app = App.Start();
-            app.Do("wait 30");
-            app.Do(Login("13914140023"));
+            var app = App.LoggedIn("13914140023");
             string tabs = app.Do(Poster + 2 + Play, "wait 5", "click detailToggel", "show RightDetailPanel");
             Assert.Contains("serialToggel | off", tabs);
             Assert.Contains("txtTitle | \"逐梦青春\"", tabs);

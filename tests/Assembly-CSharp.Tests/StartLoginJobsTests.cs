@@ -19,11 +19,6 @@ namespace AssemblyCSharp.Tests
             app.Do("wait 5", "click toggle", "click agreeBtn", "wait 20");
             return app;
         }
-        static void PhoneLogin(App app, string phone)
-        {
-            app.Do("click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "click sendButton", "type verifyCodeInputField_VR 123456",
-                "click isAgree", "click loginButton", "wait 5");
-        }
 
         [Fact] // J2
         public void PrivacyAgreementWantsTheTickIsKeptAndDisagreeQuits()
@@ -104,7 +99,7 @@ namespace AssemblyCSharp.Tests
         {
             var app = App.Start();
             Assert.Contains("\"游客\"", app.Do("wait 30", "show UserBtn"));
-            PhoneLogin(app, "13800138005");
+            app.LogIn("13800138005");
             app = app.Restart();
             Assert.Contains("\"13800138005\"", app.Do("wait 30", "show UserBtn"));
             Global.Instance.SessionId = "gone"; // a session the server does not know

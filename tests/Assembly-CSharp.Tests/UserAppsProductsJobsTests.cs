@@ -8,13 +8,6 @@ namespace AssemblyCSharp.Tests
     [Collection("app")]
     public class UserAppsProductsJobsTests
     {
-        static App LoggedIn(string phone, App app = null)
-        {
-            app = app ?? App.Start();
-            app.Do("wait 30", "click UserBtn", "wait 1", "type userNameInputField_VR " + phone, "type verifyCodeInputField_VR 123456", "click isAgree", "click loginButton", "wait 5");
-            return app;
-        }
-
         [Fact]
         public void UserCentrePagesProfileKeptAfterRestartViewerNoticeAndLogout()
         {
@@ -22,7 +15,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("username | \"游客\"\n  userCenter | image userIcon", app.Do("wait 30", "show UserBtn"));
             Assert.Contains("Btn_Close", app.Do("click noticeBtn", "show NoticeDetail"));
             Assert.Contains("no active object", app.Do("click NoticeDetail/Btn_Close", "show NoticeDetail"));
-            LoggedIn("13800000017", app);
+            app.LogIn("13800000017");
             Assert.Contains("username | \"13800000017\"\n  userCenter | image guestIcon", app.Do("show UserBtn"));
             Assert.Contains("\"关于\"", app.Do("click UserBtn", "wait 1", "show UserCenter"));
             foreach (var (item, page, seen, back) in new[] { ("播放历史", "ViewHistory", "BackMenuBtn", "ViewHistory/BackMenuBtn"), ("收藏管理", "CollectionContent", "BackMenuBtn", "CollectionContent/BackMenuBtn"),
@@ -61,7 +54,7 @@ namespace AssemblyCSharp.Tests
         [Fact]
         public void UnpaidVodOpensProductsOrderIsRefusedAndPaidVodPlays()
         {
-            var app = LoggedIn("13800000022");
+            var app = App.LoggedIn("13800000022");
             string popup = app.Do("click ContentThumbItem_901/Poster1/buttons/Btn_play", "wait 3", "show mProductListView");
             Assert.Contains("txtProductName | \"VIP会员\"\n      txtPriceEx | \"限时 ：15元/月\"\n      txtOrgPrice | \"原价 ：20元/月\"", popup);
             Assert.Contains("txtProductName | \"超级VIP会员\"", popup);
@@ -80,7 +73,7 @@ namespace AssemblyCSharp.Tests
         {
             StubServer.MarkPaid("13800000023", "P1001");
             StubServer.MarkPaid("13800000023", "P1002");
-            var app = LoggedIn("13800000023");
+            var app = App.LoggedIn("13800000023");
             string list = app.Do("click UserBtn", "wait 1", "click 产品订购", "wait 2", "show ProductCenter");
             string[] items = list.Split("ProductItem_");
             Assert.Matches("^0\n      btnAction \\| \"退订\"\n(.*\n)*      m_Toggle \\| on\n(.*\n)*      txtTitle \\| \"VIP会员\"", items[1]);
