@@ -104,6 +104,7 @@ public class UIVedioDetail : MonoBehaviour
             }
 
             Debug.Log("coverloader=" + coverloader + "   detail=" + detail.vodInfo.picUrl);
+            coverloader.Download(detail.vodInfo.picUrl);
         }
     }
 
@@ -112,7 +113,7 @@ public class UIVedioDetail : MonoBehaviour
     {
         try
         {
-            JudgeisVideoSerial();
+            Singleton<PlayVideoManagr>.Instance.PlayVideo(detail.vodInfo.vodId, detail.vodInfo.displayType);
         }
         catch (Exception)
         {
@@ -134,14 +135,24 @@ public class UIVedioDetail : MonoBehaviour
             {
                 if (detail.vodInfo.isFavorite == "1")
                 {
-                    Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(detail.vodInfo.vodId, FavoriteAction.DELETE);
+                    Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(detail.vodInfo.vodId, FavoriteAction.DELETE, OnFavoriteHandler);
                 }
                 else
                 {
-                    Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(detail.vodInfo.vodId, FavoriteAction.ADD);
+                    Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(detail.vodInfo.vodId, FavoriteAction.ADD, OnFavoriteHandler);
                 }
 
             }
+        }
+    }
+
+    void OnFavoriteHandler(bool success, string message, object data, HttpHelperRequest request, HttpHelperResponse response)
+    {
+        if (success)
+        {
+            detail.vodInfo.isFavorite = detail.vodInfo.isFavorite == "1" ? "0" : "1";
+            this.collectImage.texture = detail.vodInfo.isFavorite == "1" ? shoucanged : shoucangUn;
+            DispatchCenter.Instance.Dispatch(DispatchType.UpdateFavorite, detail.vodInfo.vodId, detail.vodInfo.isFavorite);
         }
     }
 

@@ -160,6 +160,7 @@ namespace Player
             reset.GetComponent<Button>().onClick.AddListener(reset.GetComponent<FollowCamera>().OnResetBtnClicked);
 
             GameObject detail = Obj("VideoDetail", m, false, typeof(UIVedioDetail));
+            Loader("videoImage", detail.transform);   // the cover
             Transform hist = Obj("HistoryUI", m, false, typeof(UIUserCenteUIManager)).transform;
             Link<UIVedioDetail>(detail, "showGameobj", new[] { hist.gameObject });   // closing the detail goes back to the list it was opened from
             Tabs(hist.GetComponent<UIUserCenteUIManager>(), Obj("Tabs", hist).transform, "userinfoToggle", "historyToggle", "favoriteToggle");

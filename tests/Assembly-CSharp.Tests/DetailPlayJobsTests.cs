@@ -32,10 +32,12 @@ namespace AssemblyCSharp.Tests
             app = Start("13900120001");
             app.Do("click " + Hot + "0/buttons/Btn_Collection", "wait 2", "click collectionBtn", "wait 1", "click favoriteToggle", "wait 1", "click CollectionManager/Page/m01", "wait 1");
             d = app.Do("show MainUI/VideoDetail");   // the menu's detail, from the favourites tab
-            foreach (string s in new[] { "videoName | \"星际迷航\"", "\"一支探索小队穿越星门寻找新家园。\"", "collectImage | picture shoucanged" }) Assert.Contains(s, d);
+            foreach (string s in new[] { "videoImage | picture 16x9", "videoName | \"星际迷航\"", "\"一支探索小队穿越星门寻找新家园。\"", "collectImage | picture shoucanged" }) Assert.Contains(s, d);
+            Assert.Contains("shoucangUn", app.Do("click VideoDetail/collectionButton", "wait 2", "show VideoDetail/collectImage"));
+            Assert.Contains("shoucangUn", Heart(app, Hot + "0"));   // the posters are told
+            Assert.Contains("shoucanged", app.Do("click VideoDetail/collectionButton", "wait 2", "show VideoDetail/collectImage"));
             Assert.Contains("favoriteToggle", app.Do("click VideoDetail/closeButton", "show HistoryUI"));
-            app.Do("click HistoryUI/closeButton");
-            Play(app, Hot + "0");
+            Assert.Equal("PlaySceneIMAX\n", app.Do("click favoriteToggle", "wait 1", "click CollectionManager/Page/m01", "wait 1", "click VideoDetail/playButton", "wait 5", "scene"));
             d = app.Do("show detailPanel");
             foreach (string s in new[] { "\"星际迷航\"", "txtDirector | \"李远\"", "txtActors | \"王晨,赵青\"", "picture Icon_Collected", "btnCollection" }) Assert.Contains(s, d);
         }

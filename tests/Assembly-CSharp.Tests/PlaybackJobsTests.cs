@@ -123,6 +123,10 @@ namespace AssemblyCSharp.Tests
             string back = app.Do("click BackBtn", "wait 3", Poster + 2 + Play, "wait 3", "show Text_CurrentTime", "show episodesItemParent");
             Assert.InRange(Secs(back), left - 1, left + 3);
             Assert.Contains("2 | on", back);
+            back = app.Do("click BackBtn", "wait 3", "click collectionBtn", "wait 1", "click historyToggle", "wait 1", "click BookMarkManager/Page/s01", "wait 1",
+                "click VideoDetail/playButton", "wait 3", "show Text_CurrentTime", "show episodesItemParent");   // from the menu's history tab
+            Assert.InRange(Secs(back), left - 1, left + 6);
+            Assert.Contains("2 | on", back);
         }
 
         [Fact]

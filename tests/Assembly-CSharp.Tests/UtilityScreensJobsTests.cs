@@ -19,15 +19,17 @@ namespace AssemblyCSharp.Tests
         {
             var app = App.Start();
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Utils.GenerateMD5("abc"));
-            APIHelper.Instance.SubProduct("P1002", 2, "m02");
+            // many orders: the clock turns to the next millisecond between two reads of it only now and then
+            for (int i = 0; i < 1000; i++) { APIHelper.Instance.SubProduct("P1002", 2, "m02"); APIHelper.Instance.UnsubscribeProduct("P1002", 2); }
             app.Do("wait 1");
-            var q = HttpUtility.ParseQueryString(StubServer.Requests("/video/p/Stg_subProduct.jsp").Last());
-            // the caller reads the clock twice (URL and sign), so the signed time may be a few milliseconds later
-            Func<long, string> sign = ts => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Convert.ToHexString(SHA256.HashData(
+            Func<string, string> sign = ts => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Convert.ToHexString(SHA256.HashData(
                 Encoding.UTF8.GetBytes(ts + Convert.ToBase64String(Encoding.UTF8.GetBytes("P10022")) + "STG_SIGN_SALT_PLACEHOLDER"))))));
-            long sent = long.Parse(q["timestamp"]);
-            Assert.Contains(q["sign"], Enumerable.Range(0, 200).Select(d => sign(sent + d)));
-            Assert.Null(q["contentId"]);
+            foreach (string path in new[] { "/video/p/Stg_subProduct.jsp", "/video/p/Stg_unSubProduct.jsp" })
+                foreach (var q in StubServer.Requests(path).TakeLast(1000).Select(HttpUtility.ParseQueryString))
+                {
+                    Assert.Equal(sign(q["timestamp"]), q["sign"]);   // the sign of the very timestamp sent
+                    Assert.Null(q["contentId"]);
+                }
         }
 
         [Fact]
@@ -94,6 +96,7 @@ namespace AssemblyCSharp.Tests
             var app = App.Start("--scene", "APIToolScene");
             Assert.Contains("[Step1 登录EDS]\n", app.Do("wait 5", "show"));
             Assert.Contains("vodId=126122720", string.Join(" ", StubServer.Requests("/video/p/Stg_vodDetails.jsp")));
+            Assert.Equal("126122720", Global.Instance.CurrentVODDetail.vodInfo.vodId);   // TestScene's detail step ran
             int eds = StubServer.Requests("/EDS/JSON/Login").Count, sub = StubServer.Requests("/video/p/Stg_subProduct.jsp").Count;
             app.Do("click Step1 登录EDS", "click 订购产品", "click 添加书签-不可用", "wait 1");
             Assert.Equal(eds + 1, StubServer.Requests("/EDS/JSON/Login").Count);

@@ -954,7 +954,7 @@ namespace WelvaVan
                     error = "请求失败 code=" + code;
                     isSuccess = false;
                 }
-                callback?.Invoke(isSuccess, error, resp1, req, resp);
+                (callback ?? detailCallbackEvent)?.Invoke(isSuccess, error, resp1, req, resp);
             }, null, jsonData);
         }
 
@@ -1077,9 +1077,10 @@ namespace WelvaVan
             {//这个不需要带contentId
                 contentId = null;
             }
+            long timeStamp = Global.Instance.CurrentTimeStamp;
             string url =
-                "http://aikanvod.miguvideo.com/video/p/Vr_subProduct.jsp?vt=9&productId=" + productId + "&timestamp=" + Global.Instance.CurrentTimeStamp + "&sign=" +
-                Getsign(Global.Instance.CurrentTimeStamp.ToString(), productId, contentId, productType) + ((contentId != null) ? ("&contentId=" + contentId) : "") + "&productType=" +
+                "http://aikanvod.miguvideo.com/video/p/Vr_subProduct.jsp?vt=9&productId=" + productId + "&timestamp=" + timeStamp + "&sign=" +
+                Getsign(timeStamp.ToString(), productId, contentId, productType) + ((contentId != null) ? ("&contentId=" + contentId) : "") + "&productType=" +
                 productType;
 
             JsonData jsonData = new JsonData();
@@ -1130,9 +1131,10 @@ namespace WelvaVan
             jsonData1[""] = "";
             jsonData1.Clear();
 
+            long timeStamp = Global.Instance.CurrentTimeStamp;
             string url =
-                "http://aikanvod.miguvideo.com/video/p/Vr_unSubProduct.jsp?vt=9&productId=" + productId + "&timestamp=" + Global.Instance.CurrentTimeStamp + "&sign=" +
-                Getsign(Global.Instance.CurrentTimeStamp.ToString(), productId, contentId, productType) + ((contentId != null) ? ("&contentId=" + contentId) : "") + "&productType=" +
+                "http://aikanvod.miguvideo.com/video/p/Vr_unSubProduct.jsp?vt=9&productId=" + productId + "&timestamp=" + timeStamp + "&sign=" +
+                Getsign(timeStamp.ToString(), productId, contentId, productType) + ((contentId != null) ? ("&contentId=" + contentId) : "") + "&productType=" +
                 productType;
 
             JsonData jsonData = new JsonData();
