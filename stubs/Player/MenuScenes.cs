@@ -64,6 +64,7 @@ namespace Player
         }
         static GameObject Btn(string name, Transform p) { return Obj(name, p, typeof(Button), typeof(TextMeshProUGUI)); }
         static Sprite Pic(string name) { Sprite s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.one * 0.5f); s.name = name; return s; }
+        static UnityEngine.Object[] Sheet(IEnumerable<string> sprites) { return new UnityEngine.Object[] { new Texture2D(4, 4) }.Concat(sprites.Select(Pic)).ToArray(); }
         static GameObject Cam(string name, Transform p) { GameObject g = Obj(name, p, typeof(Camera)); g.tag = "MainCamera"; return g; }
         /// <summary>An update panel's two parts (InitUpdatePanelManager, UpdatePanelManager): the version found, with its buttons, and the download.</summary>
         static GameObject[] UpdateParts(Component c)
@@ -195,8 +196,12 @@ namespace Player
             foreach (GameObject g in new[] { parts[0], parts[1], tips }) g.SetActive(false);
             GameObject pc = Obj("ProductCenter", ucr, typeof(ProductCenterManager));
             var pcm = pc.GetComponent<ProductCenterManager>();
-            Transform pr = Obj("root", pc.transform).transform;
-            foreach (ProductCenterItem it in Kids<ProductCenterItem>(pr, Names("ProductItem_", 3))) { Btn("btnAction", it.transform); Loader("loader", it.transform); }
+            Transform pr = Obj("root", pc.transform, typeof(ToggleGroup)).transform;
+            foreach (ProductCenterItem it in Kids<ProductCenterItem>(pr, Names("ProductItem_", 3)))
+            {
+                Btn("btnAction", it.transform); Loader("loader", it.transform);
+                Obj("m_Toggle", it.transform, typeof(Toggle)).GetComponent<Toggle>().group = pr.GetComponent<ToggleGroup>();   // one product picked at a time
+            }
             Hold(pcm, pr, "btnPrev", "btnNext", "btnClose", "mArrow");
             Link<ProductCenterManager>(pc, "bottomImageLoader", Loader("bottomImageLoader", pr));
             Btn("btnOrder", Obj("mPopView", pc.transform, false, typeof(PopupPurchaseView)).transform);
@@ -360,8 +365,9 @@ namespace Player
                 for (int i = 1; i <= 8; i++) e.AddEmoji(char.ConvertFromUtf32(0x1F600 + i), "e0" + i); // the text sent holds the emoji character
                 return e;
             };
-            // the emoji sheet: the atlas, then its sprites
-            Host.AssetsBuilder = path => path != "Emoji/TMP_Emoji" ? null : new UnityEngine.Object[] { new Texture2D(4, 4) }.Concat(Enumerable.Range(1, 8).Select(i => Pic("e0" + i))).ToArray();
+            // the sheets: the atlas, then its sprites (the emoji; the avatars, more than one page of six)
+            Host.AssetsBuilder = path => path == "Emoji/TMP_Emoji" ? Sheet(Enumerable.Range(1, 8).Select(i => "e0" + i))
+                : path == "Images/headportrait" ? Sheet(Names("headportrait_", 9)) : null;
             p["Prefabs/Player_Skyworth"] = () => Cam("Player_Skyworth", null);
             foreach (string n in new[] { "Default", "GVRSDK", "GVR", "Pico", "HVR", "Skyworth" }) p["Prefabs/BG/" + n] = () => Root(n, typeof(MeshRenderer));
         }

@@ -59,6 +59,7 @@ namespace Player
                     }
                 case "key": if (!AndroidDevice.Tap(rest)) Host.Press(rest); Host.Step(); Host.Step(); return "";
                 case "say": if (!AndroidDevice.Say(rest)) return "nobody is listening\n"; Host.Step(); return "";
+                case "user": if (!AndroidDevice.PushUserInfo(rest)) return "nobody is listening\n"; Host.Step(); return "";
                 case "quit": Host.Quit(); return "";
                 default: return "unknown command: " + cmd + "\n";
             }

@@ -27,6 +27,7 @@ namespace AssemblyCSharp.Tests
         {
             var app = App.Start(); // a guest: a second start plays from the beginning
             Assert.Contains("ConText | \"开场太震撼了\"", app.Do("wait 30", Play, "wait 3", "show BulletShow"));
+            Assert.Contains("\"开场太震撼了\"", app.Do("click PlayAndPauseBtn", "wait 3", "show BulletMsgParent", "click PlayAndPauseBtn"));   // paused: bullets stay
             Assert.Contains("EmojiImg | image e08", app.Do("click VodMenuBtn", "type CommonInputPopUI/inputField 好看666", "key return", "click EmojAndInputBtn", "show EmojiParent"));
             app.Do("click EmojiParent/EmojiBtn(Clone)", "click InputFieldBtn", "type CommonInputPopUI/inputField 一二三四五六七八九十", "key return");
             const string own = "botImg | image selfFrame\n      ConText | \"好看666<sprite name=e01>一二三四五六七八\"";

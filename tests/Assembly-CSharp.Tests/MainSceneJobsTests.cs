@@ -104,6 +104,7 @@ namespace AssemblyCSharp.Tests
             Assert.False(app.Session.Ended);
             app.Do("key escape", "wait 0.5");
             Assert.True(app.Session.Ended);
+            Assert.Equal("channelNaviItemContent\ntipnetwork\n", App.Start("--network", "none").Do("wait 30", "show channelNaviItemContent", "show tipnetwork"));   // no request gets through
         }
 
         [Fact] // J19

@@ -153,7 +153,7 @@ namespace AssemblyCSharp.Tests
             Assert.Equal(2, Regex.Matches(devices, "\"ID\"").Count);
         }
 
-        static string User(string id) { return "{\"sessionID\":\"" + StubServer.SignIn(id) + "\",\"userID\":\"" + id + "\",\"epgurl\":\"http://media-server.example:8082\"}"; }
+        static string User(string id) { return "{\"userID\":\"" + id + "\"}"; }   // the host signs its user in
         static string Launch(string call) { return "{\"userInfo\":" + User("13600136008") + ",\"videoInfo\":{\"callType\":\"" + call + "\",\"vodId\":\"m01\",\"visualType\":\"1\"}}"; }
 
         [Fact] // J8
@@ -165,8 +165,7 @@ namespace AssemblyCSharp.Tests
             Assert.StartsWith("MainScene\n", main);
             Assert.Contains("username | \"13600136008\"", main);
             Assert.Contains("\"精选\"", main);
-            AndroidDevice.PushUserInfo(User("13500135008"));
-            Assert.Contains("\"13500135008\"", app.Do("click UserBtn", "wait 1", "show PhoneNumberText"));
+            Assert.Contains("\"13500135008\"", app.Do("user " + User("13500135008"), "click UserBtn", "wait 1", "show PhoneNumberText"));
             Assert.Equal("PlaySceneIMAX\n", app.Restart("--build-config", cfg, "--host-info", Launch("1")).Do("wait 30", "scene"));
         }
     }

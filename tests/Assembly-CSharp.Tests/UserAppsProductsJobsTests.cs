@@ -24,11 +24,12 @@ namespace AssemblyCSharp.Tests
                 Assert.Contains(seen, app.Do("click " + item, "wait 2", "show " + page));
                 Assert.Contains("PhoneNumberText | \"13800000017\"", app.Do("click " + back, "wait 1", "show UserCenter"));
             }
-            app.Do("click collectionBtn", "wait 1", "type nicknameInput 小明", "click manToggle", "click submissionButton");
+            app.Do("click collectionBtn", "wait 1", "type nicknameInput 小明", "click manToggle", "click userinfoPanel/nextPageBtn", "click headportraitToggleParent/7", "click submissionButton");
             app = app.Restart();
             string info = app.Do("wait 30", "click collectionBtn", "wait 1", "show userinfoPanel");
             Assert.Contains("nicknameInput | input \"小明\"", info);
             Assert.Contains("manToggle | on", info);
+            Assert.Contains("headportraitImage | image headportrait_7", info);   // an avatar of the second page
             Assert.Contains("privacyPolicyClseBtn", app.Do("click btnLogout", "wait 1", "click PrivacyPolicyBtn", "show Body"));
             Assert.Contains("username | \"\"", app.Do("click privacyPolicyClseBtn", "show UserBtn"));
             Assert.Contains("您还未同意用户协议/隐私政策", app.Do("type userNameInputField_VR 13800000017", "type verifyCodeInputField_VR 123456", "click loginButton", "show MessageBoxCanvas(Clone)"));
@@ -83,6 +84,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("btnOrder | \"立即退订\"", pop);
             Assert.Contains("产品退订成功!", app.Do("click mPopView/btnOrder", "wait 2", "show MessageBoxCanvas(Clone)"));
             Assert.Contains("ProductItem_0\n      btnAction | \"订购\"", app.Do("show ProductCenter"));
+            Assert.Matches("m_Toggle \\| off(.*\n)*.*m_Toggle \\| on", app.Do("click ProductItem_1/m_Toggle", "show ProductCenter"));   // one picked at a time
         }
     }
 }

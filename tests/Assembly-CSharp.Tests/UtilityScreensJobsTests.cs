@@ -48,10 +48,11 @@ namespace AssemblyCSharp.Tests
         {
             var app = App.Start();
             app.Do("wait 30", "click ChannelNaviItem_1/Button", "wait 5", "click template_901_1/SubChannelBar/ScrollView/SubChannel_1", "wait 5");
-            int asked = StubServer.Requests("/pic/m01.png").Count;
+            int asked = StubServer.Requests("/pic/m01.png").Count, gifs = StubServer.Requests("/pic/m06.gif").Count;
             string shown = app.Do("click template_901_1/SubChannelBar/ScrollView/SubChannel_0", "wait 5", "show template_901_1/ContentThumbItem_901");
             Assert.Matches("\"星际迷航\"\n *Picture \\| picture 16x9\n", shown);
             Assert.Equal(asked, StubServer.Requests("/pic/m01.png").Count);
+            Assert.Equal(gifs, StubServer.Requests("/pic/m06.gif").Count);
             Assert.Matches("\"极速追击\"\n *Picture \\| picture notfound\n", shown);
             Assert.Matches("\"海底世界\"\n *Picture \\| picture http://aikanvod.miguvideo.com/pic/m06.gif\n", shown);
         }

@@ -6,7 +6,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -43,11 +45,30 @@ namespace UnityEngine
         public static string Brand, Model, Mac;
         /// <summary>Whether the app may install packages (else it must ask, which is granted).</summary>
         public static bool InstallPermission;
-        /// <summary>What the host app hands over at start (FenviLinVRActivity.getAndroidMessage), JSON or "".</summary>
+        /// <summary>What the host app hands over at start (FenviLinVRActivity.getAndroidMessage), JSON or "": its userInfo is
+        /// signed in by the host first.</summary>
         public static string HostInfo;
         internal static AndroidJavaProxy HostCallback;
-        /// <summary>The host app broadcasts a new user or session (JSON) to the callback the app registered.</summary>
-        public static void PushUserInfo(string json) { HostCallback?.Invoke("updateUserInfo", new object[] { json }); }
+        /// <summary>The host app signs a new user in (JSON: userID, epgurl) and broadcasts it to the callback the app registered;
+        /// false when the app registered none.</summary>
+        public static bool PushUserInfo(string json)
+        {
+            if (HostCallback == null) return false;
+            HostCallback.Invoke("updateUserInfo", new object[] { SignIn(JObject.Parse(json)).ToString() });
+            return true;
+        }
+        /// <summary>The host's part for its user: the phone sign-in on its EPG server, whose session it hands over with the user.</summary>
+        internal static JObject SignIn(JObject user)
+        {
+            user["epgurl"] = (string)user["epgurl"] ?? "http://media-server.example:8082";
+            using (var http = new HttpClient())
+            {
+                var login = new JObject { ["authType"] = "1", ["userId"] = user["userID"], ["mac"] = Mac };
+                string answer = http.PostAsync(user["epgurl"] + "/EPG/JSON/DalnoLioAuthenticate", new StringContent(login.ToString())).Result.Content.ReadAsStringAsync().Result;
+                user["sessionID"] = JObject.Parse(answer)["sessionid"];
+            }
+            return user;
+        }
         /// <summary>What the app asked of Android that has no other effect here: "name argument" lines (install, intents, prompts...).</summary>
         public static readonly List<string> Asked = new List<string>();
         internal static bool listening, overlay;

@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace Java.com.unity3d.player
@@ -223,7 +224,13 @@ namespace Java.com.fenvilin.sdk
 {
     class FenviLinVRActivity : iwatch.sdk.IWatchVRActivity
     {
-        public string getAndroidMessage(string what) { return AndroidDevice.HostInfo; }
+        public string getAndroidMessage(string what)
+        {
+            if (string.IsNullOrEmpty(AndroidDevice.HostInfo)) return AndroidDevice.HostInfo;
+            JObject info = JObject.Parse(AndroidDevice.HostInfo);
+            AndroidDevice.SignIn((JObject)info["userInfo"]);
+            return info.ToString();
+        }
         public void initUpdateBroadcast(AndroidJavaProxy callback) { AndroidDevice.Ask("initUpdateBroadcast", callback.javaInterface); AndroidDevice.HostCallback = callback; }
     }
 }

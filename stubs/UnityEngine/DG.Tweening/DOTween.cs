@@ -16,8 +16,8 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal Action<float> apply;
         public Tweener SetEase(Ease e) { ease = e; return this; }
-        /// <summary>The duration given was a speed in units per second.</summary>
-        public Tweener SetSpeedBased() { duration = duration > 0 ? distance / duration : 0; return this; }
+        /// <summary>The duration given was a speed in units per second; at speed 0 the tween stays where it is until killed.</summary>
+        public Tweener SetSpeedBased() { duration = duration > 0 ? distance / duration : float.PositiveInfinity; return this; }
         public Tweener Restart() { elapsed = 0; Runner.Add(this); return this; }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for UniGif with the app's additions (UniGifImage.SetGifFromBytes/SetGifFromCache/StopIEnumerator/nowStateStop):
 // a GIF becomes one frame, a texture that keeps the GIF's bytes and size (textures here have no pixels), shown on the
-// RawImage of the object; playing steps through the frames over game time.
+// RawImage of the object; playing steps through the frames over game time. The frames decoded are kept under their name
+// (the app's GIF cache reads them back).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,12 +22,14 @@ namespace UniGif
         public State nowState;
         public List<GifTexture> frames = new List<GifTexture>();
         RawImage image;
+        /// <summary>The frames decoded so far, by name.</summary>
+        public static readonly Dictionary<string, List<GifTexture>> decoded = new Dictionary<string, List<GifTexture>>();
 
         public void SetGifFromBytes(string name, byte[] bytes, bool autoPlay)
         {
             var tex = new Texture2D(1, 1) { name = name };
             if (!tex.LoadImage(bytes)) return;
-            SetGifFromCache(GetComponent<RawImage>(), name, new List<GifTexture> { new GifTexture(tex, 0.1f) }, autoPlay);
+            SetGifFromCache(GetComponent<RawImage>(), name, decoded[name] = new List<GifTexture> { new GifTexture(tex, 0.1f) }, autoPlay);
         }
         public void SetGifFromCache(RawImage rawImage, string gifUrl, List<GifTexture> gifTextures, bool autoPlay)
         {

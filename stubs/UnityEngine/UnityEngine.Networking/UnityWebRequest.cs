@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Networking: UnityWebRequest, its async operation and handlers. Real HTTP over one
 // shared HttpClient (the system's trusted certificates); the result lands at the start of the frame after it arrives.
+// With the device's network off, a request fails as it does with no connection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +55,7 @@ namespace UnityEngine.Networking
             var heads = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             try
             {
+                if (Application.internetReachability == NetworkReachability.NotReachable) throw new HttpRequestException("no network");
                 var msg = new HttpRequestMessage(new HttpMethod(method), url);
                 if (upload != null) msg.Content = new ByteArrayContent(upload.data);
                 foreach (var h in headers)

@@ -73,6 +73,7 @@ namespace UnityEngine
             Directory.CreateDirectory(DataFolder);
             PlayerPrefs.Load();
             AndroidDevice.Reset();
+            UniGif.UniGifImage.decoded.Clear();
             active = new Scene(0, "");
         }
 

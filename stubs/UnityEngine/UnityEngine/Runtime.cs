@@ -259,7 +259,7 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance) { return Host.LoadAsset(path, systemTypeInstance); }
         public static T Load<T>(string path) where T : Object { return Host.LoadAsset(path, typeof(T)) as T; }
         public static Object[] LoadAll(string path) { Object[] all = Host.AssetsBuilder?.Invoke(path); if (all != null) return all; Object one = Load(path); return one == null ? new Object[0] : new[] { one }; }
-        public static T[] LoadAll<T>(string path) where T : Object { T one = Load<T>(path); return one == null ? new T[0] : new[] { one }; }
+        public static T[] LoadAll<T>(string path) where T : Object { Object[] all = Host.AssetsBuilder?.Invoke(path); if (all != null) return all.OfType<T>().ToArray(); T one = Load<T>(path); return one == null ? new T[0] : new[] { one }; }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { var r = new ResourceRequest { asset = Load<T>(path) }; r.Finish(); return r; }
         public static AsyncOperation UnloadUnusedAssets() { var a = new AsyncOperation(); a.Finish(); return a; }
         public static void UnloadAsset(Object o) { }

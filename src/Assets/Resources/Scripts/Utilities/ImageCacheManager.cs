@@ -22,10 +22,11 @@ public static class ImageCacheManager
     }
 
     /// <summary>
-    /// 动图不缓存，总是重新下载
+    /// 已解码的动图帧，按 url 取
     /// </summary>
     public static List<GifTexture> GetCacheUniGif(string url)
     {
-        return null;
+        List<GifTexture> frames;
+        return url != null && UniGifImage.decoded.TryGetValue(url, out frames) ? frames : null;
     }
 }
