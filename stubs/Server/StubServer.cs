@@ -74,9 +74,6 @@ namespace Stubs
         /// <summary>The play traces and user actions a user's app has sent, each as its path and query.</summary>
         public static string[] Reports(string userId) { lock (Store.Gate) return Store.User(userId).Reports.ToArray(); }
 
-        /// <summary>Issues a session for a user, as a host app would hand one in (GVRSDK launch).</summary>
-        public static string SignIn(string userId) { lock (Store.Gate) return Store.SignIn(userId).sid; }
-
         /// <summary>dotnet run --project stubs/Server [--data FILE] [--upgrade none|optional|forced];
         /// STUB_SERVER_UPGRADE sets the upgrade too.</summary>
         public static void Main(string[] args)
