@@ -113,6 +113,7 @@ public class UIVedioDetail : MonoBehaviour
     {
         try
         {
+            Singleton<Global>.Instance.CurrentItemVod = new VRContentListVodItemRespVo { vodId = detail.vodInfo.vodId, cpId = detail.vodInfo.cpId, vodName = detail.vodInfo.vodName };
             Singleton<PlayVideoManagr>.Instance.PlayVideo(detail.vodInfo.vodId, detail.vodInfo.displayType);
         }
         catch (Exception)

@@ -91,10 +91,6 @@ public class UserInfoSetManager : MonoBehaviour
 				{
 					toggle.gameObject.name = getindex.ToString();
 					toggle.transform.GetChild(0).GetComponent<Image>().sprite = headImagelist[getindex];
-					if (tempvivid == getindex)
-					{
-						toggle.isOn = true;
-					}
 					toggle.onValueChanged.RemoveAllListeners();
 					toggle.onValueChanged.AddListener((bool bol) => {
 						
@@ -104,6 +100,10 @@ public class UserInfoSetManager : MonoBehaviour
 							headportraitImage.sprite = headImagelist[tempvivid];
 						}
 					});
+					if (tempvivid == getindex)
+					{
+						toggle.isOn = true;
+					}
 
 					toggle.gameObject.SetActive(true);
 				}

@@ -166,7 +166,8 @@ namespace Player
             Link<UIVedioDetail>(detail, "showGameobj", new[] { hist.gameObject });   // closing the detail goes back to the list it was opened from
             Tabs(hist.GetComponent<UIUserCenteUIManager>(), Obj("Tabs", hist).transform, "userinfoToggle", "historyToggle", "favoriteToggle");
             var info = Obj("userinfoPanel", hist, typeof(UserInfoSetManager)).GetComponent<UserInfoSetManager>();
-            Kids<Toggle>(Obj("headportraitToggleParent", info.transform).transform, Names("Head", 6));
+            Transform hp = Obj("headportraitToggleParent", info.transform, typeof(ToggleGroup)).transform;
+            foreach (Toggle t in Kids<Toggle>(hp, Names("Head", 6))) t.group = hp.GetComponent<ToggleGroup>();   // one head picked at a time
             Tabs(info, Obj("Sex", info.transform).transform, "manToggle", "femaleToggle");
             foreach (Type t in new[] { typeof(BookMarkManager), typeof(CollectionManager) })
             {

@@ -1,4 +1,5 @@
 using RenderHeads.Media.AVProVideo;
+using Stubs;
 using Xunit;
 
 namespace AssemblyCSharp.Tests
@@ -40,6 +41,13 @@ namespace AssemblyCSharp.Tests
             Assert.Equal("PlaySceneIMAX\n", app.Do("click favoriteToggle", "wait 1", "click CollectionManager/Page/m01", "wait 1", "click VideoDetail/playButton", "wait 5", "scene"));
             d = app.Do("show detailPanel");
             foreach (string s in new[] { "\"星际迷航\"", "txtDirector | \"李远\"", "txtActors | \"王晨,赵青\"", "picture Icon_Collected", "btnCollection" }) Assert.Contains(s, d);
+            Assert.Contains(StubServer.Reports("13900120001"), x => x.Contains("actiontype=10&Contentid=m01"));   // the report names the detail's film
+            foreach (var (before, back) in new[] { ("LeftPosterPanel/Poster0", "ExitBtn"), ("LeftPosterPanel/Poster2", "BackBtn") })   // after an H5 page, a live channel
+            {
+                app.Do("click BackBtn", "wait 3", "click " + before + "/buttons/Btn_play", "wait 5", "click " + back, "wait 3");
+                Assert.Equal("PlaySceneIMAX\n", app.Do("click collectionBtn", "wait 1", "click favoriteToggle", "wait 1", "click CollectionManager/Page/m01", "wait 1", "click VideoDetail/playButton", "wait 5", "scene"));
+                Assert.Contains("/media/m01.m3u8", MediaPlayer.LastPath);
+            }
         }
 
         [Fact]

@@ -30,6 +30,9 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("nicknameInput | input \"小明\"", info);
             Assert.Contains("manToggle | on", info);
             Assert.Contains("headportraitImage | image headportrait_7", info);   // an avatar of the second page
+            info = app.Do("click userinfoPanel/nextPageBtn", "click submissionButton", "show userinfoPanel");   // paging keeps the head chosen, one marked
+            Assert.Contains("6 | off\n      Child0 | image headportrait_6\n    7 | on", info);
+            Assert.Contains("headportraitImage | image headportrait_7", info);
             Assert.Contains("privacyPolicyClseBtn", app.Do("click btnLogout", "wait 1", "click PrivacyPolicyBtn", "show Body"));
             Assert.Contains("username | \"\"", app.Do("click privacyPolicyClseBtn", "show UserBtn"));
             Assert.Contains("您还未同意用户协议/隐私政策", app.Do("type userNameInputField_VR 13800000017", "type verifyCodeInputField_VR 123456", "click loginButton", "show MessageBoxCanvas(Clone)"));
