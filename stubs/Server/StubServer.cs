@@ -71,6 +71,10 @@ namespace Stubs
         /// <summary>The gateway forgets its login tokens, as when they expire: gateway calls with one fail until the app logs in again.</summary>
         public static void ExpireGatewayTokens() { lock (Store.Gate) Store.MTokens.Clear(); }
 
+        /// <summary>Paths answered with the given text (HTTP 200, no headers of their own) in place of their reply, as a server in trouble
+        /// answers; a test sets and clears it.</summary>
+        public static readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+
         /// <summary>The play traces and user actions a user's app has sent, each as its path and query.</summary>
         public static string[] Reports(string userId) { lock (Store.Gate) return Store.User(userId).Reports.ToArray(); }
 
@@ -110,7 +114,7 @@ namespace Stubs
                 {
                     if (!Store.Asked.TryGetValue(ctx.Request.Path.Value, out var asked)) Store.Asked[ctx.Request.Path.Value] = asked = new List<string>();
                     asked.Add(ctx.Request.QueryString.Value);
-                    reply = Routes.Dispatch(r);
+                    reply = Answers.TryGetValue(ctx.Request.Path.Value, out var given) ? given : Routes.Dispatch(r);
                     if (reply != null && !(reply is string) && !(reply is byte[])) reply = JsonSerializer.Serialize(reply, Out);
                 }
             }

@@ -129,7 +129,10 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("手机号为空", app.Do("click sendButton", "show MessageBoxCanvas(Clone)"));
             Assert.Contains("您还未同意用户协议/隐私政策", app.Do("type userNameInputField_VR 13800138007", "type verifyCodeInputField_VR 123456",
                 "click loginButton", "show MessageBoxCanvas(Clone)"));
-            string main = app.Do("click isAgree", "click loginButton", "wait 5", "show MainUI");
+            StubServer.Answers["/EPG/JSON/DalnoLioAuthenticate"] = "<html>busy</html>";   // a sign-in answered with no session in it
+            try { Assert.Contains("username | \"游客\"", app.Do("click isAgree", "click loginButton", "wait 5", "show UserBtn")); }
+            finally { StubServer.Answers.Clear(); }
+            string main = app.Do("click loginButton", "wait 5", "show MainUI");
             Assert.Contains("username | \"13800138007\"", main);
             Assert.Contains("PhoneNumberText | \"13800138007\"", main);
             Assert.Contains("\"精选\"", main);
@@ -151,6 +154,11 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("dev-02:00:00:00:00:07", devices);
             Assert.DoesNotContain("dev-TV-01", devices);
             Assert.Equal(2, Regex.Matches(devices, "\"ID\"").Count);
+            app = app.Restart("--network", "mobile");
+            AndroidDevice.Mac = "02:00:00:00:00:08";
+            StubServer.Answers["/VSP/V3/QueryDeviceList"] = "{}";   // a device list answered with no list
+            try { Assert.Contains("\"游客\"", app.Do("wait 30", "show UserBtn")); }
+            finally { StubServer.Answers.Clear(); }
         }
 
         static string User(string id) { return "{\"userID\":\"" + id + "\"}"; }   // the host signs its user in

@@ -685,7 +685,13 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
         Debug.Log("KW ——————> 获取设备列表: " + response.text);
         int index = 0;
         string replaceID = null;
-        JsonData mDataList = JsonMapper.ToObject(response.text);
+        JsonData mDataList = success ? JsonMapper.ToObject(response.text) : null;
+        //请求失败或回复没有设备列表,登录失败
+        if (mDataList == null || !mDataList.Keys.Contains("devices"))
+        {
+            InitSceneLoadFailure(false);
+            return;
+        }
         Debug.Log("KW ——————> 设备的数量：" + mDataList["devices"].Count);
 
 
@@ -731,7 +737,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
                         long lastTime = long.Parse(mData["lastLoginTime"].ToString());
                         string ID = mData["ID"].ToString();
                         lastTimeList.Add(lastTime);
-                        TimeDeviceDic.Add(lastTime, ID);
+                        TimeDeviceDic[lastTime] = ID;
                         Debug.Log("KW ——————>  当前索引：" + index + "  准备替换的设备ID:" + ID + "  上次时间:" +
                                   lastTime);
                     }

@@ -48,6 +48,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -88,6 +89,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -145,6 +147,7 @@ namespace WelvaVan
                         {
                             error = "反序列化数据出错";
                             Debug.LogError(error);
+                            isSuccess = false;
                         }
                     }
                 }
@@ -193,6 +196,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -234,6 +238,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -341,6 +346,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -383,6 +389,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
@@ -440,6 +447,7 @@ namespace WelvaVan
                     {
                         error = "反序列化数据出错";
                         Debug.LogError(error);
+                        isSuccess = false;
                     }
                 }
                 else
