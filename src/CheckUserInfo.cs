@@ -33,7 +33,7 @@ public class CheckUserInfo : MonoBehaviour
             Debug.Log($"QZ ——————————> 个人中心 用户 登陆");
             if (userCenter)
             {
-                userCenter.sprite = guestIcon;
+                userCenter.sprite = userIcon;
             }
         }
         else
@@ -41,7 +41,7 @@ public class CheckUserInfo : MonoBehaviour
             Debug.Log($"QZ ——————————> 个人中心 游客 登陆");
             if (userCenter)
             {
-                userCenter.sprite = userIcon;
+                userCenter.sprite = guestIcon;
             }
         }
     }

@@ -108,13 +108,13 @@ public class PopupPurchaseView : MonoBehaviour
                 //产品介绍
                 string proRem = resp.productList[0].productRules;
                 //没有购买协议情况取订购信息
-                if (proRem == "")
+                if (string.IsNullOrEmpty(proRem))
                 {
                     proRem = resp.productList[0].productCfmInfo;
                 }
                 txtRemark.text = ReplaceProductRules(proRem);
-                //calculate how many lines in the product rules
-                var lines = resp.productList[0].productRules.Length / 17;
+                //calculate how many lines in the remark shown
+                var lines = proRem.Length / 17;
                 var moreLines = Regex.Matches(txtRemark.text, "\n").Count;
                 Debug.Log("Dev---> ScrollView Lines = " + lines + " \n = " + moreLines);
                 totalLine = moreLines + lines;

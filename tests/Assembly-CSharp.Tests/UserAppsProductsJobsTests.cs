@@ -12,11 +12,11 @@ namespace AssemblyCSharp.Tests
         public void UserCentrePagesProfileKeptAfterRestartViewerNoticeAndLogout()
         {
             var app = App.Start();
-            Assert.Contains("username | \"游客\"\n  userCenter | image userIcon", app.Do("wait 30", "show UserBtn"));
+            Assert.Contains("username | \"游客\"\n  userCenter | image guestIcon", app.Do("wait 30", "show UserBtn"));
             Assert.Contains("Btn_Close", app.Do("click noticeBtn", "show NoticeDetail"));
             Assert.Contains("no active object", app.Do("click NoticeDetail/Btn_Close", "show NoticeDetail"));
             app.LogIn("13800000017");
-            Assert.Contains("username | \"13800000017\"\n  userCenter | image guestIcon", app.Do("show UserBtn"));
+            Assert.Contains("username | \"13800000017\"\n  userCenter | image userIcon", app.Do("show UserBtn"));
             Assert.Contains("\"关于\"", app.Do("click UserBtn", "wait 1", "show UserCenter"));
             foreach (var (item, page, seen, back) in new[] { ("播放历史", "ViewHistory", "BackMenuBtn", "ViewHistory/BackMenuBtn"), ("收藏管理", "CollectionContent", "BackMenuBtn", "CollectionContent/BackMenuBtn"),
                 ("产品订购", "ProductCenter", "txtTitle | \"超级VIP会员\"", "root/btnClose"), ("关于", "About", "versionNum | \"1.0.0\"", "clossBtn") })
@@ -68,6 +68,11 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("txtUserId | \"当前账号：13800000022\"", buy);
             Assert.Contains("txtPriceEx | \"限时：198元/年\"", buy);
             Assert.Contains("产品订购失败!", app.Do("click mProductPurchaseView/btnOrder", "wait 1", "show MessageBoxCanvas(Clone)"));
+            StubServer.Answers["/video/p/Stg_queryProduct.jsp"] = "{\"productList\":[{\"productPriceEx\":\"19800\",\"productPriceUnit\":\"元/年\",\"productCfmInfo\":\"确认订购\"}]}";
+            try { buy = app.Do("click mProductPurchaseView/btnClose", "click btnBuy", "wait 2", "show mProductPurchaseView"); }   // a product with no rules
+            finally { StubServer.Answers.Clear(); }
+            Assert.Contains("txtRemark | \"确认订购\"", buy);
+            Assert.Contains("txtPriceEx | \"价格：198元/年\"", buy);
             StubServer.MarkPaid("13800000022", "P1001");
             Assert.StartsWith("PlayScene", app.Do("click Item_2/btnClose", "click ContentThumbItem_901/Poster1/buttons/Btn_play", "wait 5", "scene"));
         }

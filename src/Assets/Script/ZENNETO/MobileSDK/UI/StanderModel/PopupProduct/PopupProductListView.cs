@@ -84,7 +84,7 @@ public class PopupProductListView : MonoBehaviour
         get
         {
             PopupProductItemView itemView = FindObjectOfType<PopupProductItemView>();
-            return itemView != null ? itemView.GetBuyBtnInteractable() : false;
+            return itemView != null ? !itemView.GetBuyBtnInteractable() : false;
         }
         set
         {

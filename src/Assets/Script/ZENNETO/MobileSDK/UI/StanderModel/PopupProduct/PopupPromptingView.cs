@@ -36,4 +36,9 @@ public class PopupPromptingView : MonoBehaviour
     {
         this.gameObject.SetActive(false);
     }
+
+    void OnDestroy()
+    {
+        SceneManager.activeSceneChanged -= OnActiveSceneChanged;
+    }
 }
