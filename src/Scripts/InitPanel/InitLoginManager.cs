@@ -67,8 +67,7 @@ public class InitLoginManager : MonoBehaviour
     {
         if (!smsButton.interactable)
         {
-            DateTime dateTime = System.DateTime.Now.ToLocalTime();
-            mTimeCurrent = dateTime.Hour * 3600 + dateTime.Minute * 60 + dateTime.Second;
+            mTimeCurrent = (int)Time.realtimeSinceStartup;
 
             float endTime = mTimeEnd - mTimeCurrent;
             if (endTime > 0)
@@ -147,8 +146,7 @@ public class InitLoginManager : MonoBehaviour
                 {
                     smsButton.interactable = false;
 
-                    DateTime dateTime = System.DateTime.Now.ToLocalTime();
-                    mTimeEnd = dateTime.Hour * 3600 + dateTime.Minute * 60 + (dateTime.Second + 60);
+                    mTimeEnd = (int)Time.realtimeSinceStartup + 60;
                 }
                 else
                 {

@@ -213,7 +213,7 @@ public class UserLoginManager : MonoBehaviour
                 if (success)
                 {
                     sendButton.interactable = false;
-                    mTimeEnd = DateTime.Now.ToLocalTime().Hour * 3600 + DateTime.Now.ToLocalTime().Minute * 60 + (DateTime.Now.ToLocalTime().Second + 60);
+                    mTimeEnd = (int)Time.realtimeSinceStartup + 60;
                     
                 }
                 else
@@ -229,7 +229,7 @@ public class UserLoginManager : MonoBehaviour
     {
         if (!sendButton.interactable)
         {
-            mTimeCurrent = DateTime.Now.ToLocalTime().Hour * 3600 + DateTime.Now.ToLocalTime().Minute * 60 + DateTime.Now.ToLocalTime().Second;
+            mTimeCurrent = (int)Time.realtimeSinceStartup;
             float distance = mTimeEnd - mTimeCurrent;
             if (distance > 0)
             {
