@@ -44,6 +44,7 @@ public class UserInfoSetManager : MonoBehaviour
 	void OnEnable()
 	{
 		curretnUserInfo = Singleton<Global>.Instance.UserInfoData;
+		int.TryParse(curretnUserInfo.vivid, out tempvivid);
 		StartCoroutine(RefreshUserinfo());
 		ShowHeadportraitPageClick(0);
 	}

@@ -22,7 +22,12 @@ namespace WelvaVan
 
         public Dictionary<string, object> ToDic()
         {
-            return this.GetType().GetFields().ToDictionary(q => q.Name, q => q.GetValue(this));
+            Dictionary<string, object> dic = this.GetType().GetFields().ToDictionary(q => q.Name, q => q.GetValue(this));
+            foreach (PropertyInfo q in this.GetType().GetProperties())
+            {
+                dic[q.Name] = q.GetValue(this);
+            }
+            return dic;
         }
     }
 

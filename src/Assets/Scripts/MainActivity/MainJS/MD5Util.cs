@@ -12,7 +12,7 @@ public class MD5Utils
     public static string GenerateMD5(string content)
     {
 
-        MD5 md5 = new MD5CryptoServiceProvider();
+        using MD5 md5 = new MD5CryptoServiceProvider();
         byte[] bytes_md5_in = Encoding.UTF8.GetBytes(content);
         byte[] bytes_md5_out = md5.ComputeHash(bytes_md5_in);
         string md5_str = BufferToHex(bytes_md5_out);

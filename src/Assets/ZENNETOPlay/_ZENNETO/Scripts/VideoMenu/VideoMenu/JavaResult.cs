@@ -5,11 +5,14 @@ using UnityEngine.Networking;
 
 public class CustomCertHandler : CertificateHandler
 {
+    public string host;
+
     protected override bool ValidateCertificate(byte[] certificateData)
     {
         try
         {
-            return new X509Certificate2(certificateData).Verify();
+            X509Certificate2 certificate = new X509Certificate2(certificateData);
+            return certificate.Verify() && certificate.GetNameInfo(X509NameType.DnsName, false) == host;
         }
         catch (Exception)
         {
