@@ -90,6 +90,7 @@ namespace AssemblyCSharp.Tests
         public void J15_FavouritesFollowEverywhereListInPagesAndDelete()
         {
             var app = Start("13900150001");
+            Assert.Equal("no active object HistoryUI\n", app.Do("click collectionBtn", "wait 1", "click favoriteToggle", "wait 1", "click CollectionManager/Page/Btn_Close", "show HistoryUI"));
             app.Do("click " + Hot + "0/buttons/Btn_Collection", "wait 2");
             Assert.Contains("shoucanged", Heart(app, Hot + "0"));
             Play(app, Hot + "0");
@@ -119,6 +120,7 @@ namespace AssemblyCSharp.Tests
         public void J16_HistoryListsWatchedVodsSixAPageResumesAndDeletes()
         {
             var app = Start("13900160001");
+            Assert.Equal("no active object HistoryUI\n", app.Do("click collectionBtn", "wait 1", "click historyToggle", "wait 1", "click BookMarkManager/Page/Btn_Close", "show HistoryUI"));
             Play(app, Hot + "0", 20);
             app.Do("click BackBtn", "wait 3");
             foreach (string p in new[] { Hot + "2", Hot + "3", Hot + "4", Hot + "5" }) { Play(app, p, 2); app.Do("click BackBtn", "wait 3"); }

@@ -24,7 +24,7 @@ public class CollectionManager : MonoBehaviour
     {
         if (vodItemList == null)
         {
-            vodItemList = new GameObject[transform.GetChild(0).childCount];
+            vodItemList = new GameObject[eachpagecount];
             for (int i = 0; i < vodItemList.Length; i++)
             {
                 vodItemList[i] = transform.GetChild(0).GetChild(i).gameObject;
