@@ -99,6 +99,9 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("3 | on\n    Background\n      Checkmark\n    Label | \"23\"", list);
             Assert.DoesNotContain("\"6\"", list);
             Assert.Contains("\"山海奇谭\"", app.Do("click detailToggel", "show detailPanel/txtTitle"));
+            app.Do("click BackBtn", "wait 3", "click searchBtn", "wait 3", "type searchInputField_VR 百川长歌", "key return", "wait 3", "click Result0" + Play, "wait 5");
+            list = app.Do("click nextPageBtn", "click episodesCountParent/101-120", "wait 1", "click episodesItemParent/20", "wait 3", "show episodesCountParent");
+            Assert.Contains("101-120 | on", list);   // episode 120 of 120 is in the second sixty
         }
 
         [Fact]

@@ -419,7 +419,7 @@ public class VideoSerialManager : MonoBehaviour
             //据此计算正在播放的集数是处于哪一组
             if (currentEpisodesNumber > 60)
             {
-                episodesAtpage = Mathf.FloorToInt(currentEpisodesNumber / 60f);
+                episodesAtpage = Mathf.FloorToInt((currentEpisodesNumber - 1) / 60f);
             }
             currentPageindex = episodesAtpage;
 
@@ -437,7 +437,7 @@ public class VideoSerialManager : MonoBehaviour
         //据此计算正在播放的集数是处于哪一组
         if (currentEpisodesNumber > 60)
         {
-            episodesAtpage = Mathf.FloorToInt(currentEpisodesNumber / 60f);
+            episodesAtpage = Mathf.FloorToInt((currentEpisodesNumber - 1) / 60f);
         }
         currentPageindex = episodesAtpage;
 
@@ -460,6 +460,7 @@ public class VideoSerialManager : MonoBehaviour
 
     private void GetPlayUrl(string vodId, string mediaFileId)
     {
+        SitcomsList playSitcoms = Singleton<Global>.Instance.NextSitcomsList;
 
         //先获取详情，然后获取播放地址
         GetVRVodDetail(vodId);
@@ -476,13 +477,13 @@ public class VideoSerialManager : MonoBehaviour
                 voidePlayManager.isCheckHead = true;
                 mediaPlayer.RePlay(playvodinfo, playvodinfo.playURL);
 
-                Singleton<Global>.Instance.CurrentSitcomsList = Singleton<Global>.Instance.NextSitcomsList;
+                Singleton<Global>.Instance.CurrentSitcomsList = playSitcoms;
 
                 int.TryParse(Singleton<Global>.Instance.CurrentSitcomsList.sitcomnum, out currentEpisodesNumber);
                 //据此计算正在播放的集数是处于哪一组
                 if (currentEpisodesNumber > 60)
                 {
-                    episodesAtpage = Mathf.FloorToInt(currentEpisodesNumber / 60f);
+                    episodesAtpage = Mathf.FloorToInt((currentEpisodesNumber - 1) / 60f);
                 }
                 currentPageindex = episodesAtpage;
                 //显示下载的集数列表
@@ -1744,7 +1745,7 @@ public class VideoSerialManager : MonoBehaviour
         if (currentEpisodesNumber >= startIndex && currentEpisodesNumber <= endIndex)
         {
             int pageOffset = (currentPageindex - episodesAtpage) * 3 - 1;
-            int maxIndex = (currentEpisodesNumber - 1) + pageOffset * 3;
+            int maxIndex = (currentEpisodesNumber - 1) + pageOffset;
             Debug.Log("YC ——————> 综艺所在月 重新赋值  startIndex: " + startIndex + "  endIndex: " + endIndex);
             Debug.Log("YC ————————————> 综艺翻页按钮显示 maxIndex: " + maxIndex + "  currentPageindex" + currentPageindex);
             if (maxIndex >= endIndex || varietyAtPageMaxIndex >= endIndex)
