@@ -50,7 +50,7 @@ public class HistoryPosterUI : MonoBehaviour
             TextureLoader.Download(BookMarkVodListData.picUrl, 0, null, null);
         if (!string.IsNullOrEmpty(BookMarkVodListData.playFromTerminal))
             HistoryConnerMarkUI.Init(BookMarkVodListData.playFromTerminal);
-        Invoke("InitVRContentListVodItemRespVo", 0.5f);
+        InitVRContentListVodItemRespVo();
     }
 
     void OnPlayBtnClick()

@@ -28,7 +28,7 @@ public class PlayFavoriteManager : Singleton<PlayFavoriteManager> {
     }
 
     public void UpdateEPGPlayFavoriteData(string vodID) {
-        UpdatePlayFavoriteData.Invoke(vodID);
+        UpdatePlayFavoriteData?.Invoke(vodID);
     }
 
     /// <summary>

@@ -173,6 +173,7 @@ public class VideoHotSearchItemPanel : MonoBehaviour
     {
         if (HotSearchItemInfoList == null || HotSearchItemInfoList.Count==0)
         {
+            PageNum = 0;
             return null;
         }
         List<string> retList = new List<string>();

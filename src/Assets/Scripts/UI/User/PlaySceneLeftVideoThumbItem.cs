@@ -69,7 +69,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
         Debug.Log("开始播放左侧猜你喜欢视频  "+ data.name);
         Singleton<Global>.Instance.CurrentPlaySenceType = "3";
         Singleton<Global>.Instance.CurrentItemVod = CurrentItemVod;
-        Singleton<PlayVideoManagr>.Instance.PlayVideo(data.id, tempDetail.vodInfo.displayType);
+        Singleton<PlayVideoManagr>.Instance.PlayVideo(data.id, tempDetail != null ? tempDetail.vodInfo.displayType : data.displayType);
     }
 
     void OnGetVodDetailHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)

@@ -78,6 +78,7 @@ public class HotAlbumManager : MonoBehaviour {
     }
 
     public virtual void SetData(VRContentListSubNodesItemRespVo node) {
+        this.data = node;
         mVodDataList = node.vods;
         //赋值数据和数据重置
         for (int i = 0; i < mVodUIList.Count; i++) {

@@ -132,7 +132,7 @@ public class VideoRecommdItem : MonoBehaviour
     /// <param name="parameters"></param>
     private void OnUpdateFavariteStatusHandler(DispatchType type, object[] parameters)
     {
-        if (parameters != null)
+        if (parameters != null && detail != null)
         {
             object[] temparr = parameters as object[];
             string vodid = temparr[0].ToString();
@@ -186,6 +186,11 @@ public class VideoRecommdItem : MonoBehaviour
         {
             VRViewManager.Instance.OnVRModeChanged -= OnVRModeChanged;
         }
+    }
+
+    private void OnDestroy()
+    {
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
     }
 
     /// <summary>
@@ -278,11 +283,11 @@ public class VideoRecommdItem : MonoBehaviour
         if (_vodItem.vodType != "0")
         {
             Debug.LogError("KL ——————> 非点播 跳转内容");
-            VideoContentJumpManager.Instance.ContentJump(_vodItem, detail.vodInfo.displayType);
+            VideoContentJumpManager.Instance.ContentJump(_vodItem, detail != null ? detail.vodInfo.displayType : data.displayType);
             return;
         }
         Debug.LogError("KL ——————> 点播 播放视频");
-        PlayVideoManagr.Instance.PlayVideo(_vodItem.vodId, detail.vodInfo.displayType);
+        PlayVideoManagr.Instance.PlayVideo(_vodItem.vodId, detail != null ? detail.vodInfo.displayType : data.displayType);
     }
 
     /// <summary>
@@ -301,6 +306,7 @@ public class VideoRecommdItem : MonoBehaviour
     {
         Debug.Log("更新搜索视频海报信息 " + data.vodName);
         this.data = data;
+        detail = null;
         // 更新UI信息
         if (titleTxt != null)
         {
@@ -425,22 +431,23 @@ public class VideoRecommdItem : MonoBehaviour
     {
         superScript2D.gameObject.SetActive(true);
         superScript180.gameObject.SetActive(true);
-        if (detail.vodInfo.zjVrPlayType == "4" || detail.vodInfo.zjVrPlayType == "5")
+        string zjVrPlayType = detail != null ? detail.vodInfo.zjVrPlayType : "";
+        if (zjVrPlayType == "4" || zjVrPlayType == "5")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "3D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "360°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "6")
+        else if (zjVrPlayType == "6")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "2D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "360°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "7")
+        else if (zjVrPlayType == "7")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "3D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "180°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "8")
+        else if (zjVrPlayType == "8")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "2D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "180°";

@@ -79,15 +79,15 @@ public class VideoThumbCorberIconScript : MonoBehaviour
                 break;
             case "3":
                 content = corberIconValue;
-                maxlen = content.Length > 6 ? content.Length * 25 : 180;
+                maxlen = content != null && content.Length > 6 ? content.Length * 25 : 180;
                 break;
             case "4":
                 content = corberIconValue;
-                maxlen = content.Length > 6 ? content.Length * 25 : 180;
+                maxlen = content != null && content.Length > 6 ? content.Length * 25 : 180;
                 break;
             default:
                 content = corberIconValue;
-                maxlen = content.Length > 6 ? content.Length * 25 : 180;
+                maxlen = content != null && content.Length > 6 ? content.Length * 25 : 180;
                 break;
         }
 

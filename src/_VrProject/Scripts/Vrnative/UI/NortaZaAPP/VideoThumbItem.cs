@@ -189,7 +189,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     private void OnUpdateFavariteStatusHandler(DispatchType type, object[] parameters)
     {
-        if (parameters != null)
+        if (parameters != null && detail != null)
         {
             //需要进行逻辑判断更新
             string vodid = parameters[0].ToString();

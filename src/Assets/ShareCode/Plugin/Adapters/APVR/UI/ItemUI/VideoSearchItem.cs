@@ -145,7 +145,7 @@ public class VideoSearchItem : MonoBehaviour
 
     private void OnUpdateFavariteStatusHandler(DispatchType type, params object[] parameters)
     {
-        if (parameters != null)
+        if (parameters != null && detail != null)
         {
             object[] paramsList = parameters;
 
@@ -178,6 +178,11 @@ public class VideoSearchItem : MonoBehaviour
             VRViewManager.Instance.OnVRModeChanged -= OnVRModeChanged;
         }
         SetSearchItemInteractive(true);
+    }
+
+    void OnDestroy()
+    {
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
     }
 
     void OnClick2CollectHandler()
@@ -282,13 +287,13 @@ public class VideoSearchItem : MonoBehaviour
         {
             Debug.LogError("QZ ——————> 非点播 跳转内容");
 
-            VideoContentJumpManager.Instance.ContentJump(vodData, detail.vodInfo.displayType);
+            VideoContentJumpManager.Instance.ContentJump(vodData, detail != null ? detail.vodInfo.displayType : data.displayType);
         }
         else
         {
             Debug.LogError("QZ ——————> 点播 播放视频");
 
-            PlayVideoManagr.Instance.PlayVideo(vodData.vodId, detail.vodInfo.displayType);
+            PlayVideoManagr.Instance.PlayVideo(vodData.vodId, detail != null ? detail.vodInfo.displayType : data.displayType);
         }
     }
 
@@ -301,6 +306,7 @@ public class VideoSearchItem : MonoBehaviour
     {
         Debug.Log("更新搜索视频海报信息 " + data.vodName);
         this.data = data;
+        detail = null;
 
         if (titleTxt != null)
         {
@@ -416,23 +422,24 @@ public class VideoSearchItem : MonoBehaviour
     {
         superScript2D.gameObject.SetActive(true);
         superScript180.gameObject.SetActive(true);
+        string zjVrPlayType = detail != null ? detail.vodInfo.zjVrPlayType : "";
 
-        if (detail.vodInfo.zjVrPlayType == "4" || detail.vodInfo.zjVrPlayType == "5")
+        if (zjVrPlayType == "4" || zjVrPlayType == "5")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "3D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "360°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "6")
+        else if (zjVrPlayType == "6")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "2D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "360°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "7")
+        else if (zjVrPlayType == "7")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "3D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "180°";
         }
-        else if (detail.vodInfo.zjVrPlayType == "8")
+        else if (zjVrPlayType == "8")
         {
             superScript2D.GetChild(0).GetComponent<TextMeshProUGUI>().text = "2D";
             superScript180.GetChild(0).GetComponent<TextMeshProUGUI>().text = "180°";
