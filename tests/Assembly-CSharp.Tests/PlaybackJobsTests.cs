@@ -116,6 +116,8 @@ namespace AssemblyCSharp.Tests
             dates = app.Do("click BackBtn", "wait 3", "click ChannelNaviItem_0/Button", "wait 3", Poster + 3 + Play, "wait 5", "click Month/1", "wait 1", "show varietyPanel");
             Assert.Matches("\"20240112\"(.|\n)*\"20240105\"(.|\n)*Label \\| \"01\"", dates);
             Assert.Matches("AnimationGRP\n *timeTxt \\| \"20231222\"(.|\n)*Label \\| \"12\"", app.Do("click Year/1", "wait 1", "click Variety1/btnPlay", "wait 3", "show varietyPanel"));
+            app.Do("click BackBtn", "wait 3", "click searchBtn", "wait 3", "type searchInputField_VR 田园日记", "key return", "wait 3", "click Result0" + Play, "wait 5");
+            Assert.Contains("\"20240301\"", app.Do("click nextPageVarietyBtn", "wait 1", "click nextPageVarietyBtn", "wait 1", "show varietyPanel"));   // a month of six dates: the last on the third page
         }
 
         [Fact]
