@@ -99,6 +99,9 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("3 | on\n    Background\n      Checkmark\n    Label | \"23\"", list);
             Assert.DoesNotContain("\"6\"", list);
             Assert.Contains("\"山海奇谭\"", app.Do("click detailToggel", "show detailPanel/txtTitle"));
+            app.Do("click BackBtn", "wait 3", "click searchBtn", "wait 3", "type searchInputField_VR 百川长歌", "key return", "wait 3", "click Result0" + Play, "wait 5");
+            list = app.Do("click nextPageBtn", "click episodesCountParent/101-120", "wait 1", "click episodesItemParent/20", "wait 3", "show episodesCountParent");
+            Assert.Contains("101-120 | on", list);   // episode 120 of 120 is in the second sixty
         }
 
         [Fact]
@@ -113,6 +116,8 @@ namespace AssemblyCSharp.Tests
             dates = app.Do("click BackBtn", "wait 3", "click ChannelNaviItem_0/Button", "wait 3", Poster + 3 + Play, "wait 5", "click Month/1", "wait 1", "show varietyPanel");
             Assert.Matches("\"20240112\"(.|\n)*\"20240105\"(.|\n)*Label \\| \"01\"", dates);
             Assert.Matches("AnimationGRP\n *timeTxt \\| \"20231222\"(.|\n)*Label \\| \"12\"", app.Do("click Year/1", "wait 1", "click Variety1/btnPlay", "wait 3", "show varietyPanel"));
+            app.Do("click BackBtn", "wait 3", "click searchBtn", "wait 3", "type searchInputField_VR 田园日记", "key return", "wait 3", "click Result0" + Play, "wait 5");
+            Assert.Contains("\"20240301\"", app.Do("click nextPageVarietyBtn", "wait 1", "click nextPageVarietyBtn", "wait 1", "show varietyPanel"));   // a month of six dates: the last on the third page
         }
 
         [Fact]
