@@ -88,6 +88,9 @@ namespace Player
             {
                 var g = Root("BulletMsg", typeof(BulletMsgUI));
                 Obj("botImg", g.transform, typeof(Image)).GetComponent<Image>().sprite = Pic("selfFrame"); // the frame of one's own message
+                var text = Obj("ConText", g.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+                text.colorGradientPreset = ScriptableObject.CreateInstance<TMP_ColorGradient>(); // its gradient preset: one asset, shared by every copy
+                Link<BulletMsgUI>(g, "ConText", text);
                 return g;
             };
             p["Prefabs/Play/ColorBtn"] = () => ColorBtn(typeof(ColorItem));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Stubs;
 using UnityEngine;
 using WelvaVan;
@@ -52,6 +53,10 @@ namespace AssemblyCSharp.Tests
             StubServer.MarkPaid(phone, "P1002");
             app.Do("click BackBtn", "wait 2", Play, "wait 3", "click VodMenuBtn", "click ColorBtn", "click vipColorsTran/ColorBtn(Clone)");
             Assert.Contains("no active object", app.Do("show PromptObj"));
+            app.Do("click InputFieldBtn", "type CommonInputPopUI/inputField 金色", "key return", "click SendBtn", "click VodMenuBtn", "click ColorBtn",
+                "click comColorsTran/ColorBtn(Clone)", "click InputFieldBtn", "type CommonInputPopUI/inputField 白色", "key return", "click SendBtn", "wait 2");
+            var gold = UnityEngine.Object.FindObjectsOfType<BulletMsgUI>().Single(m => m.ConText.text == "金色");
+            Assert.Equal("#FFD700".HexToColor(), gold.ConText.colorGradientPreset.topLeft);   // one's gold message stays gold beside a white one
         }
 
         [Fact]

@@ -30,6 +30,7 @@ public class BulletMsgUI : MonoBehaviour
         //"color":"#xxxxxx",          // 颜色值
 
         ColorConfigInfo colorInfo = JsonConvert.DeserializeObject<ColorConfigInfo>(colorStr);
+        ConText.colorGradientPreset = ScriptableObject.CreateInstance<TMP_ColorGradient>();//每条弹幕用自己的渐变，不改各弹幕共用的预设
         if(string.IsNullOrEmpty(colorInfo.startColor))
         {
             ConText.colorGradientPreset.topLeft = colorInfo.color.HexToColor();
