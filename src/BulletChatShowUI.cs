@@ -304,6 +304,11 @@ public class BulletChatShowUI : MonoBehaviour
                 i1++;
                 Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromVR 塞入待显示的弹幕数量："+ contentDatas.Length+" i==="+i1+ " 当前秒数=="+variableBulletDatas[i1 - 1].videoSecond);
             }
+            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[i1].videoSecond*1000)
+            {
+                i1++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
+                continue;
+            }
             yield return new WaitForSeconds(0.5f);
         }
     }
@@ -376,6 +381,11 @@ public class BulletChatShowUI : MonoBehaviour
                 ShowingBulletConDataListFromVR.AddRange(contentDatas.ToList());               
                 i1++;
                 Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromLormeRo 塞入待显示的弹幕数量："+ contentDatas.Length+" i=="+ i1 + " 当前秒数=="+variableBulletDatas[i1 - 1] .videoSecond);
+            }
+            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[i1].videoSecond*1000)
+            {
+                i1++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
+                continue;
             }
             yield return new WaitForSeconds(0.5f);
         }

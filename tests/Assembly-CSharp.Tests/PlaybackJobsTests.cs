@@ -52,7 +52,7 @@ namespace AssemblyCSharp.Tests
         }
 
         [Fact]
-        public void FlatBarInImaxSeeksSetsSpeedAndLeaves()
+        public void FlatBarInImaxSeeksSetsSpeedDeletesATypedBracketAndLeaves()
         {
             var app = App.Start("--build-config", App.Config(EquipmentModel.GVR));
             app.Do("wait 5", "click toggle", "click agreeBtn", "wait 10", "click guestButton", "wait 5", "click loginBtn", "wait 20");
@@ -61,6 +61,7 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("txtTitle | \"星际迷航\"", bar);
             Assert.InRange(Secs(app.Do("click videoTimeSlider", "wait 1", "show Play2D/Text_CurrentTime")), 300, 302);
             Assert.Contains("Rate_2.0\n    On", app.Do("click speedBtn", "click speedTransform/Rate_2.0", "show speedTransform"));
+            Assert.Contains("ContentText | \"好看\"", app.Do("click BulletBtn", "type NakeCommonInputPopUI/inputField 好看>", "key return", "click DeleteBtn", "show NakeInputField"));
             Assert.Equal("MainScene\n", app.Do("click Play2D/ExitBtn", "wait 3", "scene"));
         }
 

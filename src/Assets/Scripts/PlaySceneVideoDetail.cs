@@ -158,6 +158,6 @@ public class PlaySceneVideoDetail : MonoBehaviour {
 
     private void OnDestroy()
     {
-       
+        Singleton<APIHelper>.Instance.detailCallbackEvent -= VideoDetailCallback;
     }
 }

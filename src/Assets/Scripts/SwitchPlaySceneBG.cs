@@ -55,7 +55,7 @@ public class SwitchPlaySceneBG : MonoBehaviour
 
     private void AsyAddLoadScene(string scenename)
     {
-        var ao = SceneManager.LoadSceneAsync(scenename);
+        var ao = SceneManager.LoadSceneAsync(scenename, LoadSceneMode.Additive);
         cureentbgscene = scenename;
         ao.completed += LoadProgress;
     }

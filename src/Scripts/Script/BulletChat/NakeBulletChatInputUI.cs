@@ -167,13 +167,11 @@ public class NakeBulletChatInputUI : MonoBehaviour
         {
             return;
         }
-        if (NakeInputField.Text.Substring(NakeInputField.Text.Length - 1, 1).Equals(">"))
+        int emojiIndex = NakeInputField.Text.LastIndexOf("<sprite name=");
+        //判断是否为表情字符串
+        if (emojiIndex >= 0 && NakeInputField.Text.IndexOf('>', emojiIndex) == NakeInputField.Text.Length - 1)
         {
-            //判断是否为表情字符串
-            if (NakeInputField.Text.Length >= 17 && NakeInputField.Text.Substring(NakeInputField.Text.Length - 17, 17).StartsWith("<sprite name="))
-            {
-                NakeInputField.Text = NakeInputField.Text.Substring(0, NakeInputField.Text.Length - 17);
-            }
+            NakeInputField.Text = NakeInputField.Text.Substring(0, emojiIndex);
         }
         else
         {

@@ -200,12 +200,10 @@ public class BulletChatInputUI : MonoBehaviour
         Debug.Log("字符串删除");
         if (string.IsNullOrEmpty(InputField.text))
             return;
-        if (InputField.text.Substring(InputField.text.Length - 1, 1).Equals(">"))
+        int emojiIndex = InputField.text.LastIndexOf("<sprite name=");
+        if (emojiIndex >= 0 && InputField.text.IndexOf('>', emojiIndex) == InputField.text.Length - 1)
         {
-            if (InputField.text.Length >= 17 && InputField.text.Substring(InputField.text.Length - 17, 17).StartsWith("<sprite name="))
-            {
-                InputField.text = InputField.text.Substring(0, InputField.text.Length - 17);
-            }
+            InputField.text = InputField.text.Substring(0, emojiIndex);
         }
         else
         {
