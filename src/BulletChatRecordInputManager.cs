@@ -25,7 +25,7 @@ public class BulletChatRecordInputManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        
+        ajo.Dispose();
     }
 
     public void StartListening()

@@ -394,6 +394,7 @@ public class Play2DMenuUI : MonoBehaviour
     public GameObject PlayOn;          //播放 的按钮
     public GameObject PlayOff;         //暂停 的按钮
     private bool playing = true;          //是否播放状态
+    private bool playingBeforeFocusLost;  //失去焦点前是否在播放（失去焦点后Update会把暂停状态写进playing）
 
     public TextMeshProUGUI Text_CurrentTime;  //显示 播放进度 时间的Text
     private TimeSpan currentTimeSpan;                 // 播放进度 时间间隔
@@ -769,8 +770,9 @@ public class Play2DMenuUI : MonoBehaviour
             if (item != null)
             {
                 Button but = item.GetComponent<Button>();
+                but.onClick.RemoveAllListeners();
                 but.onClick.AddListener(() => {
-                    float playRate =float.Parse(but.gameObject.name.Split( '_')[1]);
+                    float playRate =float.Parse(but.gameObject.name.Split( '_')[1], System.Globalization.CultureInfo.InvariantCulture);
                     Debug.Log("Sam 倍速按钮点击=="+ but.gameObject.name);
                     CurPlayRate = playRate;
                 });
@@ -851,7 +853,7 @@ public class Play2DMenuUI : MonoBehaviour
         if (isFocus)
         {
             Debug.LogError("Kim ——————>  Play2DMenuUI 获取焦点");
-            if (Playing)
+            if (playingBeforeFocusLost)
             {
                 mediaPlayer.Play();
             }
@@ -859,6 +861,7 @@ public class Play2DMenuUI : MonoBehaviour
         else 
         {
             Debug.LogError("Kim ——————>  Play2DMenuUI 失去焦点");
+            playingBeforeFocusLost = Playing;
             mediaPlayer.Pause();
         }
     }

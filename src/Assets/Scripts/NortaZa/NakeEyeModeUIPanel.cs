@@ -185,8 +185,8 @@ public class NakeEyeModeUIPanel : Singleton<NakeEyeModeUIPanel> {
         Debug.Log("NakeEye  OnGvroscopeBtnClick");
         if (VRViewManager.Instance != null) {
             VRViewManager.Instance.GyroScopeEnable = !VRViewManager.Instance.GyroScopeEnable;
+            IsGvrscopeEnable = VRViewManager.Instance.GyroScopeEnable;
         }
-        IsGvrscopeEnable = VRViewManager.Instance.GyroScopeEnable;
 
     }
 

@@ -26,6 +26,7 @@ public class NakeRecordInputManager : MonoBehaviour
     }
     private void OnDestroy()
     {
+        ajo.Dispose();
     }
 
     public void ShowRecordBtnObj(bool isShow)

@@ -77,6 +77,7 @@ public class NakeColorChoicePopUI : MonoBehaviour
         {
             PromptObj.gameObject.SetActive(true);
             PromptObj.GetComponentInChildren<TextMeshProUGUI>().text = promptStr;
+               CancelInvoke("HidePromptObj");
                Invoke("HidePromptObj", 3);
         }
     }

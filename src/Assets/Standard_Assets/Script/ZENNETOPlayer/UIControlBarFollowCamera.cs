@@ -520,7 +520,7 @@ public class UIControlBarFollowCamera : MonoBehaviour
 
         RaycastHit hit;
 
-        Ray ray = VRViewManager.Instance.uiCamera.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
+        Ray ray = VRViewManager.Instance.uiCamera.GetComponent<Camera>().ScreenPointToRay(pos);
 
         if (Physics.Raycast(ray, out hit))
         {
@@ -552,7 +552,7 @@ public class UIControlBarFollowCamera : MonoBehaviour
 
             if ((startPos - endPos).sqrMagnitude <= 15)
             {
-                if (Input.mousePosition.x > Screen.width - 220 && Input.mousePosition.y > 265 && Input.mousePosition.y < Screen.height - 200)
+                if (pos.x > Screen.width - 220 && pos.y > 265 && pos.y < Screen.height - 200)
                 {
                 }
                 else

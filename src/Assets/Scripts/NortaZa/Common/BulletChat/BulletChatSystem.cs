@@ -526,7 +526,7 @@ public class BulletChatSystem : MonoBehaviour
 
     private void OnGetCurSendedBulletMsgListHandlerFromMiGu(BulletListReturnData bulletListReturnData)
     {
-        if (bulletListReturnData == null ||  bulletListReturnData.data == null)
+        if (bulletListReturnData == null ||  bulletListReturnData.data == null || !BulletMsgToggle)
         {
             return;
         }
@@ -541,7 +541,7 @@ public class BulletChatSystem : MonoBehaviour
 
     private void OnGetCurSendedBulletMsgListHandlerFromVR(BulletListReturnData bulletListReturnData)
     {
-        if (bulletListReturnData == null || bulletListReturnData.data == null)
+        if (bulletListReturnData == null || bulletListReturnData.data == null || !BulletMsgToggle)
         {
             return;
         }

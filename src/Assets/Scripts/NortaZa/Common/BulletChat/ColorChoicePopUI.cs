@@ -80,6 +80,7 @@ public class ColorChoicePopUI : MonoBehaviour
         {
             PromptObj.gameObject.SetActive(true);
             PromptObj.GetComponentInChildren<TextMeshProUGUI>().text = promptStr;
+            CancelInvoke("HidePromptObj");
             Invoke("HidePromptObj", 3);
         }
     }

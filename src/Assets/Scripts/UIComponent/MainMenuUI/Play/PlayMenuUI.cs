@@ -318,6 +318,7 @@ public class PlayMenuUI : MonoBehaviour
     public GameObject PlayOn;
     public GameObject PlayOff;
     private bool playing;
+    private bool playingBeforeFocusLost;//失去焦点前是否在播放（失去焦点后Update会把暂停状态写进playing）
 
     public Button NextBtn;//下一集按钮
     private bool isSetted;
@@ -921,7 +922,7 @@ public class PlayMenuUI : MonoBehaviour
                 rateBtn.onClick.AddListener(() =>
                 {
                     string[] arr = rateBtn.gameObject.name.Split('_');
-                    float value = float.Parse(arr[1]);
+                    float value = float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
                     Debug.Log("DevA 倍速按钮点击==" + rateBtn.gameObject.name);
                     CurRateValue = value;
                 });
@@ -1284,7 +1285,7 @@ public class PlayMenuUI : MonoBehaviour
         if (isFocus)
         {
             Debug.LogError("DevC ——————>  Play2DMenuUI 获取焦点");
-            if (Playing)
+            if (playingBeforeFocusLost)
             {
                 mediaPlayer.Play();
             }
@@ -1292,6 +1293,7 @@ public class PlayMenuUI : MonoBehaviour
         else
         {
             Debug.LogError("DevC ——————>  Play2DMenuUI 失去焦点");
+            playingBeforeFocusLost = Playing;
             mediaPlayer.Pause();
         }
     }

@@ -133,7 +133,7 @@ public class AVProMediaPlayManager : Singleton<AVProMediaPlayManager>
     public void RePlay(PlayVodRespVo vodInfo, string url = null)
     {
         m_player.Stop();
-        m_player.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, vodInfo.playURL, true);
+        m_player.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, url ?? vodInfo.playURL, true);
     }
     /// <summary>
     /// 播放附加视频

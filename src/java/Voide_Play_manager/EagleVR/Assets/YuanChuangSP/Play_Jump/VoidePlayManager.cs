@@ -227,7 +227,7 @@ public class VoidePlayManager : MonoBehaviour
             {
                 UnityEngine.Debug.Log("KM ===================> 跳过片头 剧集");
                 float headValue = float.Parse(Singleton<Global>.Instance.CurrentSitcomsList.headDuration);
-                if (headValue <= 0 && durationtime <= 0)
+                if (headValue <= 0 || durationtime <= 0)
                 {
                     return;
                 }
@@ -239,7 +239,7 @@ public class VoidePlayManager : MonoBehaviour
             {
                 UnityEngine.Debug.Log("KM ===================> 跳过片头 单片");
                 float headValue = float.Parse(currentDetail.vodInfo.headDuration);
-                if (headValue <= 0 && durationtime <= 0)
+                if (headValue <= 0 || durationtime <= 0)
                 {
                     return;
                 }
@@ -290,7 +290,7 @@ public class VoidePlayManager : MonoBehaviour
             }
             currentTime = mediaPlayer.CurrentTimeMs;
             var tailTimes = Singleton<Global>.Instance.isSerial ? Singleton<Global>.Instance.CurrentSitcomsList.tailDuration : currentDetail.vodInfo.tailDuration;
-            if (tailTimes != null)
+            if (!string.IsNullOrEmpty(tailTimes))
             {
                 if (CheckAllowToJump())
                 {
