@@ -29,6 +29,7 @@ public class FilmCopyRightPrompt : MonoBehaviour
     public void ShowCopyRightPrompt()
     {
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(DelayToHidePrompt());
     }
 
