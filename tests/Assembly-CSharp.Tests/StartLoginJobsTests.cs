@@ -154,7 +154,7 @@ namespace AssemblyCSharp.Tests
         }
 
         static string User(string id) { return "{\"userID\":\"" + id + "\"}"; }   // the host signs its user in
-        static string Launch(string call) { return "{\"userInfo\":" + User("13600136008") + ",\"videoInfo\":{\"callType\":\"" + call + "\",\"vodId\":\"m01\",\"visualType\":\"1\"}}"; }
+        static string Launch(string call, string vod = "m01") { return "{\"userInfo\":" + User("13600136008") + ",\"videoInfo\":{\"callType\":\"" + call + "\",\"vodId\":\"" + vod + "\",\"visualType\":\"1\"}}"; }
 
         [Fact] // J8
         public void HostAppHandsInItsUserThenANewOneAndTheVideoItNames()
@@ -166,7 +166,11 @@ namespace AssemblyCSharp.Tests
             Assert.Contains("username | \"13600136008\"", main);
             Assert.Contains("\"精选\"", main);
             Assert.Contains("\"13500135008\"", app.Do("user " + User("13500135008"), "click UserBtn", "wait 1", "show PhoneNumberText"));
-            Assert.Equal("PlaySceneIMAX\n", app.Restart("--build-config", cfg, "--host-info", Launch("1")).Do("wait 30", "scene"));
+            app = app.Restart("--build-config", cfg, "--host-info", Launch("1"));
+            Assert.Equal("PlaySceneIMAX\n", app.Do("wait 30", "scene"));
+            int asked = StubServer.Requests("/video/p/Vr_vodDetails.jsp").Count;
+            app.Restart("--build-config", cfg, "--host-info", Launch("1", "m404")).Do("wait 10");   // a film the server doesn't have: asked again a few times, not on and on
+            Assert.InRange(StubServer.Requests("/video/p/Vr_vodDetails.jsp").Count - asked, 1, 4);
         }
     }
 }

@@ -53,6 +53,9 @@ namespace AssemblyCSharp.Tests
             string after = app.Do("click App0", "click OkBtn", "wait 1", "show AllAppsUI");
             Assert.DoesNotContain("Fitness Box", after);
             Assert.Contains("App0\n      DeleteState\n      AppIcon\n      AppName | \"Star Map\"", after);
+            string first = app.Do("click App0", "click OkBtn", "wait 1", "show AllAppsUI");   // the last page emptied: back on the first
+            Assert.DoesNotContain("Star Map", first);
+            Assert.Contains("App11\n      DeleteState\n      AppIcon\n      AppName | \"Sketch 3D\"", first);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ public class LogOnMessage : MonoBehaviour
   [SerializeField] private GameObject userAgreement;
   private AsyncOperation async;
   float logotime = 2f;
+  int detailRetry;   //获取详情失败后的重试次数
   bool playfinish;
   public TextMeshProUGUI title;
 
@@ -259,8 +260,11 @@ public class LogOnMessage : MonoBehaviour
     else
     {
       Debug.LogError("获取详情失败:" + response.message);
-      Singleton<APIHelper>.Instance.VRVodDetail(Singleton<Global>.Instance.CurrentVodID,
-        VideoDetailCallback, "0");
+      if (detailRetry++ < 3)
+      {
+        Singleton<APIHelper>.Instance.VRVodDetail(Singleton<Global>.Instance.CurrentVodID,
+          VideoDetailCallback, "0");
+      }
     }
   }
 

@@ -87,7 +87,7 @@ public class AllAppsPanel : MonoBehaviour
     {
         List<WelvaVan.AppInfo> curAppInfos = GetCurShowAppInfos();
         Debug.LogError("ZhangSan  UpdateAppInfosPanel==== CurAppInfos" + curAppInfos?.Count);
-        if (curAppInfos == null || curAppInfos.Count == 0) return;
+        if (curAppInfos == null) curAppInfos = new List<WelvaVan.AppInfo>();
         for (int i = 0; i < AppItems.Count; i++)
         {
             //在允许范围内就赋值
@@ -259,7 +259,7 @@ public class AllAppsPanel : MonoBehaviour
         WelvaVan.AppInfo curAppInfo = AppInfos.Find(t => t.baseInfo.packName == packName);
         Debug.LogError("ZhangSan UpdateAppInfosAfterDelete " + curAppInfo?.baseInfo.packName);
         if (curAppInfo != null) AppInfos.Remove(curAppInfo);
-        PageIndex = PageIndex;
+        PageIndex = Math.Min(PageIndex, Math.Max(0, (AppInfos.Count - 1) / PageDataMaxNum));
     }
 
     // Start is called before the first frame update
