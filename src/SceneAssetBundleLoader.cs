@@ -43,7 +43,8 @@ public class SceneAssetBundleLoader : MonoBehaviour
         }
         else
         {
-            var version = float.Parse(req.downloadHandler.text);
+            float version;
+            float.TryParse(req.downloadHandler.text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version);   //读不出的版本按0，沿用本地版本
             Debug.Log("Ops 服务器版本:" + version);
             Debug.Log("Ops 本地版本:" + localVersion);
             if (version > localVersion)

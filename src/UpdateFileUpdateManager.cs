@@ -94,6 +94,7 @@ public class UpdateFileUpdateManager : MonoBehaviour
         {
             Debug.LogError("ZK ——————> 取消升级");
             AndroidInterface.Instance.PauseDownload(AppUrl);
+            isNoNet = false;
             AppIgnoreUpdate();
         }
     }

@@ -69,7 +69,7 @@ public class DispatchCenter : MonoBehaviour
     {
         if (cbDic.ContainsKey(type))
         {
-            foreach (var item in cbDic[type])
+            foreach (var item in cbDic[type].ToArray())
             {
                 item(type, data);
             }

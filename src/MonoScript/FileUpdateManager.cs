@@ -81,6 +81,7 @@ public class FileUpdateManager : MonoBehaviour
         {
             Debug.LogError("LOG ——————> 取消升级");
             Singleton<AndroidInterface>.Instance.PauseDownload(AppUrl);
+            isNoNet = false;
             AppIgnoreUpdate();
         }
     }

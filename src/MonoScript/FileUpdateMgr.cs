@@ -194,8 +194,6 @@ public class FileUpdateMgr : MonoBehaviour
             //判断是否需要升级
             bool isUpdate = JudgeUpdate(Version);
             Debug.LogError("LOG ——————> APP 当前版本: " + Application.version + "   远端版本是否高于当前版本: " + isUpdate);
-            isUpdate = true;
-            model = 1; 
             if (isUpdate)
             {
 

@@ -332,6 +332,10 @@ public class MessageBox : Singleton<MessageBox>
         {
             Destroy(msgboxStack.Pop());
         }
+        while (msgboxStack.Count > 0 && msgboxStack.Peek() == null)
+        {
+            msgboxStack.Pop();   //已销毁的盒子出栈
+        }
 
         if (msgboxStack.Count > 0 && msgboxStack.Peek() != null)
         {
@@ -355,5 +359,7 @@ public class MessageBox : Singleton<MessageBox>
                 Destroy(item);
             }
         }
+        msgboxStack.Clear();
+        maskImage.gameObject.SetActive(false);
     }
 }

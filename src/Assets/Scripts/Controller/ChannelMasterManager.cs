@@ -323,16 +323,17 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
 
             if (response.message.Contains("timeout") &&!string.IsNullOrEmpty(curSubChannelId)&& subCount <= 3)
             {
-                Invoke("AgainInitSubChannelListData", 0.1f);
+                StartCoroutine(AgainInitSubChannelListData(index));
             }
         }
     }
 
-    private void AgainInitSubChannelListData()
+    private IEnumerator AgainInitSubChannelListData(int index)
     {
-        Debug.LogError("KL ————————————> 获取 二级频道信息 刷新: " + curSubChannelId);
+        yield return new WaitForSeconds(0.1f);
+        Debug.LogError("KL ————————————> 获取 二级频道信息 刷新: " + m_firstChannelItemDataList[index].id);
         subCount++;
-        Singleton<APIHelper>.Instance.VRContentList(curSubChannelId, OnGetSubChannelListDataHandler);
+        Singleton<APIHelper>.Instance.VRContentList(m_firstChannelItemDataList[index].id, OnGetSubChannelListDataHandler, index);
     }
 
     private void SwitchSubChannelHandler(int index, VRContentListSubNodesItemRespVo data,string ObjName="")
@@ -778,6 +779,10 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
 
     private void OnUpdateSubChannelListDataHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response, int index)
     {
+        if (success && mTempleteList[index] != null)
+        {
+            return;   //该位置的模板已由先前的请求生成
+        }
         if (success)
         {
             Debug.LogError("KL ########################——————> 创建频道  成功");

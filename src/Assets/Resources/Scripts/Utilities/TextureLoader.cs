@@ -122,7 +122,7 @@ public class TextureLoader : MonoBehaviour
                 {
                     ImageConversion.LoadImage(tex, downloadTexture.texture.EncodeToJPG());
                 }
-                else if (UrlContains(url.ToLower(), "png", StringComparison.OrdinalIgnoreCase))
+                else
                 {
                     ImageConversion.LoadImage(tex, downloadTexture.texture.EncodeToPNG());
                 }
@@ -135,7 +135,7 @@ public class TextureLoader : MonoBehaviour
                 {
                     ImageConversion.LoadImage(tex, downloadTexture.texture.EncodeToJPG());
                 }
-                else if (UrlContains(url.ToLower(), "png", StringComparison.OrdinalIgnoreCase))
+                else
                 {
                     ImageConversion.LoadImage(tex, downloadTexture.texture.EncodeToPNG());
                 }

@@ -202,7 +202,7 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
         OnListChannelSelectHandler(mChannelItemListData[index]);
 
     }
-    public void OnChangePageBtnClicked(int currentPage, bool isPrive = false, int channelIndex = 0)
+    public void OnChangePageBtnClicked(int currentPage, bool isPrive = false, int channelIndex = -1)
     {
 
         int minIndex = 0;
@@ -213,7 +213,7 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
         {
             maxIndex = mChannelItemListData.Count;
         }
-        if (channelIndex != 0)
+        if (channelIndex >= 0)
         {
             LoadChannelSelectHandler(channelIndex);
         }
