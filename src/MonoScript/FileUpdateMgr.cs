@@ -112,7 +112,7 @@ public class FileUpdateMgr : MonoBehaviour
             {
                 if (comdatas[i].Contains("="))
                 {
-                    string[] Meta = comdatas[i].Split('=');
+                    string[] Meta = comdatas[i].Split(new[] { '=' }, 2);
                     KV.Add(Meta[0], Meta[1]);
                 }
             }

@@ -144,7 +144,7 @@ public class InitEquipmentManager : MonoBehaviour
 
     void ClosePanel()
     {
-        AndroidInterface.Instance.GVRSDKWriteGoogleConfigFile(mHeadSetType);
+        AndroidInterface.Instance.GVRSDKWriteGoogleConfigFile((HEADSETTYPE)Enum.Parse(typeof(HEADSETTYPE), PlayerPrefs.GetString("mHeadSetType", mHeadSetType.ToString())));   //写入已保存的设备
 
         CloseEquipmentPanelEvent?.Invoke();
     }

@@ -108,7 +108,7 @@ public class InitFileUpdateCheckManager : MonoBehaviour
             {
                 if (pieces[index].Contains("="))
                 {
-                    string[] kv = pieces[index].Split('=');
+                    string[] kv = pieces[index].Split(new[] { '=' }, 2);
                     values.Add(kv[0], kv[1]);
                 }
             }

@@ -39,7 +39,7 @@ public class UIAlertBox {
         mAlert.Show(msg, title);
     }
     public static Canvas FindCanvas() {
-        GameObject mainUI = GameObject.Find("MainUI");
+        GameObject mainUI = GameObject.Find("MainUI") ?? GameObject.Find("UIRoot");   //没有主界面时用先前建的UIRoot
         return mainUI != null ? mainUI.GetComponent<Canvas>() : null;
     }
 }

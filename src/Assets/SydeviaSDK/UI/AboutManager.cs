@@ -185,7 +185,7 @@ public void Init()
             {
                 if (stringArray[j].Contains("="))
                 {
-                    string[] sArray = stringArray[j].Split('=');
+                    string[] sArray = stringArray[j].Split(new[] { '=' }, 2);
                     dataDic.Add(sArray[0], sArray[1]);
                 }
             }
@@ -289,6 +289,7 @@ public void Init()
         {
             Debug.LogError("WangWu ——————> Exception 跳转场景");
             ZENNETO.StanderMobile.Utilites.Singleton<Global>.Instance.UpdataModel = 3;
+            isUpdate = false;
         }
         
         Debug.LogError("LiSi===比较之后的bool值是" + isUpdate.ToString());

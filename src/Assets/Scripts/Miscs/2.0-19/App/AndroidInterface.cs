@@ -496,10 +496,10 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// <summary>
         /// 判断这个key是否存在
         /// </summary>
-        public void HasData(string key)
+        public bool HasData(string key)
         {
             Debug.Log("HasData:" + key);
-            spUtils.CallStatic("contains", mContext, key);
+            return spUtils.CallStatic<bool>("contains", mContext, key);
         }
 
         #endregion

@@ -49,8 +49,8 @@ public class RAWImageScale : MonoBehaviour
         }
         else
         {
-            rtfw = rawx * b_y;
-            rtfh = rawy * b_y;
+            rtfw = rawx * b_x;
+            rtfh = rawy * b_x;
       
         }
         //给比例公因式

@@ -9,6 +9,7 @@ public class InitTipPanelManager : MonoBehaviour
     public void ShowMsg(string msg)
     {
         Msg.text = msg;
+        CancelInvoke("CloseTipPanel");
         Invoke("CloseTipPanel", 3);
     }
 
