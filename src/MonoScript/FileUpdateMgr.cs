@@ -112,7 +112,7 @@ public class FileUpdateMgr : MonoBehaviour
             {
                 if (comdatas[i].Contains("="))
                 {
-                    string[] Meta = comdatas[i].Split('=');
+                    string[] Meta = comdatas[i].Split(new[] { '=' }, 2);
                     KV.Add(Meta[0], Meta[1]);
                 }
             }
@@ -194,8 +194,6 @@ public class FileUpdateMgr : MonoBehaviour
             //判断是否需要升级
             bool isUpdate = JudgeUpdate(Version);
             Debug.LogError("LOG ——————> APP 当前版本: " + Application.version + "   远端版本是否高于当前版本: " + isUpdate);
-            isUpdate = true;
-            model = 1; 
             if (isUpdate)
             {
 
