@@ -112,7 +112,7 @@ public class UserCenterManager : MonoBehaviour
 				tmpUI = tmpObj.AddComponent<UserItemUI>();
 			}
 			tmpUI.Init(ItemInfoList[i]);
-			tmpUI.OnHideUserPnaelHandler += Hide;
+			tmpUI.OnHideUserPanelHandler += Hide;
 			UserItemList.Add(tmpUI);
 
             if(tmpUI.name == "关于")// 不让看到关于

@@ -8,7 +8,7 @@ public class UserItemUI : MonoBehaviour
     private TextMeshProUGUI Name;
     private Button ItemBtn;
 
-    public event System.Action OnHideUserPnaelHandler;
+    public event System.Action OnHideUserPanelHandler;
 
     private void Awake()
     {
@@ -30,26 +30,26 @@ public class UserItemUI : MonoBehaviour
         //隐藏用户中心菜单子界面
         if (Name.text.Equals("播放历史"))
         {
-            OnHideUserPnaelHandler();
+            OnHideUserPanelHandler();
             //显示视频播放历史列表界面
             ViewHistoryManager.Instance.Show();
         }
         else if (Name.text.Equals("收藏管理"))
         {
-            OnHideUserPnaelHandler();
+            OnHideUserPanelHandler();
             //显示收藏列表界面
             CollectionContentManager.Instance.Show();
         }
         else if(Name.text.Equals("产品订购"))
         {
-            OnHideUserPnaelHandler();
+            OnHideUserPanelHandler();
 
             ProductCenterManager.Instance.ShowProductPanel();
            
         }
         else if(Name.text.Equals("关于"))
         {
-            OnHideUserPnaelHandler();
+            OnHideUserPanelHandler();
             AboutManager.Instance.Show();
         }
     }

@@ -39,7 +39,7 @@ public class InitLoginManager : MonoBehaviour
     {
         deleteNameButton.onClick.AddListener(DeleteUserNameButtonOnClick);
         smsButton.onClick.AddListener(SendButtonOnClick);
-        loginButton.onClick.AddListener(LogiButtonOnClick);
+        loginButton.onClick.AddListener(LoginButtonOnClick);
         guestButton.onClick.AddListener(GuestButtonOnClick);
 
 
@@ -157,7 +157,7 @@ public class InitLoginManager : MonoBehaviour
         }
     }
 
-    void LogiButtonOnClick()
+    void LoginButtonOnClick()
     {
         //用户登录
         if (toggle.isOn)

@@ -143,7 +143,7 @@ public class UserLoginManager : MonoBehaviour
     {
         EPGLoginManager.Instance.UpdateUserInfo += UpdateLogininfo;
         sendButton.onClick.AddListener(SendButtonOnClick);
-        loginButton.onClick.AddListener(LogiButtonOnClick);
+        loginButton.onClick.AddListener(LoginButtonOnClick);
         closeButton.onClick.AddListener(CloseButtonOnClick);
 
         if (keyboard == null)
@@ -163,7 +163,7 @@ public class UserLoginManager : MonoBehaviour
         }
 
     }
-    private void LogiButtonOnClick()
+    private void LoginButtonOnClick()
     {
         string acc = "";
         string pwd = "";
