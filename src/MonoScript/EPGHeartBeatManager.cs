@@ -72,18 +72,18 @@ public class EPGHeartBeatManager
         mTimer.AutoReset = true;
         mTimer.Elapsed += MTimer_Elapsed;
         mTimer.Start();
-        SendHearBit();
+        SendHeartBit();
     }
 
     public void MTimer_Elapsed(object sender, ElapsedEventArgs e)
     {
-        SendHearBit();
+        SendHeartBit();
     }
 
     /// <summary>
     /// 发送心跳
     /// </summary>
-    private void SendHearBit()
+    private void SendHeartBit()
     {
        APIHelper.Instance.HeartBit((bool success, string message, object data, SydeviaSDK.Network.HttpHelperRequest request, SydeviaSDK.Network.HttpHelperResponse response) =>
        {

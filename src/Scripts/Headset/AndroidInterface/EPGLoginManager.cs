@@ -218,7 +218,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
 
                 if (!string.IsNullOrEmpty(LocalUserInfo))
                 {
-                    UseSaveDateLogin();
+                    UseSaveDataLogin();
                 }
                 else
                 {
@@ -234,7 +234,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
     #endregion
 
     // 使用保存的账号密码登录
-    private void UseSaveDateLogin()
+    private void UseSaveDataLogin()
     {
 
         if (Global.Instance.UserInfoData == null)
@@ -251,7 +251,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
     /// <summary>
     /// 心跳  每60s一次
     /// </summary>
-    IEnumerator SendHearBit()
+    IEnumerator SendHeartBit()
     {
         while (true)
         {
@@ -335,7 +335,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
             Debug.LogError("KW ——————> UpdateUserLoginInfo  游客");
             UpdateUserLoginInfo("游客");
 
-            InitSceneLoadSucess();
+            InitSceneLoadSuccess();
         }
         else
         {
@@ -423,7 +423,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
             Debug.LogError("KW ——————> UpdateUserLoginInfo  4G/5G");
             UpdateUserLoginInfo(phonenumber);
 
-            InitSceneLoadSucess();
+            InitSceneLoadSuccess();
         }
         else
         {
@@ -574,7 +574,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
             UserInfoData last = Global.Instance.UserInfoData != null && Global.Instance.UserInfoData.userAccount == phonenumber ? Global.Instance.UserInfoData : new UserInfoData();
             UpdateUserLoginInfo(phonenumber, password, last.Nickname, last.vivid, last.sex);
 
-            InitSceneLoadSucess();
+            InitSceneLoadSuccess();
         }
         else
         {
@@ -946,7 +946,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
         Global.Instance.isUserLogin = false;
     }
 
-    private void InitSceneLoadSucess()
+    private void InitSceneLoadSuccess()
     {
         if (InitUIPanelManager.Instance && SDKGlobalManager.Instance.sdkDefaultModel == EquipmentModel.GVR)
         {
