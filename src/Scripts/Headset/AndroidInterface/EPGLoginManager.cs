@@ -590,11 +590,9 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
     /// <returns></returns>
     public string MD5Encrypt(string mPassword)
     {
-        string needEncrytPassword = mPassword;
-
         AndroidJavaObject ajo = new AndroidJavaObject("com.sydevia.cmcc_libray.MD5Utlis");
 
-        string encrytPassword = ajo.Call<string>("md5Encrypt", needEncrytPassword + "99991231");
+        string encrytPassword = ajo.Call<string>("md5Encrypt", mPassword + "99991231");
 
 
         byte[] securedKey = ajo.Call<byte[]>("getSecuredKey", phonenumber, encrytPassword);
@@ -615,18 +613,14 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
         }
         //明文
 
-        string getPlaint = TokenProcess();
+        string plainText = TokenProcess();
         AndroidJavaObject des = new AndroidJavaObject("com.sydevia.cmcc_libray.DESUtil");
 
-        byte[] bettt = des.CallStatic<byte[]>("encrypt", byteKey, System.Text.Encoding.UTF8.GetBytes(getPlaint));
+        byte[] encrypted = des.CallStatic<byte[]>("encrypt", byteKey, System.Text.Encoding.UTF8.GetBytes(plainText));
 
-        des.CallStatic<byte[]>("decrypt", byteKey, bettt);
+        des.CallStatic<byte[]>("decrypt", byteKey, encrypted);
 
-        string betttToHex = des.CallStatic<string>("byte2hex", bettt);
-
-        string enPassword = betttToHex;
-
-        return enPassword;
+        return des.CallStatic<string>("byte2hex", encrypted);
     }
 
 
@@ -637,8 +631,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
     private string TokenProcess()
     {
         string s1, s2, s3, s4, s5, s6, s7, s8;
-        int t1 = UnityEngine.Random.Range(0, 99999999);
-        s1 = t1.ToString();
+        s1 = UnityEngine.Random.Range(0, 99999999).ToString();
         s2 = Global.Instance.Token;
         s3 = phonenumber;
         s4 = "";
@@ -711,7 +704,7 @@ public class EPGLoginManager : Singleton<EPGLoginManager>
 
             foreach (JsonData mData in mDataList["devices"])
             {
-                string deviceData = JsonMapper.ToJson(mData).ToString();
+                string deviceData = JsonMapper.ToJson(mData);
                 Debug.Log("KW ——————> 设备内容：" + deviceData);
 
                 if (mDataList["devices"].Count == 1)

@@ -15,8 +15,7 @@ public class MD5Utils
         using MD5 md5 = new MD5CryptoServiceProvider();
         byte[] bytes_md5_in = Encoding.UTF8.GetBytes(content);
         byte[] bytes_md5_out = md5.ComputeHash(bytes_md5_in);
-        string md5_str = BufferToHex(bytes_md5_out);
-        return md5_str;
+        return BufferToHex(bytes_md5_out);
     }
 
     private static string BufferToHex(byte[] buffer)
