@@ -132,14 +132,14 @@ public class PopupPurchaseView : MonoBehaviour
                 }
 
 
-                float Duan = float.Parse(priceEx) / 100f;
+                float amount = float.Parse(priceEx) / 100f;
 
 
                 if (!string.IsNullOrEmpty(priceOrg))
                 {
                     txtOrgPrice.gameObject.SetActive(true);
                     txtOrgPrice.text = "原价：" + priceOrg + priceUnit;
-                    txtPriceEx.text = "限时：" + (Duan.ToString()) + priceUnit;
+                    txtPriceEx.text = "限时：" + (amount.ToString()) + priceUnit;
 
                     Vector3 v = txtPriceEx.transform.localPosition;
                     v.x = -178f;
@@ -148,7 +148,7 @@ public class PopupPurchaseView : MonoBehaviour
                 else
                 {
                     txtOrgPrice.gameObject.SetActive(false);
-                    txtPriceEx.text = "价格：" + (Duan.ToString()) + priceUnit;
+                    txtPriceEx.text = "价格：" + (amount.ToString()) + priceUnit;
 
                     Vector3 v = txtPriceEx.transform.localPosition;
                     v.x = 0f;

@@ -49,15 +49,15 @@ public class ProductCenterManager : MonoBehaviour
 
                 var items = data as ProductListRespVo;
                 productListData = items.productList;
-                List<ProductListItemVo> proLIst = new List<ProductListItemVo>();
+                List<ProductListItemVo> proList = new List<ProductListItemVo>();
                 foreach (var item in productListData)
                 {
                     if (item.productType != "0")
                     {
-                        proLIst.Add(item);
+                        proList.Add(item);
                     }
                 }
-                productListData = proLIst;
+                productListData = proList;
 
                 maxPage = Mathf.CeilToInt(productListData.Count / 3f);
                 Debug.Log("Dev--->得到产品列表" + productListData.Count);

@@ -19,9 +19,9 @@ public class EPGLoginDataManager : MonoBehaviour
         {
             Screen.orientation = ScreenOrientation.LandscapeLeft;
 
-            string monitoringMoe = Singleton<AndroidInterface>.Instance.ReadString(PlayerPrefsKeys.ZJModelType.ToString());
+            string modelType = Singleton<AndroidInterface>.Instance.ReadString(PlayerPrefsKeys.ZJModelType.ToString());
 
-            switch (monitoringMoe)
+            switch (modelType)
             {
                 case "VR":
                     {

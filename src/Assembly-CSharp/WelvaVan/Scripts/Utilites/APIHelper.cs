@@ -878,7 +878,7 @@ namespace WelvaVan
             {
                 Debug.LogError("JD ——————> 栏目下换一批内容接口  数据：" + resp.text);
                 Debug.Log(resp.text);
-                VRRefreshVodListRespVo vodRresp = null;
+                VRRefreshVodListRespVo vodResp = null;
                 bool isSuccess = false;
                 string error = "";
                 if (code == 200)
@@ -893,7 +893,7 @@ namespace WelvaVan
                     {
                         try
                         {
-                            vodRresp = JsonConvert.DeserializeObject<VRRefreshVodListRespVo>(resp.text);
+                            vodResp = JsonConvert.DeserializeObject<VRRefreshVodListRespVo>(resp.text);
                             isSuccess = true;
                         }
                         catch
@@ -908,7 +908,7 @@ namespace WelvaVan
                     error = "请求失败 code=" + code;
                     isSuccess = false;
                 }
-                callback?.Invoke(isSuccess, error, vodRresp, req, resp);
+                callback?.Invoke(isSuccess, error, vodResp, req, resp);
             }, null, jsonData);
         }
 
