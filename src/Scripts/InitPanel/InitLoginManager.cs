@@ -69,10 +69,10 @@ public class InitLoginManager : MonoBehaviour
         {
             mTimeCurrent = (int)Time.realtimeSinceStartup;
 
-            float endTime = mTimeEnd - mTimeCurrent;
-            if (endTime > 0)
+            float timeLeft = mTimeEnd - mTimeCurrent;
+            if (timeLeft > 0)
             {
-                sendButtonText.text = endTime + "s";
+                sendButtonText.text = timeLeft + "s";
             }
             else
             {
