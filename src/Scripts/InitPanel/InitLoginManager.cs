@@ -39,7 +39,7 @@ public class InitLoginManager : MonoBehaviour
     {
         deleteNameButton.onClick.AddListener(DeleteUserNameButtonOnClick);
         smsButton.onClick.AddListener(SendButtonOnClick);
-        loginButton.onClick.AddListener(LogiButtonOnClick);
+        loginButton.onClick.AddListener(LoginButtonOnClick);
         guestButton.onClick.AddListener(GuestButtonOnClick);
 
 
@@ -69,10 +69,10 @@ public class InitLoginManager : MonoBehaviour
         {
             mTimeCurrent = (int)Time.realtimeSinceStartup;
 
-            float endTime = mTimeEnd - mTimeCurrent;
-            if (endTime > 0)
+            float timeLeft = mTimeEnd - mTimeCurrent;
+            if (timeLeft > 0)
             {
-                sendButtonText.text = endTime + "s";
+                sendButtonText.text = timeLeft + "s";
             }
             else
             {
@@ -157,7 +157,7 @@ public class InitLoginManager : MonoBehaviour
         }
     }
 
-    void LogiButtonOnClick()
+    void LoginButtonOnClick()
     {
         //用户登录
         if (toggle.isOn)
