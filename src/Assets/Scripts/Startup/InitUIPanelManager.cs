@@ -19,7 +19,7 @@ public class InitUIPanelManager : MonoBehaviour
   private InitPrivacyAgreementManager privacyAgreementManager;
   private InitModelManager modelManager;
   private InitEquipmentManager equipmentManager;
-  private InitUpdatePanelManager UpdatePanelManager;
+  private InitUpdatePanelManager updatePanelManager;
   private InitTipPanelManager tipPanelManager;
 
   private void Awake()
@@ -103,8 +103,8 @@ public class InitUIPanelManager : MonoBehaviour
     modelManager.ChooseEquipmentEvent += OpenEquipmentPanel;
     equipmentManager = equipmentPanel.GetComponent<InitEquipmentManager>();
     equipmentManager.CloseEquipmentPanelEvent += CloseEquipmentPanel;
-    UpdatePanelManager = updatePanel.GetComponent<InitUpdatePanelManager>();
-    UpdatePanelManager.CloseUpdatePanelEvent += CloseUpdatePanel;
+    updatePanelManager = updatePanel.GetComponent<InitUpdatePanelManager>();
+    updatePanelManager.CloseUpdatePanelEvent += CloseUpdatePanel;
     tipPanelManager = tipPanel.GetComponent<InitTipPanelManager>();
     loginPanel.SetActive(false);
     privacyAgreementPanel.SetActive(true);
@@ -133,9 +133,9 @@ public class InitUIPanelManager : MonoBehaviour
       equipmentManager.CloseEquipmentPanelEvent -= CloseEquipmentPanel;
     }
 
-    if (UpdatePanelManager != null)
+    if (updatePanelManager != null)
     {
-      UpdatePanelManager.CloseUpdatePanelEvent -= CloseUpdatePanel;
+      updatePanelManager.CloseUpdatePanelEvent -= CloseUpdatePanel;
     }
   }
 
@@ -157,7 +157,7 @@ public class InitUIPanelManager : MonoBehaviour
     if (Singleton<Global>.Instance.UpdataModel == 1 || Singleton<Global>.Instance.UpdataModel == 2)
     {
       updatePanel.SetActive(true);
-      UpdatePanelManager.InitUpdatePanel(Singleton<Global>.Instance.UpdataModel);
+      updatePanelManager.InitUpdatePanel(Singleton<Global>.Instance.UpdataModel);
       modelManager.isBanTouchMove = true;
     }
   }

@@ -179,16 +179,16 @@ public class LogOnMessage : MonoBehaviour
       Debug.Log("Nina===> SDK 视频播放===androidMessage length：" + (info == null ? 0 : info.Length));
       if (info != null && info.Length > 0)
       {
-        GVRSDKAndroidInfo andoridInfo = JsonConvert.DeserializeObject<GVRSDKAndroidInfo>(info);
-        if (andoridInfo != null)
+        GVRSDKAndroidInfo androidInfo = JsonConvert.DeserializeObject<GVRSDKAndroidInfo>(info);
+        if (androidInfo != null)
         {
-          Singleton<Global>.Instance.SessionId = andoridInfo.userInfo.sessionID;
-          Singleton<Global>.Instance.UserID = andoridInfo.userInfo.userID;
+          Singleton<Global>.Instance.SessionId = androidInfo.userInfo.sessionID;
+          Singleton<Global>.Instance.UserID = androidInfo.userInfo.userID;
           Singleton<Global>.Instance.EpgAddressURL =
-            andoridInfo.userInfo.epgurl;
-          Singleton<Global>.Instance.CurrentCallType = andoridInfo.videoInfo.callType;
-          Singleton<Global>.Instance.CurrentVodID = andoridInfo.videoInfo.vodId;
-          Singleton<Global>.Instance.CurrentVisualType = andoridInfo.videoInfo.visualType;
+            androidInfo.userInfo.epgurl;
+          Singleton<Global>.Instance.CurrentCallType = androidInfo.videoInfo.callType;
+          Singleton<Global>.Instance.CurrentVodID = androidInfo.videoInfo.vodId;
+          Singleton<Global>.Instance.CurrentVisualType = androidInfo.videoInfo.visualType;
           if (Singleton<Global>.Instance.CurrentVisualType == "1")
           {
             //裸眼模式
