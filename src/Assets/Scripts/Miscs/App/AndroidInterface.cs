@@ -19,7 +19,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         private AndroidJavaObject networkUtil;
 
         //亮度
-        private AndroidJavaObject beightn;
+        private AndroidJavaObject brightnessUtil;
 
         //音量
         private AndroidJavaObject volume;
@@ -75,7 +75,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
             connectUtil = new AndroidJavaObject("com.letinvr.utils.net.NetWorkConnectedUtil");
 
             networkUtil = new AndroidJavaObject("com.letinvr.utils.net.NetworkUtil");
-            beightn = new AndroidJavaObject("com.letinvr.utils.BrightnessUtlis");
+            brightnessUtil = new AndroidJavaObject("com.letinvr.utils.BrightnessUtlis");
 
             volume = new AndroidJavaObject("com.letinvr.utils.SystemVolume");
             dateUtil = new AndroidJavaObject("com.letinvr.utils.DateUtil");
@@ -128,8 +128,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
                 byte[] bytedata = intentUtil.CallStatic<byte[]>("getDrawableIconByPackageName", appInfos[i].packName);
                 Debug.LogError("Alder  GetAllAppInfos i=" + i + " appName=" + appInfos[i].title +
                                " appPackageName=" + appInfos[i].packName + " iconBytes=" + bytedata);
-                Sprite tex = GetAppIcon(bytedata);
-                newAppInfo.lcon = tex;
+                newAppInfo.lcon = GetAppIcon(bytedata);
                 Debug.LogError("Alder  GetAllAppInfos i=" + i + " appName=" + appInfos[i].title +
                                " appPackageName=" + appInfos[i].packName + " newAppInfo.lcon=" + newAppInfo.lcon);
                 appInfoList.Add(newAppInfo);
@@ -196,8 +195,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// </summary>
         public string GetMacFromAndroid()
         {
-            string mac = macUtils.CallStatic<string>("getMac", mContext);
-            return mac;
+            return macUtils.CallStatic<string>("getMac", mContext);
         }
 
         /// <summary>
@@ -205,10 +203,10 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// </summary>
         public string Getphonebrand()
         {
-            string mac = "pc";
-            mac = devices.CallStatic<string>("getDeviceBrand");
-            Debug.Log("手机品牌：" + mac);
-            return mac;
+            string brand = "pc";
+            brand = devices.CallStatic<string>("getDeviceBrand");
+            Debug.Log("手机品牌：" + brand);
+            return brand;
         }
 
         /// <summary>
@@ -216,10 +214,10 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// </summary>
         public string GetDeviceModel()
         {
-            string mac = "PC";
-            mac = devices.CallStatic<string>("getDeviceModel");
-            Debug.Log("手机型号：" + mac);
-            return mac;
+            string model = "PC";
+            model = devices.CallStatic<string>("getDeviceModel");
+            Debug.Log("手机型号：" + model);
+            return model;
         }
 
         /// <summary>
@@ -341,8 +339,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
 
         public string GetDate()
         {
-            string date = dateUtil.CallStatic<string>("getCurrentDateString", "yyyy-MM-dd HH:mm:ss");
-            return date;
+            return dateUtil.CallStatic<string>("getCurrentDateString", "yyyy-MM-dd HH:mm:ss");
         }
 
         #endregion
@@ -355,7 +352,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// <param name="flg"></param>
         public void ShutOrStartUpScreenBrightnessAdjust(bool flg)
         {
-            beightn.CallStatic<bool>("autoBrightness", mContext, flg);
+            brightnessUtil.CallStatic<bool>("autoBrightness", mContext, flg);
         }
 
 
@@ -364,9 +361,8 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// </summary>
         public int GetScreenBrightness()
         {
-            beightn.CallStatic<bool>("isAutoBrightness", mContext);
-            int brightness = beightn.CallStatic<int>("getScreenBrightness", mContext);
-            return brightness;
+            brightnessUtil.CallStatic<bool>("isAutoBrightness", mContext);
+            return brightnessUtil.CallStatic<int>("getScreenBrightness", mContext);
         }
 
 
@@ -393,8 +389,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// </summary>
         public string GetDigest(string str)
         {
-            string md5 = md5class.CallStatic<string>("getDigest", str);
-            return md5;
+            return md5class.CallStatic<string>("getDigest", str);
         }
 
         #region  手机电量功能
@@ -478,7 +473,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// <summary>
         /// 删除
         /// </summary>
-        public void DelectData(string key)
+        public void DeleteData(string key)
         {
             Debug.Log("DelectData:" + key);
             spUtils.CallStatic("remove", mContext, key);
@@ -487,7 +482,7 @@ namespace ZENNETO.StanderMobile.AndroidInterface
         /// <summary>
         /// 全部删除
         /// </summary>
-        public void DelectAllData()
+        public void DeleteAllData()
         {
             Debug.Log("DelectAllData");
             spUtils.CallStatic("clear", mContext);
