@@ -174,10 +174,10 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
         if (success)
         {
             Debug.Log("Alex---> 认证成功!获取栏目信息");
-            Singleton<APIHelper>.Instance.GetVRChannelSequence(onHandler);
+            Singleton<APIHelper>.Instance.GetVRChannelSequence(OnGetChannelSequenceHandler);
         }
     }
-    private void onHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
+    private void OnGetChannelSequenceHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
     {
         if (success)
         {
@@ -207,7 +207,7 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
         }
     }
 
-    IEnumerator DelateRequeseVRContentList(string objID, int index)
+    IEnumerator DelayRequestVRContentList(string objID, int index)
     {
         yield return new WaitForSeconds(index*0.5f);
         Singleton<APIHelper>.Instance.VRContentList(objID, OnGetSubChannelListDataHandler, index);
@@ -728,7 +728,7 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
         {
             mTempleteList[index].SetActive(true);
             UpdateContentsPos(index);
-            StartCoroutine(CustomerTimerUpdateSubChannelNaviListBar(index,tvCategoryId, 0));
+            StartCoroutine(CustomTimerUpdateSubChannelNaviListBar(index,tvCategoryId, 0));
         }
 
         if (mTempleteList[rightIndex] == null)
@@ -753,7 +753,7 @@ public class ChannelMasterManager : Singleton<ChannelMasterManager>
     }
 
 
-    IEnumerator CustomerTimerUpdateSubChannelNaviListBar(int index, string tvCategoryId, float time)
+    IEnumerator CustomTimerUpdateSubChannelNaviListBar(int index, string tvCategoryId, float time)
     {
         Debug.Log("KL ————————————————>  二级栏目  跳转  B");
         yield return new WaitForSeconds(time);
