@@ -19,7 +19,7 @@ public class TextureLoader : MonoBehaviour
     public float _delay;
     [SerializeField] private float _progress;
 
-    public event TextureLoaderCompleteCallback _completecallbck;
+    public event TextureLoaderCompleteCallback _completecallback;
     public event TextureLoaderProgressCallback _progresscallback;
 
     public Image img;
@@ -32,7 +32,7 @@ public class TextureLoader : MonoBehaviour
     {
         _url = url;
         _delay = delay;
-        _completecallbck = completeCallback;
+        _completecallback = completeCallback;
         _progresscallback = progressCallback;
 
         StopAllCoroutines();
@@ -55,9 +55,8 @@ public class TextureLoader : MonoBehaviour
         }
         if (img != null)
         {
-            Texture2D tetext = dt != null ? dt : Resources.Load<Texture2D>("Images/notfound");
-            Sprite mysprite = Sprite.Create(tetext, new Rect(0, 0, tetext.width, tetext.height), Vector2.one * 0.5f);
-            img.sprite = mysprite;
+            Texture2D tex = dt != null ? dt : Resources.Load<Texture2D>("Images/notfound");
+            img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.one * 0.5f);
         }
     }
 
@@ -68,7 +67,7 @@ public class TextureLoader : MonoBehaviour
     /// </summary>
     private void DownLoadTextureThread()
     {
-        StartCoroutine(_downloading(_url, _delay, _completecallbck, _progresscallback));
+        StartCoroutine(_downloading(_url, _delay, _completecallback, _progresscallback));
     }
 
     /// <summary>
@@ -174,7 +173,7 @@ public class TextureLoader : MonoBehaviour
     /// </summary>
     private void DownLoadGifThread()
     {
-        StartCoroutine(_downloadingGif(_url, _delay, _completecallbck, _progresscallback));
+        StartCoroutine(_downloadingGif(_url, _delay, _completecallback, _progresscallback));
     }
 
     /// <summary>
@@ -192,7 +191,7 @@ public class TextureLoader : MonoBehaviour
         {
             if (rawImg != null)
             {
-                DonwLoadGifCache(rawImg, url, list);
+                DownLoadGifCache(rawImg, url, list);
 
             }
             yield break;
@@ -230,7 +229,7 @@ public class TextureLoader : MonoBehaviour
 
     }
 
-    private void DonwLoadGifCache(RawImage rimage, string url, List<GifTexture> gifTextureList)
+    private void DownLoadGifCache(RawImage rimage, string url, List<GifTexture> gifTextureList)
     {
         rimage.transform.GetComponent<UniGifImage>().SetGifFromCache(rimage, url, gifTextureList, true);
     }
@@ -252,8 +251,7 @@ public class TextureLoader : MonoBehaviour
 
     public void LoadResourcesGif(string gifName, string path)
     {
-        TextAsset m = Resources.Load<TextAsset>(path);
-        LoadLocalGif(gifName, m.bytes);
+        LoadLocalGif(gifName, Resources.Load<TextAsset>(path).bytes);
     }
 
     public void LoadLocalGif(string gifName, byte[] bytes)
@@ -278,11 +276,11 @@ public class TextureLoader : MonoBehaviour
     }
     private void OnDestroy()
     {
-        if (_completecallbck != null)
+        if (_completecallback != null)
         {
-            foreach (TextureLoaderCompleteCallback item in _completecallbck.GetInvocationList())
+            foreach (TextureLoaderCompleteCallback item in _completecallback.GetInvocationList())
             {
-                _completecallbck -= item;
+                _completecallback -= item;
             }
         }
         if (_progresscallback != null)

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class NoButtonBoxManager : MonoBehaviour
 {
-    private Coroutine coroution;
+    private Coroutine coroutine;
     public float deletetime = 3f;
     public Action m_DismissAction;
 
@@ -35,7 +35,7 @@ public class NoButtonBoxManager : MonoBehaviour
 
     private void OnEnable()
     {
-        coroution = StartCoroutine(OnDeleteTimeOut());
+        coroutine = StartCoroutine(OnDeleteTimeOut());
     }
     private void Start()
     {
