@@ -12,11 +12,11 @@ public class FollowCamera : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 
     int time = 0;
 
-    public static Action FollowCameraEvrnt;
+    public static Action FollowCameraEvent;
 
     void Start()
     {
-        FollowCameraEvrnt += ResetCameraEvrnt;
+        FollowCameraEvent += ResetCameraEvent;
         group = transform.GetComponent<CanvasGroup>();
         SetResetShow();
     }
@@ -33,7 +33,7 @@ public class FollowCamera : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     }
     void OnDestroy()
     {
-        FollowCameraEvrnt -= ResetCameraEvrnt;
+        FollowCameraEvent -= ResetCameraEvent;
     }
 
     public void OnPointerEnter(PointerEventData eventData)
@@ -78,10 +78,10 @@ public class FollowCamera : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
         if (!undock)
         {
             float tempy = transform.position.y;
-            Vector3 v1 = Camera.main.transform.forward;
-            v1.y = 0;
-            v1.Normalize();
-            transform.position = Camera.main.transform.position + v1 * 4.5f;
+            Vector3 dir = Camera.main.transform.forward;
+            dir.y = 0;
+            dir.Normalize();
+            transform.position = Camera.main.transform.position + dir * 4.5f;
             transform.position = new Vector3(transform.position.x, tempy, transform.position.z);
             transform.forward = Vector3.Lerp(transform.forward,
             Vector3.ProjectOnPlane(Camera.main.transform.forward, Vector3.up), 1);
@@ -108,23 +108,23 @@ public class FollowCamera : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     {
         if (this.transform.gameObject.activeInHierarchy)
         {
-            int index = 1;
+            int alpha = 1;
             if (Singleton<Global>.Instance.isVR)
             {
-                index = 1;
+                alpha = 1;
             }
             else
             {
-                index = 0;
+                alpha = 0;
             }
             if (group)
             {
-                group.alpha = index;
+                group.alpha = alpha;
             }
         }
     }
 
-    void ResetCameraEvrnt()
+    void ResetCameraEvent()
     {
         if (gameObject.activeSelf) StartCoroutine(DelayToResetCamera());
     }

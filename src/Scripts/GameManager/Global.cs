@@ -348,9 +348,9 @@ public class Global : Singleton<Global>
             Debug.Log("YC ——————> 返回主场景");
 
             //主页面跟随摄像头
-            if (FollowCamera.FollowCameraEvrnt != null)
+            if (FollowCamera.FollowCameraEvent != null)
             {
-                FollowCamera.FollowCameraEvrnt();
+                FollowCamera.FollowCameraEvent();
             }
 
             currentIsSubContent = false;
