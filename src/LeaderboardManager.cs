@@ -6,10 +6,10 @@ public class LeaderboardManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Transform t = transform.GetChild(0).Find("Btn_Close");
-        if (t)
+        Transform closeButton = transform.GetChild(0).Find("Btn_Close");
+        if (closeButton)
         {
-            t.GetComponent<Button>().onClick.AddListener(OnExitClick);
+            closeButton.GetComponent<Button>().onClick.AddListener(OnExitClick);
         }
     }
 

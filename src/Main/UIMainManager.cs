@@ -245,19 +245,19 @@ public class UIMainManager : MonoBehaviour
     {
         transform.position = new Vector3(0, 0.15f, 6);
         _mainMenuOpened = true;
-        GameObject see = transform.Find("Btn_Reset").gameObject;
+        GameObject resetBtn = transform.Find("Btn_Reset").gameObject;
         if (SceneManager.GetActiveScene().name.StartsWith("PlayScene"))
         {
-            if (see != null)
+            if (resetBtn != null)
             {
-                see.SetActive(false);
+                resetBtn.SetActive(false);
             }
         }
         else
         {
-            if (see != null)
+            if (resetBtn != null)
             {
-                see.SetActive(true);
+                resetBtn.SetActive(true);
             }
         }
     }

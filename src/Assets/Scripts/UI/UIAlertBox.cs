@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using ZENNETO.StanderMobile.Utilites;
 public class CanvasInfo {
     public Canvas canvas;
-    public bool Avaliable;
+    public bool Available;
 }
 public class UIAlertBox {
     static List<CanvasInfo> _listCanvas = new List<CanvasInfo>();
@@ -14,9 +14,9 @@ public class UIAlertBox {
         Debug.Log("提示");
 
         if (mAlert == null) {
-            var obj = Resources.Load<UIAlert>("Prefabs/UIAlert");
-            mAlert = GameObject.Instantiate(obj);
-            Debug.Log("克隆弹窗" + obj);
+            var prefab = Resources.Load<UIAlert>("Prefabs/UIAlert");
+            mAlert = GameObject.Instantiate(prefab);
+            Debug.Log("克隆弹窗" + prefab);
         }
         Canvas repeatCanvas = FindCanvas();
 
