@@ -161,8 +161,7 @@ public void Init()
     {
         if (success)
         {  
-            string msg = data as string;
-            SetUpdate(msg);
+            SetUpdate(data as string);
         }
         else
         {

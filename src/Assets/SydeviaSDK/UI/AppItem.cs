@@ -73,8 +73,7 @@ public class AppItem : MonoBehaviour
             }
             catch
             {
-                var message = "打开" + AppInfo.baseInfo.title + " 应用失败";
-                Debug.LogError(message);
+                Debug.LogError("打开" + AppInfo.baseInfo.title + " 应用失败");
             }
         }
         else if(AppState == AppState.Deleting && AppPopSurePanel.Instance != null)

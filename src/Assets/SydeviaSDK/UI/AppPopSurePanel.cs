@@ -46,8 +46,7 @@ public class AppPopSurePanel : MonoBehaviour
         }
         catch
         {
-            var message = "卸载" + AppInfo.baseInfo.title + " 应用失败";
-            Debug.LogError(message);
+            Debug.LogError("卸载" + AppInfo.baseInfo.title + " 应用失败");
         }
         gameObject.SetActive(false);
     }
