@@ -25,18 +25,18 @@ public class TestScene : MonoBehaviour
     {
         if (success)
         {
-            APIHelper.Instance.detailCallbackEvent += OnDetailHanadler;
+            APIHelper.Instance.detailCallbackEvent += OnDetailHandler;
             Debug.Log("认证成功!");
             APIHelper.Instance.VRVodDetail("126122720");
             
         }
     }
-    private void OnDetailHanadler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
+    private void OnDetailHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
     {
         if (success)
         {
 
-            APIHelper.Instance.detailCallbackEvent -= OnDetailHanadler;
+            APIHelper.Instance.detailCallbackEvent -= OnDetailHandler;
             Debug.Log("详情完成");
             VRVodDetailRespVo result = data as VRVodDetailRespVo;
 

@@ -495,10 +495,10 @@ public class VRViewManager : MonoBehaviour
 
     private void RegisterAndroid()
     {
-        StartCoroutine(DelayRegisterAndriodTime());
+        StartCoroutine(DelayRegisterAndroidTime());
     }
 
-    private IEnumerator DelayRegisterAndriodTime()
+    private IEnumerator DelayRegisterAndroidTime()
     {
         yield return new WaitForSeconds(0.2f);
 

@@ -187,7 +187,7 @@ public class SDKGlobalManager : Singleton<SDKGlobalManager>
     /// 设置眼镜渲染摄像机位置
     /// </summary>
     /// <param name="posv3"></param>
-    public void SetPlayerPositon(Vector3 posv3, Vector3 eulerAngles)
+    public void SetPlayerPosition(Vector3 posv3, Vector3 eulerAngles)
     {
         player.transform.position = posv3;
         player.transform.eulerAngles = eulerAngles;

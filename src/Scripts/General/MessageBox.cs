@@ -50,7 +50,7 @@ public class MessageBox : Singleton<MessageBox>
     /// <summary>
     /// Gvr设备注视超时计时
     /// </summary>
-    private void GvrTouchConuntTime()
+    private void GvrTouchCountTime()
     {
         if (msgboxStack.Count > 0)
         {

@@ -89,9 +89,9 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
     private void OnPageNextHandler()
     {
 
-        float currentTmie = Time.time - Global.Instance.prvOnClickTime;
-        Debug.LogError("LM ——————> 点击 下一页 频道 间隔:" + currentTmie);
-        if (currentTmie < Global.Instance.intervalTime)
+        float elapsedTime = Time.time - Global.Instance.prvOnClickTime;
+        Debug.LogError("LM ——————> 点击 下一页 频道 间隔:" + elapsedTime);
+        if (elapsedTime < Global.Instance.intervalTime)
         {
             MessageBox.Instance.ShowNoBtnBox("数据获取中，请稍后！", Color.white, 3);
             return;
@@ -121,9 +121,9 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
     }
     private void OnPagePrevHandler()
     {
-        float currentTmie = Time.time - Global.Instance.prvOnClickTime;
-        Debug.LogError("LM ——————> 点击 上一页 频道 间隔:" + currentTmie);
-        if (currentTmie < Global.Instance.intervalTime)
+        float elapsedTime = Time.time - Global.Instance.prvOnClickTime;
+        Debug.LogError("LM ——————> 点击 上一页 频道 间隔:" + elapsedTime);
+        if (elapsedTime < Global.Instance.intervalTime)
         {
             MessageBox.Instance.ShowNoBtnBox("数据获取中，请稍后！", Color.white, 3);
             return;
@@ -202,7 +202,7 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
         OnListChannelSelectHandler(mChannelItemListData[index]);
 
     }
-    public void OnChangePageBtnClicked(int currentPage, bool isPrive = false, int channelIndex = -1)
+    public void OnChangePageBtnClicked(int currentPage, bool isPrev = false, int channelIndex = -1)
     {
 
         int minIndex = 0;
@@ -217,7 +217,7 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
         {
             LoadChannelSelectHandler(channelIndex);
         }
-        else if (isPrive)
+        else if (isPrev)
         {
             LoadChannelSelectHandler(maxIndex - 1);
         }
@@ -245,8 +245,8 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
     {
         Debug.LogError("LM ——————> 翻页 频道 索引：" + index);
         var isLoaded = ChannelMasterManager.Instance.Templete(index);
-        float currentTmie = Time.time - Global.Instance.prvOnClickTime;
-        if (!isLoaded && Math.Abs(index - Global.Instance.prvChanel) < 2 && currentTmie <= 5)
+        float elapsedTime = Time.time - Global.Instance.prvOnClickTime;
+        if (!isLoaded && Math.Abs(index - Global.Instance.prvChanel) < 2 && elapsedTime <= 5)
         {
             MessageBox.Instance.ShowNoBtnBox("频道加载中，请稍后！", Color.white, 3);
             return;

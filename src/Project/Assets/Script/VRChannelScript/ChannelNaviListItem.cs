@@ -61,18 +61,18 @@ public class ChannelNaviListItem : MonoBehaviour,IPointerEnterHandler,IPointerEx
     }
     private void OnClickHandler()
     {
-        float currentTmie = Time.time - Global.Instance.prvOnClickTime;
-        Debug.LogError("LM ——————> 点击频道 间隔:" + currentTmie);
+        float elapsedTime = Time.time - Global.Instance.prvOnClickTime;
+        Debug.LogError("LM ——————> 点击频道 间隔:" + elapsedTime);
         int index = int.Parse(this.gameObject.transform.gameObject.name.Split('_')[1]);
         
         var isLoaded = ChannelMasterManager.Instance.Templete(index);
-        if (!isLoaded && Math.Abs(index - Global.Instance.prvChanel) < 2 && currentTmie <= 5)
+        if (!isLoaded && Math.Abs(index - Global.Instance.prvChanel) < 2 && elapsedTime <= 5)
         {
             MessageBox.Instance.ShowNoBtnBox("频道加载中，请稍后！", Color.white, 3);
             return;
         }
         
-        if (currentTmie < Global.Instance.intervalTime && !Global.Instance.isOnPage)
+        if (elapsedTime < Global.Instance.intervalTime && !Global.Instance.isOnPage)
         {
             Debug.LogError("LM ——————> 单个栏目点击 频道: " + this.gameObject.name);
             MessageBox.Instance.ShowNoBtnBox("数据获取中，请稍后！", Color.white, 3);
