@@ -128,10 +128,10 @@ public class UpdateFileUpdateManager : MonoBehaviour
         else if (str.Contains("DownloadProgress|"))
         {
             //转换进度
-            int num = int.Parse(str.Replace("DownloadProgress|", "")
+            int progress = int.Parse(str.Replace("DownloadProgress|", "")
                 .Replace("%", ""));
-            Debug.LogError($"ZK ——————> 下载进度: {num}%");
-            UpdataProgressEvent?.Invoke(num);
+            Debug.LogError($"ZK ——————> 下载进度: {progress}%");
+            UpdataProgressEvent?.Invoke(progress);
         }
         else if (str.Contains("Installing"))
         {

@@ -172,7 +172,7 @@ public class VRViewManager : MonoBehaviour
             {
                 Input.gyro.updateInterval = 1f / this.gvrRate;
                 GyroInputType = EGyroInputType.RotateRate;
-                GyroInput = SetGyrScopeType(GyroInputType);
+                GyroInput = GetGyroInput(GyroInputType);
                 GyroInput *= GyroFactor;
                 UpdateCamera();
             }
@@ -180,7 +180,7 @@ public class VRViewManager : MonoBehaviour
 #endif
     }
 
-    protected Vector3 SetGyrScopeType(EGyroInputType eGyroInputType)
+    protected Vector3 GetGyroInput(EGyroInputType eGyroInputType)
     {
         Vector3 gyroInput = Vector3.zero;
         switch (eGyroInputType)

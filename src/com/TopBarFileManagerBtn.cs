@@ -7,10 +7,10 @@ public class TopBarFileManagerBtn : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GetComponent<Button>().onClick.AddListener(OpenAppStoreHandler);
+        GetComponent<Button>().onClick.AddListener(OpenFileManagerHandler);
     }
 
-    void OpenAppStoreHandler()
+    void OpenFileManagerHandler()
     {
         try
         {

@@ -21,8 +21,8 @@ public class TopBarSettingsBtn : MonoBehaviour
                 AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 var currentActivity = jo.GetStatic<AndroidJavaObject>("currentActivity");
 
-                var uri = new AndroidJavaObject("android.content.Intent", new object[] { "pui.settings.action.SETTINGS" });
-                currentActivity.Call("startActivity", new object[] { uri });
+                var intent = new AndroidJavaObject("android.content.Intent", new object[] { "pui.settings.action.SETTINGS" });
+                currentActivity.Call("startActivity", new object[] { intent });
             }
             Debug.Log("[WFA]打开系统设置");
         }

@@ -34,8 +34,8 @@ public class TopBarWifi : MonoBehaviour
             AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             var currentActivity = jo.GetStatic<AndroidJavaObject>("currentActivity");
 
-            var uri = new AndroidJavaObject("android.content.Intent", new object[] { "pui.settings.action.WIFI_SETTINGS" });
-            currentActivity.Call("startActivity", new object[] { uri });
+            var intent = new AndroidJavaObject("android.content.Intent", new object[] { "pui.settings.action.WIFI_SETTINGS" });
+            currentActivity.Call("startActivity", new object[] { intent });
         }
         catch
         {

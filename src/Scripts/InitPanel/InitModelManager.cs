@@ -181,15 +181,15 @@ public class InitModelManager : MonoBehaviour
 
                 if (TouchArea(firstPos) && TouchArea(endPos))
                 {
-                    float f = firstPos.x - endPos.x;
-                    if (f > 180)
+                    float deltaX = firstPos.x - endPos.x;
+                    if (deltaX > 180)
                     {
                         LeftScrol();
                         hintAnimation.SetActive(false);
                         return;
                     }
 
-                    if (f < -180)
+                    if (deltaX < -180)
                     {
                         RightScrol();
                         hintAnimation.SetActive(false);
@@ -447,10 +447,10 @@ public class InitModelManager : MonoBehaviour
         if (Singleton<SDKGlobalManager>.Instance.sdkDefaultModel == EquipmentModel.GVR)
         {
             VRViewManager.Instance.isRotation = true;
-            UIMainManager tmp = FindObjectOfType<UIMainManager>();
-            if (tmp != null)
+            UIMainManager uimain = FindObjectOfType<UIMainManager>();
+            if (uimain != null)
             {
-                tmp.ShowMainMenuCanvas();
+                uimain.ShowMainMenuCanvas();
                 SceneManager.LoadScene("MainScene");
             }
             else

@@ -26,12 +26,12 @@ public class ChannelNaviListItem : MonoBehaviour,IPointerEnterHandler,IPointerEx
     public Animator buttonAntiman;
 
     public event Action<VRChannelListItemRespVo> OnListChannelSelectHandler;
-    private bool temp = false;
+    private bool selectEffect = false;
     public bool SelectEffect
     {
         get
         {
-            return this.temp;
+            return this.selectEffect;
         }
         set
         {
@@ -43,7 +43,7 @@ public class ChannelNaviListItem : MonoBehaviour,IPointerEnterHandler,IPointerEx
                 Highlighted();
                 Debug.LogError(value.ToString() + "   颜色高亮  " + this.gameObject.name);
             }
-            this.temp = value;
+            this.selectEffect = value;
         }
     }
     public bool Selected
