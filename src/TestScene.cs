@@ -38,9 +38,8 @@ public class TestScene : MonoBehaviour
 
             APIHelper.Instance.detailCallbackEvent -= OnDetailHandler;
             Debug.Log("详情完成");
-            VRVodDetailRespVo result = data as VRVodDetailRespVo;
 
-            Singleton<Global>.Instance.CurrentVODDetail = result;
+            Singleton<Global>.Instance.CurrentVODDetail = data as VRVodDetailRespVo;
         }
     }
     //开始播放
@@ -51,7 +50,7 @@ public class TestScene : MonoBehaviour
             PlayVodRespVo vo = data as PlayVodRespVo;
             vo.playURL = "https://cdn.example/TestVideoType/Normal2D.mp4";
             
-            Singleton<Global>.Instance.CurrentVideoPlayinfo = (PlayVodRespVo)vo;
+            Singleton<Global>.Instance.CurrentVideoPlayinfo = vo;
             UnityEngine.SceneManagement.SceneManager.LoadScene("PlaySceneIMAX");
             Debug.Log("播放鉴权" + (vo).playURL);
         }

@@ -16,8 +16,7 @@ public class DispatchCenter : MonoBehaviour
         {
             if (_instance == null)
             {
-                GameObject obj = new GameObject("DispatchCenter");
-                _instance = obj.AddComponent<DispatchCenter>();
+                _instance = new GameObject("DispatchCenter").AddComponent<DispatchCenter>();
             }
 
             return _instance;

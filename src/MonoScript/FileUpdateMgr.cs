@@ -86,8 +86,7 @@ public class FileUpdateMgr : MonoBehaviour
     {
         if (success)
         {
-            string message = data as string;
-            SetUpdate(message);
+            SetUpdate(data as string);
         }
         else
         {

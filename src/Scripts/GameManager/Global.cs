@@ -462,8 +462,7 @@ public class Global : Singleton<Global>
         {
             System.DateTime nowTime = System.DateTime.Now;
             System.DateTime startTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
-            long nowTimeStamp = (nowTime.Ticks - startTime.Ticks) / 10000;
-            return nowTimeStamp;
+            return (nowTime.Ticks - startTime.Ticks) / 10000;
         }
     }
 

@@ -89,8 +89,7 @@ public class InitEquipmentManager : MonoBehaviour
                 if (bo)
                 {
                     mHeadSetType = (HEADSETTYPE)Enum.Parse(typeof(HEADSETTYPE), toggle.gameObject.name);
-                    string s = mHeadSetType.ToString();
-                    currentName.text = s;
+                    currentName.text = mHeadSetType.ToString();
 
                     AddSpace();
                 }

@@ -82,9 +82,7 @@ public class InitFileUpdateCheckManager : MonoBehaviour
     {
         if (success)
         {
-            string message = data as string;
-
-            SetUpdate(message);
+            SetUpdate(data as string);
         }
         else
         {

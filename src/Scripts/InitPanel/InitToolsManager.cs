@@ -9,20 +9,19 @@ public class InitToolsManager : MonoBehaviour
     void Awake()
     {
  
-        TextAsset textAsset = Resources.Load<TextAsset>("BuildConfig");
-        string text = textAsset.ToString();
+        string text = Resources.Load<TextAsset>("BuildConfig").ToString();
         Dictionary<string, string> dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(text);
         bool isopen = false;
         bool.TryParse(dic["DebugOpen"], out isopen);
         Debug.unityLogger.logEnabled = isopen;
 
-        if ((bool)Singleton<SDKGlobalManager>.Instance)
+        if (Singleton<SDKGlobalManager>.Instance)
         {
             Debug.LogError("kai----InitToolsManager---初始化设备SDK");
             Singleton<SDKGlobalManager>.Instance.Init(dic);
         }
 
-        if ((bool)Singleton<ZENNETO.StanderMobile.AndroidInterface.AndroidInterface>.Instance)
+        if (Singleton<ZENNETO.StanderMobile.AndroidInterface.AndroidInterface>.Instance)
         {
             Singleton<ZENNETO.StanderMobile.AndroidInterface.AndroidInterface>.Instance.Init();
         }

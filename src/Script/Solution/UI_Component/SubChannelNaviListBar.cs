@@ -140,7 +140,7 @@ public class SubChannelNaviListBar : MonoBehaviour
             item.Empty();
         }
         // 构成数据
-        maxNaviPageCount = Mathf.CeilToInt((float)mChannelItemListData.Count / (float)mChannelItemListUI.Count);
+        maxNaviPageCount = Mathf.CeilToInt((float)mChannelItemListData.Count / mChannelItemListUI.Count);
         if (mChannelItemListData.Count > 0)
         {
             ShowChannelNavi(1);
@@ -253,11 +253,9 @@ public class SubChannelNaviListBar : MonoBehaviour
         Debug.Log("Alex---> JumpSubChannel");
         for (int i = 0; i < mChannelItemListData.Count; i++)
         {
-            string Id = mChannelItemListData[i].categoryId;
-            if (tvCategoryId == Id)
+            if (tvCategoryId == mChannelItemListData[i].categoryId)
             {
-                int pageIndex = Mathf.CeilToInt((float)(i + 1) / (float)mChannelItemListUI.Count);
-                curNavPageIndex = pageIndex;
+                curNavPageIndex = Mathf.CeilToInt((float)(i + 1) / mChannelItemListUI.Count);
                 ShowChannelNavi(i,curNavPageIndex);
             }
         }

@@ -301,8 +301,7 @@ public class ChannelNaviListBar : Singleton<ChannelNaviListBar>
     {
         for (var i = 0; i < mChannelItemListData.Count; i++)
         {
-            string cid = mChannelItemListData[i].id;
-            if (vipChannelId == cid)
+            if (vipChannelId == mChannelItemListData[i].id)
             {
                 int index = i;
                 Debug.LogError("LM ——————> 跳转频道: " + mChannelItemListData[i].name + "  频道index: " + index);
