@@ -25,22 +25,21 @@ public class TestScene : MonoBehaviour
     {
         if (success)
         {
-            APIHelper.Instance.detailCallbackEvent += OnDetailHanadler;
+            APIHelper.Instance.detailCallbackEvent += OnDetailHandler;
             Debug.Log("认证成功!");
             APIHelper.Instance.VRVodDetail("126122720");
             
         }
     }
-    private void OnDetailHanadler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
+    private void OnDetailHandler(bool success, string error, object data, HttpHelperRequest request, HttpHelperResponse response)
     {
         if (success)
         {
 
-            APIHelper.Instance.detailCallbackEvent -= OnDetailHanadler;
+            APIHelper.Instance.detailCallbackEvent -= OnDetailHandler;
             Debug.Log("详情完成");
-            VRVodDetailRespVo result = data as VRVodDetailRespVo;
 
-            Singleton<Global>.Instance.CurrentVODDetail = result;
+            Singleton<Global>.Instance.CurrentVODDetail = data as VRVodDetailRespVo;
         }
     }
     //开始播放
@@ -51,7 +50,7 @@ public class TestScene : MonoBehaviour
             PlayVodRespVo vo = data as PlayVodRespVo;
             vo.playURL = "https://cdn.example/TestVideoType/Normal2D.mp4";
             
-            Singleton<Global>.Instance.CurrentVideoPlayinfo = (PlayVodRespVo)vo;
+            Singleton<Global>.Instance.CurrentVideoPlayinfo = vo;
             UnityEngine.SceneManagement.SceneManager.LoadScene("PlaySceneIMAX");
             Debug.Log("播放鉴权" + (vo).playURL);
         }
