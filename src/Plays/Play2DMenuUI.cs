@@ -327,7 +327,7 @@ public class Play2DMenuUI : MonoBehaviour
                 if (BulletChatSystem.Instance != null && !Singleton<Global>.Instance.isVR)
                 {
                     Debug.Log("Sam>>> BulletChatSystem ====> Play2DMenuUI FinishedBuffering ReStartGetBulleMsgList");
-                    BulletChatSystem.Instance.ReStartGetBulleMsgList();
+                    BulletChatSystem.Instance.ReStartGetBulletMsgList();
                 }
                 break;
             case MediaPlayerEvent.EventType.Started:     //开始播放 包括切换进度 调用这个回调

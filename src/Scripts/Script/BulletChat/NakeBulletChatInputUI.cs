@@ -154,7 +154,7 @@ public class NakeBulletChatInputUI : MonoBehaviour
         {
             return;
         }
-        string contVal= BulletChatSystem.Instance.GetParsedContentForSever(NakeInputField.Text);
+        string contVal= BulletChatSystem.Instance.GetParsedContentForServer(NakeInputField.Text);
         string style = BulletChatSystem.Instance.GetCssStyle(BulletChatSystem.Instance.CurSelectedColor);
         BulletChatSystem.Instance.SendBulletMsg(contVal, style);
         NakeInputField.Text = "";

@@ -40,7 +40,7 @@ public class BulletChatSystem : MonoBehaviour
         return parsedCon;
     }
 
-    public string GetParsedContentForSever(string con)
+    public string GetParsedContentForServer(string con)
     {
         string parsedCon = con;
         for (int i = 0; i < EmojiAsset.EmojiDataList.Count; i++)
@@ -169,8 +169,7 @@ public class BulletChatSystem : MonoBehaviour
         List<Sprite> emojiSprites = new List<Sprite>();
         for (int i = 1; i < objs.Length; i++)
         {
-            Sprite sprite = (Sprite)objs[i];
-            emojiSprites.Add(sprite);
+            emojiSprites.Add((Sprite)objs[i]);
         }
         EmojiDic.Clear();
         for (int i = 0; i < EmojiAsset.EmojiDataList.Count; i++)
@@ -229,8 +228,7 @@ public class BulletChatSystem : MonoBehaviour
     }
     public string GetEmojiIdByName(string emojiName)
     {
-        string id = EmojiAsset.EmojiDataList.Find(t => t.SpriteName == emojiName).ID;
-        return id;
+        return EmojiAsset.EmojiDataList.Find(t => t.SpriteName == emojiName).ID;
     }
    
 
@@ -238,7 +236,7 @@ public class BulletChatSystem : MonoBehaviour
     /// <summary>
     /// 如果在同一个点再次发送请求，返回 true；否则返回 false
     /// </summary>
-    private bool InitVodTimeIndoDataForMiGu()
+    private bool InitVodTimeInfoDataForMiGu()
     {
         bool isSame = false;
         VodTimeReqData vodTimeInfoData = new VodTimeReqData();
@@ -260,7 +258,7 @@ public class BulletChatSystem : MonoBehaviour
     /// <summary>
     /// 如果在同一个点再次发送请求，返回 true；否则返回 false
     /// </summary>
-    private bool InitVodTimeIndoDataForVR()
+    private bool InitVodTimeInfoDataForVR()
     {
         bool isSame = false;
         VodTimeReqData vodTimeInfoData = new VodTimeReqData();
@@ -284,16 +282,16 @@ public class BulletChatSystem : MonoBehaviour
     }
     const int CHAR_LIMIT = 15;
    
-    public int ComputeCanInputStr(string inputFiledStr)
+    public int ComputeCanInputStr(string inputFieldStr)
     {
-        if (string.IsNullOrEmpty(inputFiledStr))
+        if (string.IsNullOrEmpty(inputFieldStr))
         {
             return CHAR_LIMIT;
         }
         System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("<sprite name=", System.Text.RegularExpressions.RegexOptions.Compiled);
-        int spriteCount = regex.Matches(inputFiledStr).Count;
+        int spriteCount = regex.Matches(inputFieldStr).Count;
         
-        int strCount  =inputFiledStr.Length- spriteCount  *17 ;
+        int strCount  =inputFieldStr.Length- spriteCount  *17 ;
         return CHAR_LIMIT - strCount - spriteCount * 2;
     }
     public class ColorSelectInfo
@@ -378,7 +376,7 @@ public class BulletChatSystem : MonoBehaviour
     {
         //这些参数是在播放器点击发射后再获取的，因为在发射后，进度条位置还会发生变化，如果等非要用的时候再获取，和实际的进度条位置会有误差
         InitVodIdInfoData();
-        InitVodTimeIndoDataForVR();
+        InitVodTimeInfoDataForVR();
         InitVIPInfoData();
         SendBulletMsg(VodVipReqData.type, VodVipReqData.vipType //type、vipType 
         , VodIdInfoData.vodId, VodIdInfoData.parentVodId //vodId、parentVodId
@@ -435,14 +433,14 @@ public class BulletChatSystem : MonoBehaviour
     /// <summary>
     /// 初始化请求弹幕
     /// </summary>
-    /// <param name="waitTimeByMin">等待n秒后获取弹幕</param>
+    /// <param name="waitTimeBySec">等待n秒后获取弹幕</param>
     /// <returns></returns>
-    IEnumerator GetBulletMsgListFromVR(float waitTimeByMin)
+    IEnumerator GetBulletMsgListFromVR(float waitTimeBySec)
     {
-        yield return new WaitForSeconds(waitTimeByMin);
+        yield return new WaitForSeconds(waitTimeBySec);
         InitVodIdInfoData();
         //如果请求时间和上次请求一样，后台会不允许你拉取
-        if (!InitVodTimeIndoDataForVR())//如果家在的时间不一样，向服务端发送真实的数据
+        if (!InitVodTimeInfoDataForVR())//如果家在的时间不一样，向服务端发送真实的数据
         {
             NextRequestBulletTimeBySecForVR = 0;
             GetCurSendedBulletMsgListFromVR();
@@ -450,15 +448,15 @@ public class BulletChatSystem : MonoBehaviour
     }
 
     
-    IEnumerator GetBulletMsgListFromMiGu(float waitTimeByMin)
+    IEnumerator GetBulletMsgListFromMiGu(float waitTimeBySec)
     {
-        yield return new WaitForSeconds(waitTimeByMin);
+        yield return new WaitForSeconds(waitTimeBySec);
         InitVodIdInfoData();
         //如果请求时间和上次请求一样，后台会不允许你拉取
-        if (!InitVodTimeIndoDataForMiGu())
+        if (!InitVodTimeInfoDataForMiGu())
         {
             NextRequestBulletTimeBySecForMiGu = 0;
-            Debug.Log("TestUser>>> BulletChatSystem ====> 已经间隔了" + waitTimeByMin + "分钟，开始向服务器请求 咪咕爱看侧 弹幕列表数据");
+            Debug.Log("TestUser>>> BulletChatSystem ====> 已经间隔了" + waitTimeBySec + "分钟，开始向服务器请求 咪咕爱看侧 弹幕列表数据");
             GetCurSendedBulletMsgListFromMiGu();
         }
     }
@@ -466,7 +464,7 @@ public class BulletChatSystem : MonoBehaviour
     {
         if (vodIdInfoData != null && VodTimeInfoDataForVR != null)
         {
-            APIHelper.Instance.GetBulletMsgListFromVR(VodIdInfoData, VodTimeInfoDataForVR, OnGetCurSendedBulletMsgListHandlerFromVR,OnBulletMsgRequestReturnCodeHander);
+            APIHelper.Instance.GetBulletMsgListFromVR(VodIdInfoData, VodTimeInfoDataForVR, OnGetCurSendedBulletMsgListHandlerFromVR,OnBulletMsgRequestReturnCodeHandler);
         }   
     }
 
@@ -475,11 +473,11 @@ public class BulletChatSystem : MonoBehaviour
 
         if (vodIdInfoData != null && VodTimeInfoDataForMiGu != null)
         {
-            APIHelper.Instance.GetBulletMsgListFromMiGu(VodIdInfoData, VodTimeInfoDataForMiGu, OnGetCurSendedBulletMsgListHandlerFromMiGu, OnBulletMsgRequestReturnCodeHander);
+            APIHelper.Instance.GetBulletMsgListFromMiGu(VodIdInfoData, VodTimeInfoDataForMiGu, OnGetCurSendedBulletMsgListHandlerFromMiGu, OnBulletMsgRequestReturnCodeHandler);
         }
     }
 
-    private void OnBulletMsgRequestReturnCodeHander(long code)
+    private void OnBulletMsgRequestReturnCodeHandler(long code)
     {
         if (OnBulletMsgReqReturnCodeHandler != null)
         {
@@ -487,7 +485,7 @@ public class BulletChatSystem : MonoBehaviour
         }
     }
 
-    public void ReStartGetBulleMsgList()
+    public void ReStartGetBulletMsgList()
     {
         if (!BulletMsgToggle)
             return;
@@ -567,7 +565,7 @@ public class BulletChatSystem : MonoBehaviour
         BulletMsgToggle = isAllowed;
         if (isAllowed)
         {
-            ReStartGetBulleMsgList();
+            ReStartGetBulletMsgList();
         }
         else
         {

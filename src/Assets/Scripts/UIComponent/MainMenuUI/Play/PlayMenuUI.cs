@@ -1205,7 +1205,7 @@ public class PlayMenuUI : MonoBehaviour
                         Debug.Log("DevA>>> BulletChatSystem ====> PlayMenuUI FinishedBuffering ReStartGetBulleMsgList");
                         if (BulletChatSystem.Instance != null)
                         {
-                            BulletChatSystem.Instance.ReStartGetBulleMsgList();
+                            BulletChatSystem.Instance.ReStartGetBulletMsgList();
                         }
                     }
                 }
@@ -1214,7 +1214,7 @@ public class PlayMenuUI : MonoBehaviour
                     Debug.Log("DevA>>> BulletChatSystem ====> PlayMenuUI FinishedBuffering ReStartGetBulleMsgList");
                     if (BulletChatSystem.Instance != null)
                     {
-                        BulletChatSystem.Instance.ReStartGetBulleMsgList();
+                        BulletChatSystem.Instance.ReStartGetBulletMsgList();
                     }
                 }
 

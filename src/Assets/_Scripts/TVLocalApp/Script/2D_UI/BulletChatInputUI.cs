@@ -217,7 +217,7 @@ public class BulletChatInputUI : MonoBehaviour
         Debug.Log("内容发送");
         if (string.IsNullOrEmpty(InputField.text))
             return;
-        string parsedContent = BulletChatSystem.Instance.GetParsedContentForSever(InputField.text);
+        string parsedContent = BulletChatSystem.Instance.GetParsedContentForServer(InputField.text);
         string cssStyle = BulletChatSystem.Instance.GetCssStyle(BulletChatSystem.Instance.CurSelectedColor);
         BulletChatSystem.Instance.SendBulletMsg(parsedContent, cssStyle);
         InputField.text = "";
