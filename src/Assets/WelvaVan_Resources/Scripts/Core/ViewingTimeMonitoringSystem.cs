@@ -16,7 +16,7 @@ public class ViewingTimeMonitoringSystem : Singleton<ViewingTimeMonitoringSystem
     /// <summary>
     /// 上报时间数据监控频率
     /// </summary>
-    int frequecny = 1;
+    int frequency = 1;
 
     /// <summary>
     /// 缓存视频信息
@@ -86,14 +86,14 @@ public class ViewingTimeMonitoringSystem : Singleton<ViewingTimeMonitoringSystem
         //根据返回值来判定是否 要继续请求观察时间 
         if (viewUploadTimeReturnData.data.open)
         {
-            frequecny = viewUploadTimeReturnData.data.frequency;
+            frequency = viewUploadTimeReturnData.data.frequency;
             StartCoroutine(SubmitViewTimeData());
         }
     }
 
     IEnumerator SubmitViewTimeData()
     {
-        yield return new WaitForSeconds(frequecny * 60);//时间周期未到
+        yield return new WaitForSeconds(frequency * 60);//时间周期未到
         GenerateCurViewUploadTimeRequestData();
 
         //可以执行请求
@@ -144,11 +144,11 @@ public class ViewingTimeMonitoringSystem : Singleton<ViewingTimeMonitoringSystem
         curViewingVodDetail = viewDetail;
     }
 
-    public void UpdateCurViewingVodDetailInfoForSceondTime(int timeOffet)
+    public void UpdateCurViewingVodDetailInfoForSecondTime(int timeOffset)
     {
         if (curViewingVodDetail == null)
             return;
-        curViewingVodDetail.secondTime += timeOffet;
+        curViewingVodDetail.secondTime += timeOffset;
     }
 
     /// <summary>
@@ -184,20 +184,20 @@ public class ViewingTimeMonitoringSystem : Singleton<ViewingTimeMonitoringSystem
     /// <returns></returns>
     bool IsValidateDate(long uploadtime)
     {
-        bool isVaidate = false;
+        bool isValid = false;
         System.DateTime dateTimeUploadTime = Singleton<APIHelper>.Instance.GetTime(uploadtime, true);
 
         //当天的数据
         if (dateTimeUploadTime.Subtract(System.DateTime.Now).Days == 0)
         {
-            isVaidate = true;
+            isValid = true;
         }
         //前一天的数据
         if (dateTimeUploadTime.Subtract(System.DateTime.Now.AddDays(-1)).Days == 0)
         {
-            isVaidate = true;
+            isValid = true;
         }
-        return isVaidate;
+        return isValid;
     }
 
 

@@ -32,7 +32,7 @@ public class VoidePlayManager : MonoBehaviour
     // 当前播放时间
     private float currentTime = 0f;
 
-    private bool isfrist = true;
+    private bool isFirst = true;
 
     // 业务参数
     private string vodid = null;
@@ -91,7 +91,7 @@ public class VoidePlayManager : MonoBehaviour
 
     void Init()
     {
-        isfrist = true;
+        isFirst = true;
         isFirstCheckHead = true;
         isCheckHead = true;
         timeOffset = 0;
@@ -112,7 +112,7 @@ public class VoidePlayManager : MonoBehaviour
     // 计算观看视频时间
     void ComputeViewTime()
     {
-        Singleton<ViewingTimeMonitoringSystem>.Instance.UpdateCurViewingVodDetailInfoForSceondTime(1);
+        Singleton<ViewingTimeMonitoringSystem>.Instance.UpdateCurViewingVodDetailInfoForSecondTime(1);
     }
 
     /// <summary>
@@ -336,12 +336,12 @@ public class VoidePlayManager : MonoBehaviour
                     }
                     
                     // 360、180 播放猜你喜欢
-                    var activeSliceName = SceneManager.GetActiveScene().name;
-                    if(activeSliceName.Contains("360") || activeSliceName.Contains("180")) {
-                        PlayFirstRecmmendVideo();
+                    var activeSceneName = SceneManager.GetActiveScene().name;
+                    if(activeSceneName.Contains("360") || activeSceneName.Contains("180")) {
+                        PlayFirstRecommendVideo();
                     }
                 }else {
-                    PlayFirstRecmmendVideo();
+                    PlayFirstRecommendVideo();
                 }
             }
             else
@@ -403,8 +403,8 @@ public class VoidePlayManager : MonoBehaviour
         {
             UnityEngine.Debug.LogError("KM ——————> 单片 isVR: " + Singleton<Global>.Instance.isVR);
             if(!Singleton<Global>.Instance.isVR) {
-                var activeSliceName = SceneManager.GetActiveScene().name;
-                if(activeSliceName.Contains("IMAX")) {
+                var activeSceneName = SceneManager.GetActiveScene().name;
+                if(activeSceneName.Contains("IMAX")) {
                     if (Play2DMenuUI.instance)
                     {
                         Play2DMenuUI.instance.OnPlayEndChangePauseBtnStatus();
@@ -412,11 +412,11 @@ public class VoidePlayManager : MonoBehaviour
                     return;
                 }
             }
-            PlayFirstRecmmendVideo();
+            PlayFirstRecommendVideo();
         }
     }
 
-    void PlayFirstRecmmendVideo() {
+    void PlayFirstRecommendVideo() {
          var playSceneLeftVideoList = FindObjectOfType<PlaySceneLeftVideoList>();
         if(playSceneLeftVideoList != null && playSceneLeftVideoList.firstVideoThumbItem != null) {
             playSceneLeftVideoList.firstVideoThumbItem.AutoPlayVideoPlayHandler();
@@ -428,7 +428,6 @@ public class VoidePlayManager : MonoBehaviour
         bool isAllowPlay = false;
         float mills = float.Parse(Singleton<Global>.Instance.isSerial ? Singleton<Global>.Instance.CurrentSitcomsList.tailDuration : currentDetail.vodInfo.tailDuration) * 1000;
         var showNextTipsTimeRange = mills + 5000;
-        float currentTime = this.currentTime;
         float leftTime = durationtime - currentTime;
 
         if (leftTime <= 0)
@@ -452,7 +451,7 @@ public class VoidePlayManager : MonoBehaviour
                 {
                     if (Singleton<Global>.Instance.NextSitcomsList == null)
                     {
-                        mContent = "即将播放: " + GetFirstRecmmendVideoName() + "影片";
+                        mContent = "即将播放: " + GetFirstRecommendVideoName() + "影片";
 
                     }
                     else
@@ -475,7 +474,7 @@ public class VoidePlayManager : MonoBehaviour
                 }
                 else
                 {
-                    mContent = "即将播放: " + GetFirstRecmmendVideoName() + "影片";
+                    mContent = "即将播放: " + GetFirstRecommendVideoName() + "影片";
                 }
                 ShowTipPrompt(mContent);
             }
@@ -484,15 +483,15 @@ public class VoidePlayManager : MonoBehaviour
         return isAllowPlay;
     }
 
-    string  GetFirstRecmmendVideoName() {
-        string recmmendName = "";
+    string  GetFirstRecommendVideoName() {
+        string recommendName = "";
         var playSceneLeftVideoList = FindObjectOfType<PlaySceneLeftVideoList>();
         if(playSceneLeftVideoList != null && playSceneLeftVideoList.firstVideoThumbItem != null)  {
             if(playSceneLeftVideoList.firstVideoThumbItem.Data != null) {
-                recmmendName =  playSceneLeftVideoList.firstVideoThumbItem.Data.name;
+                recommendName =  playSceneLeftVideoList.firstVideoThumbItem.Data.name;
             }
         }
-        return recmmendName;
+        return recommendName;
     }   
 
     void ShowTipPrompt(string content)
@@ -522,8 +521,8 @@ public class VoidePlayManager : MonoBehaviour
     #endregion
 
     void JudgeContinuePlay() {
-        if(Singleton<EPGLoginManager>.Instance.loginModel != LoginModel.LoginGuest && isfrist) {
-            isfrist = false;
+        if(Singleton<EPGLoginManager>.Instance.loginModel != LoginModel.LoginGuest && isFirst) {
+            isFirst = false;
             ContinuePlay();
         }
     }
