@@ -373,10 +373,10 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
             {
                 if (SceneManager.GetActiveScene().name.EndsWith("IMAX"))
                 {
-                    Transform tsfmHDScreen = SDKGlobalManager.Instance.mainCamera.transform;
-                    if (tsfmHDScreen != null && tsfmHDScreen.Find("HDScreen") != null)
+                    Transform mainCamera = SDKGlobalManager.Instance.mainCamera.transform;
+                    if (mainCamera != null && mainCamera.Find("HDScreen") != null)
                     {
-                        UnityEngine.Object.DestroyImmediate(tsfmHDScreen.Find("HDScreen").gameObject);
+                        UnityEngine.Object.DestroyImmediate(mainCamera.Find("HDScreen").gameObject);
                     }
                     if (GameObject.Find("HDScreen") != null)
                     {
@@ -429,22 +429,22 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
 
                 // 播放鉴权未通过 1.未登录 x=>3k账户 2.未订购 ，3.订购未生效 (反复尝试播放5秒之后告知客户)
                 mgr.ShowProductList(popupProductListRespVo, curDetail);
-                mgr.OnActionHandler = OnOrderActonHandler;
+                mgr.OnActionHandler = OnOrderActionHandler;
 
                 Debug.LogError("PlayVideoManager 播放鉴权未通过,弹出订购框");
             }
         }
     }
 
-    void OnOrderActonHandler(bool isOrderSuccess, bool isBuyVipSuccess, PopupProductOrderManager arg3)
+    void OnOrderActionHandler(bool isOrderSuccess, bool isBuyVipSuccess, PopupProductOrderManager mgr)
     {
         if (isOrderSuccess && isBuyVipSuccess)
         {
-            PlayOrderVedio();
+            PlayOrderVideo();
         }
     }
 
-    private void PlayOrderVedio()
+    private void PlayOrderVideo()
     {
         Global.Instance.isCyclePlayRequesting = true;
         OrderCor = StartCoroutine(CyclePlay());
