@@ -17,7 +17,7 @@ public class Play2DMenuUI : MonoBehaviour
     private AVProMediaPlayManager mediaPlayer;
     private bool showNormalUI = false;
     private bool canPoint = false;
-    private int temp = 0;
+    private int frameCount = 0;
     private Ui2DState uiState;
     private float screenWidth;
     public OnPlayerTimeBarPressUpEvent OnPlayerTimeBarPressUpEvent;
@@ -209,12 +209,12 @@ public class Play2DMenuUI : MonoBehaviour
             canPoint = false;
 
         }
-        if (temp > 50)
+        if (frameCount > 50)
         {
             canPoint = true;
-            temp = 0;
+            frameCount = 0;
         }
-        temp++;
+        frameCount++;
     }
 
     private void InitRateBtnState()
@@ -603,7 +603,7 @@ public class Play2DMenuUI : MonoBehaviour
         if (mediaPlayer != null && TotalTime > 0 && isLoadingCompleted)
         {
             CurrentTime = mediaPlayer.CurrentTimeMs;
-            TimeProgress = (float)CurrentTime / (float)TotalTime;
+            TimeProgress = (float)CurrentTime / TotalTime;
         }
     }
 

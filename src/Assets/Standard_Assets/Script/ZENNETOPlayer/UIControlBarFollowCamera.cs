@@ -595,7 +595,7 @@ public class UIControlBarFollowCamera : MonoBehaviour
         }
         else if (SDKGlobalManager.Instance.sdkDefaultModel.ToString().Contains(EquipmentModel.Pico.ToString()))
         {
-            int hand = (int)Pvr_UnitySDKAPI.Controller.UPvr_GetMainHandNess();
+            int hand = Pvr_UnitySDKAPI.Controller.UPvr_GetMainHandNess();
             if (Input.GetKeyDown(KeyCode.JoystickButton0))
             {
                 Debug.LogError("Tester>>>Pico UIControlBarFollowCamera 确定键按下 =========成功========Input.GetKeyDown(KeyCode.JoystickButton0)==="+ Input.GetKeyDown(KeyCode.JoystickButton0));

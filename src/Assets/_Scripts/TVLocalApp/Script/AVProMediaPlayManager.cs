@@ -97,11 +97,11 @@ public class AVProMediaPlayManager : Singleton<AVProMediaPlayManager>
 
     /// <summary>
     /// 设置播放指针
-    /// timeMs 跳转到的位置（总时长的比例 0-1）
+    /// progress 跳转到的位置（总时长的比例 0-1）
     /// </summary>
-    public void Seek(float timeMs)
+    public void Seek(float progress)
     {
-        m_player.Control.Seek(TotalTimeMs * timeMs);
+        m_player.Control.Seek(TotalTimeMs * progress);
     }
     /// <summary>
     /// 设置音量

@@ -482,11 +482,11 @@ public class PlayMenuUI : MonoBehaviour
         {
             Debug.LogError("DevA 锁住屏幕");
             Vector3 oldPos = VideoScreenTran.transform.position;
-            float disXZ2 = (cameraTran.position - oldPos).magnitude;
+            float distance = (cameraTran.position - oldPos).magnitude;
 
             VideoScreenTran.SetParent(cameraTran);
 
-            VideoScreenTran.transform.position = cameraTran.position + cameraTran.forward * disXZ2 + new Vector3(0,-1,0);
+            VideoScreenTran.transform.position = cameraTran.position + cameraTran.forward * distance + new Vector3(0,-1,0);
             Vector3 tPos = HDScreenAnchor.transform.localPosition;
             tPos.z = VideoScreenTran.transform.localPosition.z;
             VideoScreenTran.transform.localPosition = tPos;
@@ -904,8 +904,8 @@ public class PlayMenuUI : MonoBehaviour
     private List<Button> RateArr = new List<Button>();
     private void InitRateBar()
     {
-        Transform channelGroup = Settings_Rate.transform.Find("LevelGroup");
-        if (channelGroup == null)
+        Transform rateGroup = Settings_Rate.transform.Find("LevelGroup");
+        if (rateGroup == null)
         {
             return;
         }
@@ -914,7 +914,7 @@ public class PlayMenuUI : MonoBehaviour
             RateArr = new List<Button>();
         }
         RateArr.Clear();
-        foreach (Transform item in channelGroup)
+        foreach (Transform item in rateGroup)
         {
             if (item != null)
             {
@@ -973,12 +973,12 @@ public class PlayMenuUI : MonoBehaviour
     }
     private void ResetRateBar()
     {
-        Transform channelGroup = Settings_Rate.transform.Find("LevelGroup");
-        if (channelGroup == null)
+        Transform rateGroup = Settings_Rate.transform.Find("LevelGroup");
+        if (rateGroup == null)
         {
             return;
         }
-        foreach (Transform item in channelGroup)
+        foreach (Transform item in rateGroup)
         {
             if (item != null)
             {
