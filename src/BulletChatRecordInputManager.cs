@@ -38,9 +38,9 @@ public class BulletChatRecordInputManager : MonoBehaviour
     public void OnStartListening(string ret)
     {
         Debug.Log("XunFei VR  OnStartListening====" + ret);
-        int starStates = int.Parse(ret);
+        int startState = int.Parse(ret);
         //0表示调用成功，其它情况是失败
-        RecordBtn.interactable = starStates == 0;
+        RecordBtn.interactable = startState == 0;
     }
     
     public void OnResult(string result)

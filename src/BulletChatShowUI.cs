@@ -271,7 +271,7 @@ public class BulletChatShowUI : MonoBehaviour
             yield break;
         }
 
-        int i1 = 0;
+        int dataIndex = 0;
         while (true)
         {
             if (!BulletChatSystem.Instance.BulletMsgToggle)
@@ -279,34 +279,34 @@ public class BulletChatShowUI : MonoBehaviour
                 break;//跳出本级循环
             }
 
-            if (i1 >= variableBulletDatas.Count)
+            if (dataIndex >= variableBulletDatas.Count)
             {
                 break;
             }
 
             //条件判断，只要满足条件才进行数据的塞入
-            if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs<=variableBulletDatas[i1].videoSecond*1000&& (variableBulletDatas[i1].videoSecond*1000-ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs)<1000)
+            if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs<=variableBulletDatas[dataIndex].videoSecond*1000&& (variableBulletDatas[dataIndex].videoSecond*1000-ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs)<1000)
             {
                 WelvaVan.BulletContentData[] contentDatas = null;
-                if (variableBulletDatas[i1].contendList.Length >= maxBulletMsgNumBySec)
+                if (variableBulletDatas[dataIndex].contendList.Length >= maxBulletMsgNumBySec)
                 {
                     contentDatas = new WelvaVan.BulletContentData[maxBulletMsgNumBySec];
                     for (int i = 0; i < contentDatas.Length; i++)
                     {
-                        contentDatas[i] = variableBulletDatas[i1].contendList[i];
+                        contentDatas[i] = variableBulletDatas[dataIndex].contendList[i];
                     }
                 }
                 else
                 {
-                    contentDatas = variableBulletDatas[i1].contendList;
+                    contentDatas = variableBulletDatas[dataIndex].contendList;
                 }
                 ShowingBulletConDataListFromVR.AddRange(contentDatas.ToList());
-                i1++;
-                Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromVR 塞入待显示的弹幕数量："+ contentDatas.Length+" i==="+i1+ " 当前秒数=="+variableBulletDatas[i1 - 1].videoSecond);
+                dataIndex++;
+                Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromVR 塞入待显示的弹幕数量："+ contentDatas.Length+" i==="+dataIndex+ " 当前秒数=="+variableBulletDatas[dataIndex - 1].videoSecond);
             }
-            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[i1].videoSecond*1000)
+            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[dataIndex].videoSecond*1000)
             {
-                i1++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
+                dataIndex++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
                 continue;
             }
             yield return new WaitForSeconds(0.5f);
@@ -349,7 +349,7 @@ public class BulletChatShowUI : MonoBehaviour
             yield break;
         }
 
-        int i1 = 0;
+        int dataIndex = 0;
         while (true)
         {
             if (!BulletChatSystem.Instance.BulletMsgToggle)
@@ -357,34 +357,34 @@ public class BulletChatShowUI : MonoBehaviour
                 break;//跳出本级循环
             }
 
-            if (i1 >= variableBulletDatas.Count)
+            if (dataIndex >= variableBulletDatas.Count)
             {
                 break;
             }
 
             //条件判断，只要满足条件才进行数据的塞入
-            if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs <= variableBulletDatas[i1].videoSecond*1000 && variableBulletDatas[i1].videoSecond*1000 - ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs < 1000)
+            if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs <= variableBulletDatas[dataIndex].videoSecond*1000 && variableBulletDatas[dataIndex].videoSecond*1000 - ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs < 1000)
             {
                 WelvaVan.BulletContentData[] contentDatas = null;
-                if (variableBulletDatas[i1].contendList.Length >= maxBulletMsgNumBySec)
+                if (variableBulletDatas[dataIndex].contendList.Length >= maxBulletMsgNumBySec)
                 {
                     contentDatas = new WelvaVan.BulletContentData[maxBulletMsgNumBySec];
                     for (int i = 0; i < contentDatas.Length; i++)
                     {
-                        contentDatas[i] = variableBulletDatas[i1].contendList[i];
+                        contentDatas[i] = variableBulletDatas[dataIndex].contendList[i];
                     }
                 }
                 else
                 {
-                    contentDatas = variableBulletDatas[i1].contendList;
+                    contentDatas = variableBulletDatas[dataIndex].contendList;
                 }
                 ShowingBulletConDataListFromVR.AddRange(contentDatas.ToList());               
-                i1++;
-                Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromLormeRo 塞入待显示的弹幕数量："+ contentDatas.Length+" i=="+ i1 + " 当前秒数=="+variableBulletDatas[i1 - 1] .videoSecond);
+                dataIndex++;
+                Debug.LogError("LiHua>>> BulletChatShowUI SortShowingMsgListFromLormeRo 塞入待显示的弹幕数量："+ contentDatas.Length+" i=="+ dataIndex + " 当前秒数=="+variableBulletDatas[dataIndex - 1] .videoSecond);
             }
-            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[i1].videoSecond*1000)
+            else if (ZENNETO.StanderMobile.Utilites.Singleton<AVProMediaPlayManager>.Instance.CurrentTimeMs > variableBulletDatas[dataIndex].videoSecond*1000)
             {
-                i1++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
+                dataIndex++;//播放已越过这一秒（跳转或卡顿），跳过它接着看下一条
                 continue;
             }
             yield return new WaitForSeconds(0.5f);

@@ -89,8 +89,7 @@ public class IfLytekSDK : MonoBehaviour
     public void OnStartListening(string ret)
     {
         Debug.Log("XunFei OnStartListening===="+ret);
-        int value =int.Parse(ret);
-        RecordBtn.interactable = (value == 0);
+        RecordBtn.interactable = (int.Parse(ret) == 0);
     }
 
     /// <summary>

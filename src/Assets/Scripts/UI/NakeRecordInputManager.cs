@@ -43,8 +43,7 @@ public class NakeRecordInputManager : MonoBehaviour
     public void OnStartListening(string ret)//Start
     {
         Debug.Log("XunFei VR  OnStartListening====" + ret);
-        int tempret = int.Parse(ret);
-        RecordBtn.interactable = (tempret == 0 ? true : false);
+        RecordBtn.interactable = (int.Parse(ret) == 0 ? true : false);
     }
     public void OnResult(string result)
     {

@@ -27,8 +27,7 @@ public class NakeEmojiChoicePopUI : MonoBehaviour
             emojiBtn.transform.SetParent(EmojiParent);
             emojiBtn.transform.localRotation = Quaternion.identity;
             emojiBtn.transform.localScale = Vector3.one*1.25f;
-            NakeEmojiItem item= emojiBtn.GetComponent<NakeEmojiItem>();
-            item.Init(BulletChatSystem.Instance.EmojiAsset.EmojiDataList[i]);
+            emojiBtn.GetComponent<NakeEmojiItem>().Init(BulletChatSystem.Instance.EmojiAsset.EmojiDataList[i]);
         }
     }
 
