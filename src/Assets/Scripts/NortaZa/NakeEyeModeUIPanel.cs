@@ -212,7 +212,7 @@ public class NakeEyeModeUIPanel : Singleton<NakeEyeModeUIPanel> {
     void Update() {
     }
 
-    void SetCanvsShow(){
+    void SetCanvasShow(){
         if (group==null)
             group = transform.GetComponent<CanvasGroup>();
         group.alpha = 1.0f;

@@ -11,16 +11,16 @@ public class HDScreenBoxCollider : MonoBehaviour
 
         if (boxCollider != null)
         {
-            bool bo = true;
+            bool enableCollider = true;
             if (SDKGlobalManager.Instance.sdkDefaultModel == EquipmentModel.GVR || SDKGlobalManager.Instance.sdkDefaultModel == EquipmentModel.GVRSDK)
             {
-                bo = true;
+                enableCollider = true;
             }
             else
             {
-                bo = false;
+                enableCollider = false;
             }
-            boxCollider.enabled = bo;
+            boxCollider.enabled = enableCollider;
         }
     }
 }

@@ -14,16 +14,16 @@ public class SetPlayModel : MonoBehaviour
             currentVideoType = (VideoFormat)System.Enum.ToObject(typeof(VideoFormat), type);
         }
 
-        string currentCameraType = currentVideoType.ToString();
+        string videoTypeName = currentVideoType.ToString();
 
-        Debug.Log("Sam---> currentVideoType = " + currentCameraType);
+        Debug.Log("Sam---> currentVideoType = " + videoTypeName);
 
-        if (currentCameraType.Contains("3DLR"))
+        if (videoTypeName.Contains("3DLR"))
         {
             Shader.SetGlobalInt("_isLeftRight", 1);
             Shader.SetGlobalInt("_isUpDown", 0);
         }
-        else if (currentCameraType.Contains("3DUD"))
+        else if (videoTypeName.Contains("3DUD"))
         {
             Shader.SetGlobalInt("_isLeftRight", 0);
             Shader.SetGlobalInt("_isUpDown", 1);
