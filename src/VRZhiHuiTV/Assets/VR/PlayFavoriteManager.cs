@@ -21,10 +21,10 @@ public class PlayFavoriteManager : Singleton<PlayFavoriteManager> {
     /// </summary>
     /// <param name="detail"></param>
     /// <param name="image"></param>
-    public void InitUpdateFavoriteStutas(VRVodDetailRespVo detail, Image image) {
+    public void InitUpdateFavoriteStatus(VRVodDetailRespVo detail, Image image) {
         this.curDetail = detail;
         this.curImage = image;
-        UpdateFavoriteStutas(detail.vodInfo.isFavorite);
+        UpdateFavoriteStatus(detail.vodInfo.isFavorite);
     }
 
     public void UpdateEPGPlayFavoriteData(string vodID) {
@@ -46,7 +46,7 @@ public class PlayFavoriteManager : Singleton<PlayFavoriteManager> {
                     this.curImage = image;
                     if (success) {
                         Debug.Log("取消收藏 vodId：" + detail.vodInfo.vodId + " 成功");
-                        UpdateFavoriteStutas("0");// 已收藏-》未收藏
+                        UpdateFavoriteStatus("0");// 已收藏-》未收藏
                     }
                 });
             } else if (_favoriteState == "0") { // 目前未收藏，要添加收藏
@@ -56,7 +56,7 @@ public class PlayFavoriteManager : Singleton<PlayFavoriteManager> {
                     this.curImage = image;
                     if (success) {
                         Debug.Log("点击收藏 vodId：" + detail.vodInfo.vodId + " 成功");
-                        UpdateFavoriteStutas("1"); // 未收藏-》已收藏
+                        UpdateFavoriteStatus("1"); // 未收藏-》已收藏
                     }
                 });
             }
@@ -69,7 +69,7 @@ public class PlayFavoriteManager : Singleton<PlayFavoriteManager> {
     /// 1：已收藏
     /// 0：未收藏
     /// </summary>
-    private void UpdateFavoriteStutas(string status) {
+    private void UpdateFavoriteStatus(string status) {
         if (status == "1") {
             curImage.sprite = Singleton<ResourcesManager>.Instance.collect;
         } else if (status == "0") {

@@ -91,7 +91,7 @@ public class VideoRecommdItem : MonoBehaviour
             }
         }
 
-        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
     private bool currentVRMode = true;
@@ -130,7 +130,7 @@ public class VideoRecommdItem : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <param name="parameters"></param>
-    private void OnUpdateFavariteStatusHandler(DispatchType type, object[] parameters)
+    private void OnUpdateFavoriteStatusHandler(DispatchType type, object[] parameters)
     {
         if (parameters != null && detail != null)
         {
@@ -190,7 +190,7 @@ public class VideoRecommdItem : MonoBehaviour
 
     private void OnDestroy()
     {
-        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
     /// <summary>
@@ -389,7 +389,7 @@ public class VideoRecommdItem : MonoBehaviour
         if (success)
         {
             detail = data as VRVodDetailRespVo;
-            PlayFavoriteManager.Instance.InitUpdateFavoriteStutas(detail, image);
+            PlayFavoriteManager.Instance.InitUpdateFavoriteStatus(detail, image);
         }
         else
         {

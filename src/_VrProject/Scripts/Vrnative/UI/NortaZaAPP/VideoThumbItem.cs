@@ -187,7 +187,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     }
 
 
-    private void OnUpdateFavariteStatusHandler(DispatchType type, object[] parameters)
+    private void OnUpdateFavoriteStatusHandler(DispatchType type, object[] parameters)
     {
         if (parameters != null && detail != null)
         {
@@ -231,7 +231,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         }
 
         ZENNETO.StanderMobile.Utilites.Singleton<PlayFavoriteManager>.Instance.UpdatePlayFavoriteData += RefreshDetailData;
-        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
         isClicked = true;
 
         if (!Global.Instance.isVR)
@@ -248,7 +248,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     void OnDisable()
     {
         ZENNETO.StanderMobile.Utilites.Singleton<PlayFavoriteManager>.Instance.UpdatePlayFavoriteData -= RefreshDetailData;
-        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
 
         if (VRViewManager.Instance != null)
         {
@@ -537,7 +537,7 @@ public class VideoThumbItem : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         {
             detail = data as VRVodDetailRespVo;
             //更新收藏状态
-            Singleton<PlayFavoriteManager>.Instance.InitUpdateFavoriteStutas(detail, image);
+            Singleton<PlayFavoriteManager>.Instance.InitUpdateFavoriteStatus(detail, image);
         }
         else
         {

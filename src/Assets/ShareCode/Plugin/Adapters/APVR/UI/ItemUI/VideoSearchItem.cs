@@ -80,7 +80,7 @@ public class VideoSearchItem : MonoBehaviour
             }
         }
 
-        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
 
@@ -143,7 +143,7 @@ public class VideoSearchItem : MonoBehaviour
         }
     }
 
-    private void OnUpdateFavariteStatusHandler(DispatchType type, params object[] parameters)
+    private void OnUpdateFavoriteStatusHandler(DispatchType type, params object[] parameters)
     {
         if (parameters != null && detail != null)
         {
@@ -182,7 +182,7 @@ public class VideoSearchItem : MonoBehaviour
 
     void OnDestroy()
     {
-        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
     void OnClick2CollectHandler()
@@ -388,7 +388,7 @@ public class VideoSearchItem : MonoBehaviour
             detail = data as WelvaVan.VRVodDetailRespVo;
 
             //初始化点播收藏相关
-            PlayFavoriteManager.Instance.InitUpdateFavoriteStutas(detail, image);
+            PlayFavoriteManager.Instance.InitUpdateFavoriteStatus(detail, image);
         }
         else
         {
