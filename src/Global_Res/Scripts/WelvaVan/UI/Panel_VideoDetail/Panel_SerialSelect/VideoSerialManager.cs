@@ -32,7 +32,7 @@ public class VideoSerialManager : MonoBehaviour
     Toggle[] episodesItemList;
 
     ToggleGroup parentgroup;
-    ToggleGroup itemlistroup;
+    ToggleGroup itemlistgroup;
 
     int pageCount = 1;
 
@@ -112,7 +112,7 @@ public class VideoSerialManager : MonoBehaviour
         episodesItemList = episodesItemParent.GetComponentsInChildren<Toggle>();
 
         parentgroup = episodesCountParent.gameObject.GetComponent<ToggleGroup>();
-        itemlistroup = episodesItemParent.gameObject.GetComponent<ToggleGroup>();
+        itemlistgroup = episodesItemParent.gameObject.GetComponent<ToggleGroup>();
 
         previousPageBtn.onClick.AddListener(() =>
         {
@@ -571,8 +571,8 @@ public class VideoSerialManager : MonoBehaviour
                         tempname = itemtoggle.gameObject.name;
 
 
-                        ToggleTextHanlder(itemtoggle, 1);
-                        EpisodesCounToggleClick(start);
+                        ToggleTextHandler(itemtoggle, 1);
+                        EpisodesCountToggleClick(start);
                     }
                 });
                 if ((start + 1) <= episodestotal && episodestotal <= (start + 20))
@@ -588,8 +588,8 @@ public class VideoSerialManager : MonoBehaviour
             {
                 Debug.Log("节目所在 页：" + episodesAtpage);
                 itemtoggle.isOn = true;
-                ToggleTextHanlder(itemtoggle, 1);
-                EpisodesCounToggleClick(start);
+                ToggleTextHandler(itemtoggle, 1);
+                EpisodesCountToggleClick(start);
             }
 
             itemtoggle.group = parentgroup;
@@ -616,7 +616,7 @@ public class VideoSerialManager : MonoBehaviour
     }
 
     //集数列表响应处理事件
-    private void EpisodesCounToggleClick(int startindex)
+    private void EpisodesCountToggleClick(int startindex)
     {
         Debug.Log("  刷新列表  " + startindex);
         Singleton<Global>.Instance.currentIsSubContent = false;
@@ -625,12 +625,12 @@ public class VideoSerialManager : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             //当前集数 
-            int cureentnumber = startindex + 1 + i;
+            int currentnumber = startindex + 1 + i;
             Toggle itemtoggle = episodesItemList[i];
             itemtoggle.onValueChanged.RemoveAllListeners();
             itemtoggle.group = null;
 
-            if (cureentnumber > episodestotal)
+            if (currentnumber > episodestotal)
             {
                 itemtoggle.gameObject.SetActive(false);
             }
@@ -641,11 +641,11 @@ public class VideoSerialManager : MonoBehaviour
                 itemtoggle.GetComponent<BoxCollider>().enabled = true;
                 itemtoggle.transform.Find("Background").gameObject.SetActive(true);
 
-                if (cureentnumber == currentEpisodesNumber)
+                if (currentnumber == currentEpisodesNumber)
                 {
                     itemtoggle.isOn = true;
 
-                    ToggleTextHanlder(itemtoggle, 2);
+                    ToggleTextHandler(itemtoggle, 2);
                 }
                 else
                 {
@@ -653,10 +653,10 @@ public class VideoSerialManager : MonoBehaviour
                 }
 
                 //查找该集的数据
-                SitcomsList temp = _GetSitcomData(cureentnumber.ToString());
+                SitcomsList temp = _GetSitcomData(currentnumber.ToString());
                 if (temp == null)
                 {
-                    itemtoggle.transform.Find("Label").GetComponent<TextMeshProUGUI>().text = cureentnumber.ToString();
+                    itemtoggle.transform.Find("Label").GetComponent<TextMeshProUGUI>().text = currentnumber.ToString();
 
                     itemtoggle.GetComponent<BoxCollider>().enabled = false;
                     itemtoggle.interactable = false;
@@ -701,7 +701,7 @@ public class VideoSerialManager : MonoBehaviour
                             break;
                     }
 
-                    itemtoggle.transform.Find("Label").GetComponent<TextMeshProUGUI>().text = cureentnumber.ToString();
+                    itemtoggle.transform.Find("Label").GetComponent<TextMeshProUGUI>().text = currentnumber.ToString();
 
                     itemtoggle.onValueChanged.AddListener(delegate (bool bol)
                     {
@@ -711,8 +711,8 @@ public class VideoSerialManager : MonoBehaviour
                             //2D播放
                             Singleton<Global>.Instance.NextSitcomsList = data;
                             Debug.Log(" 点击了多少集：" + Singleton<Global>.Instance.NextSitcomsList.vodName);
-                            currentEpisodesNumber = cureentnumber; //记录新的集数
-                            ToggleTextHanlder(itemtoggle, 2);
+                            currentEpisodesNumber = currentnumber; //记录新的集数
+                            ToggleTextHandler(itemtoggle, 2);
 
                             SetCurrentItemVod(data.vodId, data.cpId, data.vodName);
                             GetPlayUrl(data.vodId, data.mediafiles[0].mediaFileId);
@@ -720,7 +720,7 @@ public class VideoSerialManager : MonoBehaviour
                     });
                 }
             }
-            itemtoggle.group = itemlistroup;
+            itemtoggle.group = itemlistgroup;
         }
     }
 
@@ -748,7 +748,7 @@ public class VideoSerialManager : MonoBehaviour
     }
 
     //按钮-按钮处理文本事件
-    private void ToggleTextHanlder(Toggle toggle, int tag)
+    private void ToggleTextHandler(Toggle toggle, int tag)
     {
         Debug.Log(" 按钮刷新");
         if (tag != 2)
@@ -1708,19 +1708,19 @@ public class VideoSerialManager : MonoBehaviour
                 //向下取整
                 int pageCount = (endIndex - startIndex) / 3;  //本月份所有的页数
                 int groupPageIndex = currentPageindex > pageCount ? pageCount : currentPageindex;//页索引 纠正
-                int i1 = startIndex + (groupPageIndex * varietyItem.Length) + i;
-                Debug.Log("YC ————————————> 分组 综艺  非中间  每个Item的真实索引：" + i1);
-                if (i1 < count && i1 >= 0)
+                int index = startIndex + (groupPageIndex * varietyItem.Length) + i;
+                Debug.Log("YC ————————————> 分组 综艺  非中间  每个Item的真实索引：" + index);
+                if (index < count && index >= 0)
                 {
-                    if (videoDetail.sitcoms.list[i1].vodId == videoDetail.sitcoms.list[currentEpisodesNumber].vodId)
+                    if (videoDetail.sitcoms.list[index].vodId == videoDetail.sitcoms.list[currentEpisodesNumber].vodId)
                     {
                         varietyItem[i].StartAnim();
                     }
                     varietyItem[i].gameObject.SetActive(true);
 
-                    varietyItem[i].InitData(videoDetail.sitcoms.list[i1]);
+                    varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
 
-                    varietyAtPageMaxIndex = i1;
+                    varietyAtPageMaxIndex = index;
                 }
             }
         }
@@ -1733,7 +1733,7 @@ public class VideoSerialManager : MonoBehaviour
     {
         if (Singleton<Global>.Instance.isVarietyAllDate)//全日期
         {
-            UpdadeVarietyShowAll(sitcoms);
+            UpdateVarietyShowAll(sitcoms);
         }
     }
     //更新状态
@@ -1821,20 +1821,20 @@ public class VideoSerialManager : MonoBehaviour
 
                     varietyItem[i].StopAnim();
 
-                    int a = i + (currentPageindex * varietyItem.Length) + startIndex;
+                    int index = i + (currentPageindex * varietyItem.Length) + startIndex;
 
-                    if (a < count && a >= startIndex)
+                    if (index < count && index >= startIndex)
                     {
-                        if (a == currentEpisodesNumber)
+                        if (index == currentEpisodesNumber)
                         {
                             Debug.Log("YC ——————————> 中间 高亮");
                             varietyItem[i].StartAnim();
                         }
-                        varietyAtPageMaxIndex = a;
+                        varietyAtPageMaxIndex = index;
 
                         varietyItem[i].gameObject.SetActive(true);
 
-                        varietyItem[i].InitData(videoDetail.sitcoms.list[a]);
+                        varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
                     }
                 }
 
@@ -1854,16 +1854,16 @@ public class VideoSerialManager : MonoBehaviour
 
                     if (currentPageindex <= 0)
                     {
-                        int a = i + startIndex;
-                        if (a < count && a >= startIndex)
+                        int index = i + startIndex;
+                        if (index < count && index >= startIndex)
                         {
-                            if (a == currentEpisodesNumber)
+                            if (index == currentEpisodesNumber)
                             {
                                 varietyItem[i].StartAnim();
                             }
-                            varietyAtPageMaxIndex = a;
+                            varietyAtPageMaxIndex = index;
                             varietyItem[i].gameObject.SetActive(true);
-                            varietyItem[i].InitData(videoDetail.sitcoms.list[a]);
+                            varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
                         }
 
                         VarietyPageBtnShowAll();
@@ -1878,16 +1878,16 @@ public class VideoSerialManager : MonoBehaviour
                         int multiple = currentPageindex - episodesAtpage;
 
                         int curCount = (currentEpisodesNumber - 1) + (multiple * 3);
-                        int a = i + curCount;
-                        if (a < count && a >= startIndex)
+                        int index = i + curCount;
+                        if (index < count && index >= startIndex)
                         {
-                            if (a == currentEpisodesNumber)
+                            if (index == currentEpisodesNumber)
                             {
                                 varietyItem[i].StartAnim();
                             }
-                            varietyAtPageMaxIndex = a;
+                            varietyAtPageMaxIndex = index;
                             varietyItem[i].gameObject.SetActive(true);
-                            varietyItem[i].InitData(videoDetail.sitcoms.list[a]);
+                            varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
                         }
 
                         VarietyPageBtnShowAll();
@@ -1913,16 +1913,16 @@ public class VideoSerialManager : MonoBehaviour
 
                     if (currentPageindex <= 0)
                     {
-                        int a = i + startIndex;
-                        if (a < count && a >= startIndex)
+                        int index = i + startIndex;
+                        if (index < count && index >= startIndex)
                         {
-                            if (a == currentEpisodesNumber)
+                            if (index == currentEpisodesNumber)
                             {
                                 varietyItem[i].StartAnim();
                             }
-                            varietyAtPageMaxIndex = a;
+                            varietyAtPageMaxIndex = index;
                             varietyItem[i].gameObject.SetActive(true);
-                            varietyItem[i].InitData(videoDetail.sitcoms.list[a]);
+                            varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
                         }
 
                         VarietyPageBtnShowAll();
@@ -1938,16 +1938,16 @@ public class VideoSerialManager : MonoBehaviour
 
                         int curCount = (currentEpisodesNumber - 1) + (multiple * 3);
 
-                        int a = i + curCount;
-                        if (a < count && a >= startIndex)
+                        int index = i + curCount;
+                        if (index < count && index >= startIndex)
                         {
-                            if (a == currentEpisodesNumber)
+                            if (index == currentEpisodesNumber)
                             {
                                 varietyItem[i].StartAnim();
                             }
-                            varietyAtPageMaxIndex = a;
+                            varietyAtPageMaxIndex = index;
                             varietyItem[i].gameObject.SetActive(true);
-                            varietyItem[i].InitData(videoDetail.sitcoms.list[a]);
+                            varietyItem[i].InitData(videoDetail.sitcoms.list[index]);
                         }
 
                         VarietyPageBtnShowAll();
@@ -1965,7 +1965,7 @@ public class VideoSerialManager : MonoBehaviour
     }
 
     // 更新数据
-    private void UpdadeVarietyShowAll(SitcomsList sitcoms)
+    private void UpdateVarietyShowAll(SitcomsList sitcoms)
     {
         if (Singleton<Global>.Instance.isVarietyAllDate)
         {
@@ -2157,7 +2157,7 @@ public class VideoSerialManager : MonoBehaviour
 
                 Singleton<Global>.Instance.CurrentSitcomsList = Singleton<Global>.Instance.NextSitcomsList;
 
-                UpdadeVarietyShow(sitcoms);
+                UpdateVarietyShow(sitcoms);
                 MiddleShowVariety(sitcoms);
             }
             else
@@ -2171,7 +2171,7 @@ public class VideoSerialManager : MonoBehaviour
 
 
     //更新数据
-    private void UpdadeVarietyShow(SitcomsList sitcoms)
+    private void UpdateVarietyShow(SitcomsList sitcoms)
     {
         if (!Singleton<Global>.Instance.isVarietyAllDate)//不是全日期
         {
@@ -2196,7 +2196,7 @@ public class VideoSerialManager : MonoBehaviour
         {   //全日期
             Debug.Log("YC ——————> 全日期   计算当前页综艺索引,更新综艺显示");
 
-            UpdadeVarietyShowAll(sitcoms);
+            UpdateVarietyShowAll(sitcoms);
             GetNextVarietyAll();
         }
     }
