@@ -199,14 +199,14 @@ public class VideoSerial2DManager : MonoBehaviour
                 if (videoDetail.vodInfo.bookmark != null && videoDetail.vodInfo.bookmark.subContentID != null)
                     bookmark = videoDetail.vodInfo.bookmark;
 
-                bool isDiy = false;
+                bool isFound = false;
                 if (bookmark != null)
                 {
                     for (int i = 0; i < videoDetail.sitcoms.list.Length; i++)
                     {
                         if (videoDetail.sitcoms.list[i].vodId == bookmark.subContentID)
                         {
-                            isDiy = true;
+                            isFound = true;
                             Debug.Log("第  ：集" + videoDetail.sitcoms.list[i].sitcomnum);
                             Singleton<Global>.Instance.CurrentSitcomsList = videoDetail.sitcoms.list[i];
                             int.TryParse(videoDetail.sitcoms.list[i].sitcomnum, out currentEpisodesNumber);
@@ -215,7 +215,7 @@ public class VideoSerial2DManager : MonoBehaviour
                     }
                 }
 
-                if (!isDiy)
+                if (!isFound)
                 {
                     Debug.Log("没找到            走第 1集");
                     currentEpisodesNumber = 1;
@@ -286,8 +286,7 @@ public class VideoSerial2DManager : MonoBehaviour
                     //只有可用按钮 才有事件
                     episodesBtn.onClick.AddListener(() =>
                     {
-                        int tempIndex = int.Parse(episodesBtn.name);
-                        OnClickBtnEvent(tempIndex);
+                        OnClickBtnEvent(int.Parse(episodesBtn.name));
                     });
 
                     episodesBtns[index] = episodesBtn;
@@ -303,8 +302,8 @@ public class VideoSerial2DManager : MonoBehaviour
         int lineCount = Mathf.CeilToInt(episodestotal / 4f);
         episodesTf.GetComponent<RectTransform>().sizeDelta = new Vector2(episodesTf.GetComponent<RectTransform>().sizeDelta.x, lineCount * 210);
 
-        int index2 = Mathf.CeilToInt((currentEpisodesNumber - 1) / 4f);
-        float value = 1 - (index2 / (float)lineCount);
+        int lineIndex = Mathf.CeilToInt((currentEpisodesNumber - 1) / 4f);
+        float value = 1 - (lineIndex / (float)lineCount);
         Debug.Log("value :" + value);
         episodesScrollbar.value = value;
     }
@@ -589,14 +588,14 @@ public class VideoSerial2DManager : MonoBehaviour
                 if (videoDetail.vodInfo.bookmark != null && videoDetail.vodInfo.bookmark.subContentID != null)
                     bookmark = videoDetail.vodInfo.bookmark;
 
-                bool isDiy = false;
+                bool isFound = false;
                 if (bookmark != null)
                 {
                     for (int i = 0; i < videoDetail.sitcoms.list.Length; i++)
                     {
                         if (videoDetail.sitcoms.list[i].vodId == bookmark.subContentID)
                         {
-                            isDiy = true;
+                            isFound = true;
                             Singleton<Global>.Instance.CurrentSitcomsList = videoDetail.sitcoms.list[i];
                             currentVarietyIndex = i;
                             Debug.Log("KM ——————> 书签记录 当前 播放综艺：" + videoDetail.sitcoms.list[i].vodId + " 日期：" + videoDetail.sitcoms.list[i].vodDate);
@@ -604,7 +603,7 @@ public class VideoSerial2DManager : MonoBehaviour
                     }
                 }
 
-                if (!isDiy)
+                if (!isFound)
                 {
                     Debug.Log("KM ——————> 读取最新一集综艺");
                     currentVarietyIndex = 0;
@@ -648,8 +647,8 @@ public class VideoSerial2DManager : MonoBehaviour
 
         varietyTf.GetComponent<RectTransform>().sizeDelta = new Vector2(varietyTf.GetComponent<RectTransform>().sizeDelta.x, varietys.Length * (246 + 13.0f));
 
-        float index = 1 - (currentVarietyIndex / (float)videoDetail.sitcoms.list.Length);
-        StartCoroutine(ComputeSliderPos(index));
+        float value = 1 - (currentVarietyIndex / (float)videoDetail.sitcoms.list.Length);
+        StartCoroutine(ComputeSliderPos(value));
 
     }
 
@@ -690,7 +689,7 @@ public class VideoSerial2DManager : MonoBehaviour
 
                 //更新节目
                 Singleton<Global>.Instance.CurrentSitcomsList = Singleton<Global>.Instance.NextSitcomsList;
-                UpdadeVarietyData(sitcoms);
+                UpdateVarietyData(sitcoms);
             }
             else
             {
@@ -699,7 +698,7 @@ public class VideoSerial2DManager : MonoBehaviour
         });
     }
 
-    private void UpdadeVarietyData(SitcomsList sitcoms)
+    private void UpdateVarietyData(SitcomsList sitcoms)
     {
         if (Singleton<Global>.Instance.isVarietyAllDate)
         {
