@@ -188,8 +188,7 @@ public class UIVedioDetail : MonoBehaviour
                 sceneName = "PlayScene180";
                 break;
         }
-        var loadSceneAsync = SceneManager.LoadSceneAsync(sceneName);
-        yield return loadSceneAsync;
+        yield return SceneManager.LoadSceneAsync(sceneName);
 
     }
 

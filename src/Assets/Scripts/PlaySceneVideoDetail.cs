@@ -48,8 +48,7 @@ public class PlaySceneVideoDetail : MonoBehaviour {
         Debug.Log("内容详情页接口"+ success + " " + message + "  ");
         try
         {
-            VRVodDetailRespVo vodDetail = (VRVodDetailRespVo)data;
-            VideoDetailHandler(vodDetail);
+            VideoDetailHandler((VRVodDetailRespVo)data);
         }
         catch
         {

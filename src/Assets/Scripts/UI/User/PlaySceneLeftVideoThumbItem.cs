@@ -383,8 +383,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
                 SceneName = "PlayScene180";
                 break;
         }
-        AsyncOperation op = SceneManager.LoadSceneAsync(SceneName);
-        yield return op;
+        yield return SceneManager.LoadSceneAsync(SceneName);
     }
 
 

@@ -152,7 +152,7 @@ public class CollectionContentManager : MonoBehaviour
 
     void UpdatePageContent()
     {
-        this.PageCount = (int)Mathf.CeilToInt((float)this.FavoriteData.list.Count / (float)PosterNumByEachPage);
+        this.PageCount = Mathf.CeilToInt((float)this.FavoriteData.list.Count / (float)PosterNumByEachPage);
 
         int text = CurrentPage + 1;
         text = text > PageCount ? PageCount : text;

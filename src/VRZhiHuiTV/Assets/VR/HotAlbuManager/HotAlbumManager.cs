@@ -33,8 +33,7 @@ public class HotAlbumManager : MonoBehaviour {
     public void Disable_SecondItem() {
         BoxCollider[] parentsDescription = transform.parent.Find("ScecondHierarchy").gameObject.GetComponentsInChildren<BoxCollider>();
         foreach (BoxCollider _parentItem in parentsDescription) {
-            GameObject _btnGo = _parentItem.gameObject;
-            Debug.Log("Ben----" + _btnGo.name);
+            Debug.Log("Ben----" + _parentItem.gameObject.name);
             _parentItem.gameObject.SetActive(false);
         }
     }
@@ -98,8 +97,7 @@ public class HotAlbumManager : MonoBehaviour {
     public void OnRefreshData(VRContentListSubNodesItemRespVo node) {
 
         mVodDataList = node.vods;
-        string _logstr = "Dana ——————> 更新 热门专辑 OnRefreshData";
-        Debug.Log(_logstr);
+        Debug.Log("Dana ——————> 更新 热门专辑 OnRefreshData");
 
         //赋值数据和数据重置
         for (int i = 0; i < mVodUIList.Count; i++) {
@@ -120,8 +118,7 @@ public class HotAlbumManager : MonoBehaviour {
     }
 
     void DelayRefreshPic() {
-        int _childCount = mVodUIList.Count;
-        for (int i = 0; i < _childCount; i++) {
+        for (int i = 0; i < mVodUIList.Count; i++) {
             mVodUIList[i].RefreshPic();
         }
     }
@@ -174,8 +171,7 @@ public class HotAlbumManager : MonoBehaviour {
 
     private void OnRefreshPageContentDataHandler(bool success, string error, System.Object data, SydeviaSDK.Network.HttpHelperRequest request, SydeviaSDK.Network.HttpHelperResponse response) {
         if (success) {
-            string _logstr = "刷新内容页面数据成功===" + response.text;
-            Debug.Log(_logstr);
+            Debug.Log("刷新内容页面数据成功===" + response.text);
             this.refreshData = data as VRRefreshVodListRespVo;
             FreshTemplate(refreshData);
         }

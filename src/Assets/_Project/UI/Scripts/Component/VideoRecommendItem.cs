@@ -134,7 +134,7 @@ public class VideoRecommdItem : MonoBehaviour
     {
         if (parameters != null && detail != null)
         {
-            object[] temparr = parameters as object[];
+            object[] temparr = parameters;
             string vodid = temparr[0].ToString();
             string collectStatus = temparr[1].ToString();//"0,否
             Debug.LogWarning("收藏变化  当前:id" + detail.vodInfo.vodId + " 变化id:" + vodid);
