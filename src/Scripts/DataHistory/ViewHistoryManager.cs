@@ -92,12 +92,12 @@ public class ViewHistoryManager : MonoBehaviour
 		PosterPrefab.gameObject.SetActive(false);
         for (int i = 0; i < PosterNumByEachPage; i++)
 		{
-			var frabObj = Instantiate<HistoryPosterUI>(PosterPrefab);
-			frabObj.transform.SetParent(ViewGridGroup);
-			var posterRectTransform = frabObj.GetComponent<RectTransform>();
+			var poster = Instantiate<HistoryPosterUI>(PosterPrefab);
+			poster.transform.SetParent(ViewGridGroup);
+			var posterRectTransform = poster.GetComponent<RectTransform>();
 			posterRectTransform.localPosition = new Vector3(posterRectTransform.localPosition.x,posterRectTransform.localPosition.y,0);
-            frabObj.transform.localScale = Vector3.one;
-            PosterListUI.Add(frabObj);
+            poster.transform.localScale = Vector3.one;
+            PosterListUI.Add(poster);
 		}
 		SetSwitchPageUIEnable(false);
     }
@@ -196,21 +196,21 @@ public class ViewHistoryManager : MonoBehaviour
     }
     void OnPreBtnClick()
     {
-        int targePage = CurrentPage - 1 <= 0 ? 0 : CurrentPage - 1;
-        if (CurrentPage != targePage)
+        int targetPage = CurrentPage - 1 <= 0 ? 0 : CurrentPage - 1;
+        if (CurrentPage != targetPage)
         {
-            CurrentPage = targePage;
+            CurrentPage = targetPage;
             UpdatePageContent();
         }   
     }
 
     void OnNextBtnClick()
     {
-        int targePage = CurrentPage + 1 > PageCount - 1 ? PageCount - 1 : CurrentPage + 1;
+        int targetPage = CurrentPage + 1 > PageCount - 1 ? PageCount - 1 : CurrentPage + 1;
 
-        if (CurrentPage != targePage)
+        if (CurrentPage != targetPage)
         {
-            CurrentPage = targePage;
+            CurrentPage = targetPage;
             UpdatePageContent();
         }
     }

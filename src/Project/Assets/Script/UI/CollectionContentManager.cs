@@ -47,9 +47,9 @@ public class CollectionContentManager : MonoBehaviour
     {
         
 
-        Utilites.Singleton<APIHelper>.Instance.FavoriteQuery((oo, obj, data, req, rsp) =>
+        Utilites.Singleton<APIHelper>.Instance.FavoriteQuery((success, msg, data, req, rsp) =>
         {
-            if (oo)
+            if (success)
             {
                 Debug.Log("xyz 获取收藏的最新数据 成功");
                 this.FavoriteData = (Favorite)data;
@@ -100,16 +100,16 @@ public class CollectionContentManager : MonoBehaviour
         PosterPrefab.SetActive(false);
         for (int i = 0; i < PosterNumByEachPage; ++i)
         { 
-            GameObject gameObject = Instantiate(PosterPrefab);
-            gameObject.transform.SetParent(ViewGridGroup);
-            RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
+            GameObject poster = Instantiate(PosterPrefab);
+            poster.transform.SetParent(ViewGridGroup);
+            RectTransform rectTransform = poster.GetComponent<RectTransform>();
             rectTransform.localPosition = new Vector3(rectTransform.localPosition.x, rectTransform.localPosition.y, 0);
-            gameObject.transform.localScale = Vector3.one;
-            PosterList.Add(gameObject.GetComponent<CollectionPosterUI>());
+            poster.transform.localScale = Vector3.one;
+            PosterList.Add(poster.GetComponent<CollectionPosterUI>());
 
-            if (gameObject.activeSelf)
+            if (poster.activeSelf)
             {
-                gameObject.SetActive(false);
+                poster.SetActive(false);
             }
         }
 
@@ -123,9 +123,9 @@ public class CollectionContentManager : MonoBehaviour
 
     public void DeleteFavoriteVodListData(string vodId, CollectionPosterUI ui)
     {
-        Utilites.Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(vodId, FavoriteAction.DELETE, (oo, obj, data, req, rsp) =>
+        Utilites.Singleton<APIHelper>.Instance.FavoriteVODADDorDEL(vodId, FavoriteAction.DELETE, (success, msg, data, req, rsp) =>
         {
-            if (oo)
+            if (success)
             {
                 Debug.Log("xyz 删除收藏海报 vodId=" + vodId + " 成功");
                 Debug.Log("xyz 书签海报 vodId=" + vodId + " 删除成功！");
@@ -154,10 +154,10 @@ public class CollectionContentManager : MonoBehaviour
     {
         this.PageCount = Mathf.CeilToInt((float)this.FavoriteData.list.Count / (float)PosterNumByEachPage);
 
-        int text = CurrentPage + 1;
-        text = text > PageCount ? PageCount : text;
+        int page = CurrentPage + 1;
+        page = page > PageCount ? PageCount : page;
 
-        PageText.text = text + "/" + PageCount;
+        PageText.text = page + "/" + PageCount;
 
         if (CurrentPage > PageCount - 1)
         {
