@@ -219,18 +219,18 @@ public class UIVedioDetail : MonoBehaviour
     string[] JudgeisVideoSerial()
     {
         //第一集
-        string[] data1 = new string[2];
-        data1[0] = detail.vodInfo.vodId;
-        data1[1] = detail.vodInfo.mediaFiles[0].mediaFileId;
+        string[] playIds = new string[2];
+        playIds[0] = detail.vodInfo.vodId;
+        playIds[1] = detail.vodInfo.mediaFiles[0].mediaFileId;
 
         if (Singleton<Global>.Instance.isSerial == false)
         {
-            return data1;
+            return playIds;
         }
 
         try
         {
-            bool flag = false;
+            bool isFound = false;
             if (detail.vodInfo.bookmark != null)
             {
                 if (detail.vodInfo.bookmark.subContentID != null)
@@ -242,24 +242,24 @@ public class UIVedioDetail : MonoBehaviour
                         {
                             Debug.Log(" ---剧集有记录---");
                             Debug.Log("第  ：集" + detail.sitcoms.list[i].sitcomnum);
-                            flag = true;
-                            data1[0] = detail.sitcoms.list[i].vodId;
-                            data1[1] = detail.sitcoms.list[i].mediafiles[0].mediaFileId;
+                            isFound = true;
+                            playIds[0] = detail.sitcoms.list[i].vodId;
+                            playIds[1] = detail.sitcoms.list[i].mediafiles[0].mediaFileId;
                         }
                     }
                 }
             }
-            if (flag == false)
+            if (isFound == false)
             {
                 Debug.Log("没找到            走第 1集" );
-                data1[0] = detail.sitcoms.list[0].vodId;
-                data1[1] = detail.sitcoms.list[0].mediafiles[0].mediaFileId;
+                playIds[0] = detail.sitcoms.list[0].vodId;
+                playIds[1] = detail.sitcoms.list[0].mediafiles[0].mediaFileId;
             }
-            return data1;
+            return playIds;
         }
         catch (System.Exception)
         {
-            return data1;
+            return playIds;
         }
     }  
 }

@@ -90,10 +90,10 @@ public class BookMarkManager : MonoBehaviour
             GameObject vodItem = vodItemList[i];
             try
             {
-                RawImage picUrl = vodItem.transform.Find("Background/Image_Video").GetComponent<RawImage>();
-                if (picUrl != null)
+                RawImage picImage = vodItem.transform.Find("Background/Image_Video").GetComponent<RawImage>();
+                if (picImage != null)
                 {
-                    picUrl.texture = null;
+                    picImage.texture = null;
                 }
 
                 Text vodname = vodItem.transform.Find("Background/Title Text Hover").GetComponent<Text>();
@@ -114,9 +114,9 @@ public class BookMarkManager : MonoBehaviour
                     vodname.text = currentvod.vodName;
                     Singleton<HttpHelper>.Instance.DownLoadTexture2D(currentvod.picUrl, texture =>
                     {
-                        if (picUrl != null)
+                        if (picImage != null)
                         {
-                            picUrl.texture = texture;
+                            picImage.texture = texture;
                         }
                     }, 0f, true);
                     delete.onClick.AddListener(() =>
