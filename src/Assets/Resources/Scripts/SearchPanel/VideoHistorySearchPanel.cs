@@ -252,11 +252,11 @@ public class VideoHistorySearchPanel : MonoBehaviour
     /// <param name="isEnable"></param>
     public void SetHisSearchItemsInteractive(bool isEnable)
     {
-        CanvasGroup btnIntractive = transform.GetComponent<CanvasGroup>();
-        if (btnIntractive != null)
+        CanvasGroup canvasGroup = transform.GetComponent<CanvasGroup>();
+        if (canvasGroup != null)
         {
-            btnIntractive.interactable = isEnable;
-            btnIntractive.blocksRaycasts = isEnable;
+            canvasGroup.interactable = isEnable;
+            canvasGroup.blocksRaycasts = isEnable;
         }
     }
 

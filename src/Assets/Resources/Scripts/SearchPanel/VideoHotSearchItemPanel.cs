@@ -198,11 +198,11 @@ public class VideoHotSearchItemPanel : MonoBehaviour
     /// <param name="isEnable"></param>
     public void SetHotSearchItemsInteractive(bool isEnable)
     {
-        CanvasGroup btnIntractive = transform.GetComponent<CanvasGroup>();
-        if (btnIntractive != null)
+        CanvasGroup canvasGroup = transform.GetComponent<CanvasGroup>();
+        if (canvasGroup != null)
         {
-            btnIntractive.interactable = isEnable;
-            btnIntractive.blocksRaycasts = isEnable;
+            canvasGroup.interactable = isEnable;
+            canvasGroup.blocksRaycasts = isEnable;
         }
     }
 

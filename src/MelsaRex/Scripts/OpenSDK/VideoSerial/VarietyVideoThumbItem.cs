@@ -17,7 +17,7 @@ namespace Mirevik
         public TextMeshProUGUI descTxt;
         public RawImage img1;
         public RawImage img2;
-        private int clickCnt = 0;
+        private int loadedCnt = 0;
         public float bigSize = 1.26f;
         public float smallSize = 1f;
         public Color greenColor = new Color(56 / 255.000f, 02 / 255.000f, 250 / 255.000f);
@@ -38,13 +38,13 @@ namespace Mirevik
             if (data.desc != null)
                 descTxt.text = data.desc;
 
-            clickCnt = 0;
+            loadedCnt = 0;
             img1.gameObject.SetActive(false);
             img2.gameObject.SetActive(false);
             ThumbImages.GetImg(data.picUrl, (tex, url) =>
             {
                 if (this == null || gameObject == null) return;
-                clickCnt++;
+                loadedCnt++;
                 img1.gameObject.SetActive(true);
                 img2.gameObject.SetActive(true);
                 img1.texture = tex;

@@ -102,10 +102,10 @@ public class HotAlbumManager : MonoBehaviour {
         //赋值数据和数据重置
         for (int i = 0; i < mVodUIList.Count; i++) {
             mVodUIList[i].gameObject.SetActive(true);
-            int n = (curPageIndex - 1) * 3 + i;
-            Debug.Log("Dana ——————> 更新 热门专辑 index：" + n + "  this.mVodDataList.Count" + mVodDataList.Count);
-            if (n < mVodDataList.Count) {
-                mVodUIList[i].InitData(mVodDataList[n], node.isShowCntName);
+            int index = (curPageIndex - 1) * 3 + i;
+            Debug.Log("Dana ——————> 更新 热门专辑 index：" + index + "  this.mVodDataList.Count" + mVodDataList.Count);
+            if (index < mVodDataList.Count) {
+                mVodUIList[i].InitData(mVodDataList[index], node.isShowCntName);
             } else {
                 mVodUIList[i].Clear();
             }
