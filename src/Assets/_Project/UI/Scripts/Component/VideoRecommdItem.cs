@@ -91,7 +91,7 @@ public class VideoRecommdItem : MonoBehaviour
             }
         }
 
-        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.AddEventListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
     private bool currentVRMode = true;
@@ -130,11 +130,11 @@ public class VideoRecommdItem : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <param name="parameters"></param>
-    private void OnUpdateFavariteStatusHandler(DispatchType type, object[] parameters)
+    private void OnUpdateFavoriteStatusHandler(DispatchType type, object[] parameters)
     {
         if (parameters != null && detail != null)
         {
-            object[] temparr = parameters as object[];
+            object[] temparr = parameters;
             string vodid = temparr[0].ToString();
             string collectStatus = temparr[1].ToString();//"0,否
             Debug.LogWarning("收藏变化  当前:id" + detail.vodInfo.vodId + " 变化id:" + vodid);
@@ -190,7 +190,7 @@ public class VideoRecommdItem : MonoBehaviour
 
     private void OnDestroy()
     {
-        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavariteStatusHandler);
+        DispatchCenter.Instance.RemoveListener(DispatchType.UpdateFavorite, OnUpdateFavoriteStatusHandler);
     }
 
     /// <summary>
@@ -389,7 +389,7 @@ public class VideoRecommdItem : MonoBehaviour
         if (success)
         {
             detail = data as VRVodDetailRespVo;
-            PlayFavoriteManager.Instance.InitUpdateFavoriteStutas(detail, image);
+            PlayFavoriteManager.Instance.InitUpdateFavoriteStatus(detail, image);
         }
         else
         {
