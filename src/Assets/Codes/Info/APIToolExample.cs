@@ -25,7 +25,7 @@ public class APIToolExample : MonoBehaviour
         GUILayout.BeginVertical();
         if (GUILayout.Button("Step1 登录EDS"))
         {
-            APIHelper.Instance.LoginEDS((success, message, data,resqust,response )=> {
+            APIHelper.Instance.LoginEDS((success, message, data,request,response )=> {
                 Debug.Log(success + message);
                 Debug.Log(JsonConvert.SerializeObject(response.headers));
             });
@@ -37,7 +37,7 @@ public class APIToolExample : MonoBehaviour
 
         if (GUILayout.Button("Step3 认证Authenticate"))
         {
-            APIHelper.Instance.Authenticate((success, message, data, resqust, response) => {
+            APIHelper.Instance.Authenticate((success, message, data, request, response) => {
                 Debug.Log(success + message);
             });
         }

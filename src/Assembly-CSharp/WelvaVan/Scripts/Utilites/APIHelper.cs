@@ -1685,8 +1685,8 @@ namespace WelvaVan
             //最终的可播放URL
             string targetUrl = originUrl;
             Debug.Log("mr: GetSlicedURLForTS originUrl=" + originUrl);
-            bool isParemEmpty = !targetUrl.Contains("?");
-            if (isParemEmpty)
+            bool isParamEmpty = !targetUrl.Contains("?");
+            if (isParamEmpty)
             {
                 return targetUrl;
             }
