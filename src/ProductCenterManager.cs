@@ -155,7 +155,7 @@ public class ProductCenterManager : MonoBehaviour
             SceneManager.LoadScene("ShowWebView");
             UIMainManager main = FindObjectOfType<UIMainManager>();
 
-            if (main) main.SetMainUIPostion();
+            if (main) main.SetMainUIPosition();
             this.gameObject.SetActive(false);
             return;
         }

@@ -236,12 +236,12 @@ public class UIMainManager : MonoBehaviour
         }
     }
 
-    public void SetMainUIPostion()
+    public void SetMainUIPosition()
     {
         transform.position = Vector3.one * -50000;
         _mainMenuOpened = false;
     }
-    public void ReSetMainUIPostion()
+    public void ReSetMainUIPosition()
     {
         transform.position = new Vector3(0, 0.15f, 6);
         _mainMenuOpened = true;

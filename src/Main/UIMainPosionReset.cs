@@ -7,7 +7,7 @@ public class UIMainPosionReset : MonoBehaviour
         GameObject mainui = GameObject.Find("MainUI");
         if (mainui)
         {
-            mainui.GetComponent<UIMainManager>().ReSetMainUIPostion();
+            mainui.GetComponent<UIMainManager>().ReSetMainUIPosition();
         }
     }
 

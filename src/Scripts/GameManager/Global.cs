@@ -356,7 +356,7 @@ public class Global : Singleton<Global>
             currentIsSubContent = false;
 
             UIMainManager uIMainManager = FindObjectOfType<UIMainManager>();
-            uIMainManager.ReSetMainUIPostion();
+            uIMainManager.ReSetMainUIPosition();
 
             if ((CollectionContentManager.Instance && CollectionContentManager.Instance.transform.gameObject.activeSelf) ||
                  (ViewHistoryManager.Instance && ViewHistoryManager.Instance.transform.gameObject.activeSelf))

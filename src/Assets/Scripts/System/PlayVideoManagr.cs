@@ -238,7 +238,7 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
             UIMainManager mUIMainMgr = FindObjectOfType<UIMainManager>();
             if (mUIMainMgr)
             {
-                mUIMainMgr.SetMainUIPostion();
+                mUIMainMgr.SetMainUIPosition();
             }
         }
         else if (Global.Instance.CurrentItemVod.vodType == "0")
@@ -363,7 +363,7 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
 
                 if (MainUIGo)
                 {
-                    MainUIGo.GetComponent<UIMainManager>().SetMainUIPostion();
+                    MainUIGo.GetComponent<UIMainManager>().SetMainUIPosition();
                 }
 
                 StartCoroutine(LoadScene(curDetail.vodInfo.zjVrPlayType, MainUIGo));
@@ -412,7 +412,7 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
             {
                 if (MainUIGo != null)
                 {
-                    MainUIGo.GetComponent<UIMainManager>().ReSetMainUIPostion();
+                    MainUIGo.GetComponent<UIMainManager>().ReSetMainUIPosition();
                 }
                 Debug.LogError("PlayVideoManager 播放鉴权未通过,游客登录，请先登录");
                 if (MainUIGo != null)
@@ -561,7 +561,7 @@ public class PlayVideoManagr : Singleton<PlayVideoManagr>
 
         if (MainUIGo)
         {
-            MainUIGo.GetComponent<UIMainManager>().SetMainUIPostion();
+            MainUIGo.GetComponent<UIMainManager>().SetMainUIPosition();
         }
         return SceneManager.LoadSceneAsync(sceneName);
     }

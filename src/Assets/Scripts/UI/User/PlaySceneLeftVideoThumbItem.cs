@@ -175,7 +175,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
 
                 UIMainManager uimg = GameObject.FindObjectOfType(typeof(UIMainManager)) as UIMainManager;
                 if (uimg)
-                    uimg.SetMainUIPostion();
+                    uimg.SetMainUIPosition();
             }
             else
             {
@@ -293,7 +293,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
                 GameObject mainui = GameObject.Find("MainUI");
                 if (mainui)
                 {
-                    mainui.GetComponent<UIMainManager>().SetMainUIPostion();
+                    mainui.GetComponent<UIMainManager>().SetMainUIPosition();
                 }
                 Singleton<Global>.Instance.CurrentVODDetail = tempDetail;
                 Singleton<Global>.Instance.PlaySceneCurrentVODDetail = tempDetail;
@@ -305,7 +305,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
                 GameObject mainui = GameObject.Find("MainUI");
                 if (mainui)
                 {
-                    mainui.GetComponent<UIMainManager>().SetMainUIPostion();
+                    mainui.GetComponent<UIMainManager>().SetMainUIPosition();
                 }
                 Singleton<Global>.Instance.CurrentVODDetail = tempDetail;
                 Singleton<Global>.Instance.PlaySceneCurrentVODDetail = tempDetail;
@@ -324,7 +324,7 @@ public class PlaySceneLeftVideoThumbItem : MonoBehaviour
                 GameObject mainui = GameObject.Find("MainUI");
                 if (mainui != null)
                 {
-                    mainui.GetComponent<UIMainManager>().ReSetMainUIPostion();
+                    mainui.GetComponent<UIMainManager>().ReSetMainUIPosition();
                 }
                 if (mainui != null)
                 {

@@ -75,7 +75,7 @@ public class VideoContentJumpManager : Singleton<VideoContentJumpManager>
 			UIMainManager uiMainManager = FindObjectOfType<UIMainManager>();
 			if (uiMainManager)
 			{
-				uiMainManager.SetMainUIPostion();
+				uiMainManager.SetMainUIPosition();
 			}
 		}
 	}

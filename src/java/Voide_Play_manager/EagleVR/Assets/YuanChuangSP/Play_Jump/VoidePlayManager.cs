@@ -55,7 +55,7 @@ public class VoidePlayManager : MonoBehaviour
         var mainUI = GameObject.Find("MainUI");
         if (mainUI)
         {
-            mainUI.GetComponent<UIMainManager>().SetMainUIPostion();
+            mainUI.GetComponent<UIMainManager>().SetMainUIPosition();
         }
         Singleton<Global>.Instance.currentValue = 1;
         Singleton<Global>.Instance.mintimeShift = 0;
